@@ -1,0 +1,224 @@
+using UnityEngine;
+using System;
+using System.IO;
+using System.Xml;
+using System.Xml.Serialization;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace  FenbeNia{
+
+[Serializable]
+public class Timer
+{
+	public Timer() { }
+
+	public Timer(int id, int sec)
+	{
+		this.id = id;
+		SetTime(sec);
+	}
+	
+	public Timer(int id, float sec)
+	{
+		this.id = id;
+		SetTime(sec);
+	}
+	
+	public Timer(int id, DateTime dateTime)
+	{
+		this.id = id;
+		SetTime(dateTime);
+	}
+
+	public Timer(string name, int sec)
+	{
+		this.name = name;
+		SetTime(sec);
+	}
+	
+	public Timer(string name, DateTime dateTime)
+	{
+		this.name = name;
+		SetTime(dateTime);
+	}
+
+	public Timer(int id, string name, int sec)
+	{
+		this.id = id;
+		this.name = name;
+		SetTime(sec);
+	}
+	
+	public Timer(int id, string name, DateTime dateTime)
+	{
+		this.id = id;
+		this.name = name;
+		SetTime(dateTime);
+	}
+	
+	public virtual int id { get; set; }
+	
+	public virtual string name { get; set; }
+	
+	public virtual int setTimeSec { get; private set; }
+	
+	public virtual DateTime expirationDateTime { get; set; }
+
+	public virtual string RemainingTimeMS
+	{
+		get
+		{
+			// Each part is clamped at zero so an expired timer shows 00:00 rather than negative
+			// numbers.
+			return string.Format("{0:00}:{1:00}",
+			                     (RemainingTimeHMS.Minutes>=0) ? RemainingTimeHMS.Minutes : 0,
+			                     (RemainingTimeHMS.Seconds>=0) ? RemainingTimeHMS.Seconds : 0);
+		}
+	}
+
+	public virtual TimeSpan RemainingTimeHMS { get {
+			TimeSpan ts = expirationDateTime-System.DateTime.Now;
+			// Days are dropped, so 1 day 2 hours left reads as 2 hours; use RemainingTimeDHMS when
+			// spans can exceed 24 hours.
+			return new TimeSpan (ts.Hours, ts.Minutes, ts.Seconds);
+		}
+	}
+
+	public virtual string RemainingTimeHMS2String
+	{
+		get
+		{
+			return string.Format("{0:00}:{1:00}:{2:00}",
+			                     (RemainingTimeHMS.Hours>=0) ? RemainingTimeHMS.Hours : 0,
+			                     (RemainingTimeHMS.Minutes>=0) ? RemainingTimeHMS.Minutes : 0,
+			                     (RemainingTimeHMS.Seconds>=0) ? RemainingTimeHMS.Seconds : 0);
+		}
+	}
+
+	public virtual TimeSpan RemainingTimeDHMS { get {
+			TimeSpan ts = expirationDateTime-System.DateTime.Now;
+			return new TimeSpan (ts.Days, ts.Hours, ts.Minutes, ts.Seconds);
+		}
+	}
+
+	public virtual TimeSpan RemainingTimeDHMSM { get {
+			TimeSpan ts = expirationDateTime-System.DateTime.Now;
+			return new TimeSpan (ts.Days, ts.Hours, ts.Minutes, ts.Seconds, ts.Milliseconds);
+		}
+	}
+
+	public void SetTime(int sec)
+	{
+		setTimeSec = sec;
+		expirationDateTime = System.DateTime.Now.AddSeconds(setTimeSec);
+	}
+	
+	public void SetTime(float sec)
+	{
+		// setTimeSec is not updated here, so ProgressValue keeps the value from any earlier
+		// SetTime.
+		expirationDateTime = System.DateTime.Now.AddMilliseconds(sec*1000);
+	}
+	
+	public void SetTime(DateTime dateTime)
+	{
+		// Truncated to whole seconds and negative if dateTime is already past.
+		setTimeSec = (int)(dateTime-DateTime.Now).TotalSeconds;
+		expirationDateTime = dateTime;
+	}
+
+	public bool IsTimeOver()
+	{
+		// Uses the millisecond form so the timer is over exactly at expiry, not up to a second
+		// early or late.
+		if( RemainingTimeDHMSM.TotalMilliseconds <= 0 )
+		{
+			return true;
+		}
+		return false;
+	}
+
+	public double ProgressValue(bool reverse=false)
+	{
+		if( reverse )
+		{
+			// Divides by setTimeSec, so a zero duration gives NaN or infinity. With 60 set and 15
+			// left, this gives 0.75 and the plain form gives 0.25.
+			return (setTimeSec-RemainingTimeHMS.TotalSeconds)/setTimeSec;
+		}
+		else
+		{
+			return RemainingTimeHMS.TotalSeconds/setTimeSec;
+		}
+	}
+}
+
+
+public class XMLDownloader : MonoBehaviour {
+
+	static XMLDownloader instance;
+	public static XMLDownloader Instance
+	{
+		get
+		{
+			// Reuses a scene instance first, creating one only if none exists, so coroutines
+			// always have a host.
+			if( instance == null )
+			{
+				instance = FindObjectOfType(typeof(XMLDownloader)) as XMLDownloader;
+				if (instance == null)
+				{
+					instance = new GameObject(typeof(XMLDownloader).Name).AddComponent<XMLDownloader>();
+				}
+			}
+			return instance;
+		}
+	}
+
+	string url = "http://assets.example/app/xml/";
+
+	/// <summary>
+	/// Sets the base URL the XML files are downloaded from.
+	/// </summary>
+	/// <param name="url">URL.</param>
+	public static void Init( string url )
+	{
+		Instance.url = url;
+	}
+
+	/// <summary>
+	/// Returns at once; table is filled in place when the download finishes, so the caller must
+	/// keep the same array.
+	/// </summary>
+	public static void LoadFromWWW<T>( T[] table, string fileName )
+	{
+		Instance.StartCoroutine( Instance._LoadFromWWW(table, fileName) );
+	}
+	
+	IEnumerator _LoadFromWWW<T>( T[] table, string fileName )
+	{
+		WWW www = new WWW(url+fileName+".xml");
+		yield return www;
+		if(www.error == null && www.bytes != null)
+		{
+			MemoryStream ms = new MemoryStream(www.bytes);
+			XmlReaderSettings settings = new XmlReaderSettings();
+			settings.ProhibitDtd = true;
+			settings.XmlResolver = null;
+			XmlReader reader = XmlReader.Create( ms, settings );
+			XmlSerializer serializer = new XmlSerializer(typeof(T[]));
+			T[] data = serializer.Deserialize( reader ) as T[];
+			// CopyTo writes from index 0 and throws if the downloaded array is longer than table;
+			// a shorter one leaves the tail of table unchanged.
+			data.CopyTo( table, 0 );
+			print( fileName +" downloaded." );
+		}
+		else
+		{
+			print("download failed.");
+		}
+		www.Dispose();
+	}
+}
+}

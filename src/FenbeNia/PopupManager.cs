@@ -1,0 +1,8 @@
+namespace FenbeNia
+{
+    using UnityEngine;
+
+    public class PopupManager : PrinoToSingletonNewGameObject<PopupManager>
+    {
+    }
+}
