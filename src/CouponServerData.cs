@@ -28,6 +28,8 @@ public class CouponServerData {
     }
 
     public class Reward {
+        public enum Type { Material, Purple100, Purple200, Purple600, Purple1400, Purple3000, InAppAdParkStarter, InAppQuickStarter, InAppSpeedStarter, InAppCostumeStarter }
+
         public int compIdx { get; private set; }
         public int compCnt { get; private set; }
         public string compDesc { get; private set; }

@@ -36,6 +36,8 @@ public class DataServerEvent {
 	}
 
 	public class Reward {
+		public enum Type { Purple, Trophy }
+
 		public int compIdx;
 		public int compCnt;
 		public string compDesc;

@@ -9,7 +9,6 @@ using FenbeNia;
 public abstract class DialogManager : PrinoToSingletonNewGameObject<DialogManager>
 {
 
-    protected abstract void NextStory();
 
     protected abstract void EndStory();
 

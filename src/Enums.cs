@@ -161,7 +161,8 @@ public class Enums : MonoBehaviour
 		illust0end,
 		illust1end,
 
-        girlBeauty
+        girlBeauty,
+		signEnd
 	}
 
 	public enum RoomBgmType
@@ -428,5 +429,30 @@ public class Enums : MonoBehaviour
 		rental_package_bigcat = 91,
 		rental_package_minicat = 92
 		#endregion
+	}
+
+	public enum StoryPage
+	{
+		nDate1 = 3,
+		sDate = 7,
+		nDate2 = 11,
+		ending = 14
+	}
+
+	public enum DateType
+	{
+		nDate1 = 1,
+		nDate2
+	}
+
+	public enum StyleGrade
+	{
+		rare = 2
+	}
+
+	public enum BuyPotionLabel
+	{
+		story,
+		date
 	}
 }

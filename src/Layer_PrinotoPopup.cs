@@ -1,6 +1,4 @@
 using UnityEngine;
-using DBSchema;
-using BC;
 using FenbeNia;
 using XMLTable;
 

@@ -4,7 +4,6 @@ using System.Linq;
 
 public class PData : PDataBase
 {
-	private Sample sample;
 
 	#region prolog
 	#endregion
@@ -331,7 +330,7 @@ public class PData : PDataBase
 		// any state other than none.
 		if (potion[PotionParse(chrIdx, 0)].Lv > 0)
 			UpdateStoryState((Enums.ChrList)chrIdx, 0, Enums.StoryState.opened);
-		if (boy[chrIdx].dressState != Enums.ItemState.none)
+		if (boy[chrIdx].dressState != (int)Enums.ItemState.buyable)
 			UpdateStoryState((Enums.ChrList)chrIdx, 7, Enums.StoryState.opened);
 		boy[chrIdx].Ending();
 	}

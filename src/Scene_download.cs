@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using FenbeNia;
-using BC;
 
 public class Scene_download : MonoBehaviour
 {

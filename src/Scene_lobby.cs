@@ -4,7 +4,7 @@ using System.Linq;
 using System.Collections;
 using FenbeNia;
 using System.Collections.Generic;
-using Enums;
+using static Enums;
 using System;
 
 public partial class Scene_lobby : MonoBehaviour {
@@ -74,7 +74,7 @@ public partial class Scene_lobby : MonoBehaviour {
 	}
 	
 	public void DeactPkgWing() {
-		if (PData.WingState != PackageWingState.NONE) {
+		if (PData.WingState != Enums.ItemState.buyable) {
 			goWing.SetActive(false);
 			goWing.transform.parent.GetComponent<UITable>().Reposition();
 		}

@@ -1,6 +1,5 @@
 using UnityEngine;
 using FenbeNia;
-using BC;
 using System.Collections;
 
 public class Scene_logo : MonoBehaviour

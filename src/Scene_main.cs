@@ -1,7 +1,6 @@
 using UnityEngine;
 using FenbeNia;
 using System;
-using DG.Tweening;
 using XMLTable;
 
 public partial class Scene_main : MonoBehaviour {

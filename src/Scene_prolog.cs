@@ -1,4 +1,5 @@
 using UnityEngine;
+using FenbeNia;
 
 public partial class Scene_prolog : MonoBehaviour {
 

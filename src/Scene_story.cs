@@ -527,7 +527,7 @@ public class Scene_story : DialogManager
             tr.GetChild(0).gameObject.SetActive( true );
             // With the buff active the shown number is favor minus the buff value, because the
             // buff is shown on its own label below.
-            tr.GetChild(0).GetChild(0).GetComponent<UILabel>().text = ( GameObject.Find( "favorBuff" ).transform.GetChild(0).gameObject.activeSelf ? favor - XMLTableManager.constantsTable[(int)Enums.ConstantsTableType.favorBuff].Value : favor ).ToString();
+            tr.GetChild(0).GetChild(0).GetComponent<UILabel>().text = ( GameObject.Find( "favorBuff" ).transform.GetChild(0).gameObject.activeSelf ? favor - XMLTableManager.constantsTable[(int)Enums.ConstantsTableType.fpBuff].Value : favor ).ToString();
             yield return new WaitForSeconds( 0.8f );
             
             if( GameObject.Find( "favorBuff" ).transform.GetChild(0).gameObject.activeSelf )
@@ -722,12 +722,12 @@ public class Scene_story : DialogManager
         // unclaimed adds the kiss bonus and records it through SetDateItemFp instead of AddFavor.
         if( PDataBase.storyState[(int)chrIdx, typeIdx] != (int)Enums.StoryState.read )
         {
-            favor += XMLTableManager.constantsTable[(int)Enums.ConstantsTableType.normalDate].Value;
+            favor += XMLTableManager.constantsTable[(int)Enums.ConstantsTableType.fpDateNormal].Value;
             if( dateChoiceIdx == 0 )
             {
                 if( PDataBase.isSNSShare[( typeIdx == 3 ? 0 : 1 ) + (int)chrIdx * 2, 0, 0] && !PData.boy[(int)chrIdx].getDateItemFp[ typeIdx == 3 ? 0 : 1 ] )
                 {
-                    favor += XMLTableManager.constantsTable[(int)Enums.ConstantsTableType.dateTouchKiss].Value;
+                    favor += XMLTableManager.constantsTable[(int)Enums.ConstantsTableType.fpDateNormalbuyItem].Value;
                     PData.boy[(int)chrIdx].SetDateItemFp( (typeIdx == 3 ? 0 : 1), favor );
                 }
                 else
@@ -749,7 +749,7 @@ public class Scene_story : DialogManager
             {
                 if( PDataBase.isSNSShare[( typeIdx == 3 ? 0 : 1 ) + (int)chrIdx * 2, 0, 0] && !PData.boy[(int)chrIdx].getDateItemFp[ typeIdx == 3 ? 0 : 1 ] )
                 {
-                    favor += XMLTableManager.constantsTable[(int)Enums.ConstantsTableType.dateTouchKiss].Value;
+                    favor += XMLTableManager.constantsTable[(int)Enums.ConstantsTableType.fpDateNormalbuyItem].Value;
                     PData.boy[(int)chrIdx].SetDateItemFp( (typeIdx == 3 ? 0 : 1), favor );
                     OpenFavorPu();
                 }
@@ -821,12 +821,12 @@ public class Scene_story : DialogManager
         {
             GameObject go = UIManager.OpenPu( "Panel_buyHint" );
             go.GetComponentInChildren<UI_Boy>().SetBoy( (int)chrIdx, false);
-            go.GetComponentInChildren<SetString>().type = (Enums.StringTableType)( (int)Enums.StringTableType.buyHint_f + (int)chrIdx );
+            go.GetComponentInChildren<SetString>().type = (Enums.StringTableType)( (int)Enums.StringTableType.hint0 + (int)chrIdx );
             PDataBase.UpdateWealthInfo();
         }
         else if( gui.name == "buyHint" )		// 팝업 툴팁 버튼
         {
-            ConstantsTable cTable = XMLTableManager.constantsTable[(int)Enums.ConstantsTableType.costHint];
+            ConstantsTable cTable = XMLTableManager.constantsTable[(int)Enums.ConstantsTableType.priceHint];
             // The hint costs the costHint constant in wealth type 1; when short, the charge popup
             // is offered.
             if( FenbeNia.WealthInfo.CheckWealth( new FenbeNia.WealthInfo(1, cTable.Value) ) == Enums.ErrorCode.S_OK )
@@ -865,7 +865,7 @@ public class Scene_story : DialogManager
 				string ment = chrIdx.ToString() + " 노멀데이트" + ( (int)typeIdx != 3 ? 2 : 1 ) + " 과금";
 				BecomeOfferwallAds.Instance.SendRetention( ment );
 				
-				AdjustEvent adEvent = new AdjustEvent(AdjustCodeTable.GetValue(Enums.AdjustCodeTableType.dateShare, (int)chrIdx * 2 + ((int)typeIdx == 3 ? 0 : 1 )));
+				AdjustEvent adEvent = new AdjustEvent(AdjustCodeTable.GetValue(Enums.AdjustCodeTableType.dateItem, (int)chrIdx * 2 + ((int)typeIdx == 3 ? 0 : 1 )));
 				Adjust.trackEvent( adEvent );
             }
             else
@@ -887,7 +887,7 @@ public class Scene_story : DialogManager
                     // Special date favor is granted once, tracked on story slot 7.
                     if( PDataBase.storyState[(int)chrIdx, 7] != (int)Enums.StoryState.read )
                     {
-                        favor += XMLTableManager.constantsTable[(int)Enums.ConstantsTableType.specialDate].Value;
+                        favor += XMLTableManager.constantsTable[(int)Enums.ConstantsTableType.fpDateSpecial].Value;
                         PData.boy[(int)chrIdx].AddFavor( favor );
                         PDataBase.UpdateStoryState( chrIdx, 7, Enums.StoryState.read );
                         OpenFavorPu();
@@ -943,7 +943,7 @@ public class Scene_story : DialogManager
                 // ChoiceAni subtracts it again to show the two parts separately.
                 if( GameObject.Find( "favorBuff" ).transform.GetChild(0).gameObject.activeSelf )
                 {
-                    favor += XMLTableManager.constantsTable[(int)Enums.ConstantsTableType.favorBuff].Value;
+                    favor += XMLTableManager.constantsTable[(int)Enums.ConstantsTableType.fpBuff].Value;
                 }
                 PData.boy[(int)chrIdx].AddFavor( favor );
                 PDataBase.UpdateStoryState( chrIdx, typeIdx, Enums.StoryState.read );
@@ -952,7 +952,7 @@ public class Scene_story : DialogManager
                 // Unlocking the next episode only happens while it is still unopened and within
                 // the 14 regular slots, except that slot 7 is always checked, because slot 7 is
                 // the special date.
-                if( ( typeIdx <= 13 && PDataBase.storyState[ (int)chrIdx, typeIdx+1 ] == (int)Enums.StoryState.none )
+                if( ( typeIdx <= 13 && PDataBase.storyState[ (int)chrIdx, typeIdx+1 ] == (int)Enums.StoryState.closed )
                     || typeIdx + 1 == 7 )
                 {
                     // Slots 3, 7 and 11 are dates and are skipped here; a regular next episode

@@ -1,7 +1,6 @@
 using System;
-using DG.Tweening;
 using UnityEngine;
-using Enums;
+using static Enums;
 using XMLTable;
 using FenbeNia;
 
@@ -171,14 +170,14 @@ public class Scene_storyList : MonoBehaviour
     // once its own page is past unlock, and the title and mark show only once the page is opened.
     for (int i = 0; i < 3; i++)
     {
-      if (PDataBase.storyState[boyIdx, int.Parse(dateInfo[i, 0])] > (int)StoryState.unlock && (PDataBase.storyState[boyIdx, (int.Parse(dateInfo[i, 0]) - 1)] == (int)StoryState.opened))
+      if (PDataBase.storyState[boyIdx, int.Parse(dateInfo[i, 0])] > (int)StoryState.closed && (PDataBase.storyState[boyIdx, (int.Parse(dateInfo[i, 0]) - 1)] == (int)StoryState.opened))
       {
         potion_btn[i].normalSprite = dateInfo[i, 1];
         potion_btn[i].GetComponent<BoxCollider>().enabled = true;
 
         if (PDataBase.storyState[boyIdx, (int.Parse(dateInfo[i, 0]))] == (int)StoryState.opened)
         {
-          potion_btn[i].GetComponentInChildren<UILabel>().text = XMLTable.StringTable.GetMent((StringTableType)((int)StringTableType.date1 + boyIdx), int.Parse(dateInfo[i, 0]));
+          potion_btn[i].GetComponentInChildren<UILabel>().text = XMLTable.StringTable.GetMent((StringTableType)((int)StringTableType.storyTitle0 + boyIdx), int.Parse(dateInfo[i, 0]));
           potion_btn[i].transform.GetChild(1).gameObject.SetActive(true);
         }
       }
@@ -263,7 +262,7 @@ public class Scene_storyList : MonoBehaviour
       // The episode index comes from the parent object's name, so that name must be a number.
       episodeIdx = int.Parse(gui.transform.parent.name);
       int parsedPotionIdx = PData.PotionParse(boyIdx, episodeIdx);
-      if (PDataBase.storyState[boyIdx, episodeIdx] == (int)StoryState.unlock && !PData.boy[boyIdx].isClearEnding)
+      if (PDataBase.storyState[boyIdx, episodeIdx] == (int)StoryState.closed && !PData.boy[boyIdx].isClearEnding)
       {
         UIManager.OpenPu("Panel_puBuyPotion");
         puBuyPotion_lblPrice[(int)BuyPotionLabel.story].text = FenbeNia.XMLTableManager.potionTable[PData.PotionParse(boyIdx, episodeIdx)].priceDisposable;
@@ -385,11 +384,11 @@ public class Scene_storyList : MonoBehaviour
         UIManager.OpenPu("Panel_snsShare", "change_look");
 
         boySNS.SetBoy(boyIdx, false);
-        GameObject.Find("shareTW").SetActive(!PDataBase.isSNSShare[(int)SNSShareList.boyDress + boyIdx, 0, 0]);
+        GameObject.Find("shareTW").SetActive(!PDataBase.isSNSShare[(int)SNSShareList.bDress_0 + boyIdx, 0, 0]);
         boySNS.gameObject.SetActive(true);
         GameObject.Find("snsShareMent").GetComponent<UILabel>().text = Localization.Get("text5");
 
-        UIManager.snsShareInfo.idx = (SNSShareList)((int)SNSShareList.boyDress + boyIdx);
+        UIManager.snsShareInfo.idx = (SNSShareList)((int)SNSShareList.bDress_0 + boyIdx);
         UIManager.snsShareInfo.ment =
           string.Format(XMLTable.StringTable.GetMent(StringTableType.snsBDress, 0), ((ChrList)boyIdx).ToString(),
             PData.boy[boyIdx].tbl.dressName);
@@ -405,7 +404,7 @@ public class Scene_storyList : MonoBehaviour
     }
     else if (gui.name == "onBoy")
     {
-      PData.boy[boyIdx].SetDress();
+      PData.boy[boyIdx].SetDress(true);
       UIManager.ClosePu(0);
       // Reuses the sDate branch through a temporary object named "sDate".
       OnClick(new GameObject("sDate"));
@@ -435,7 +434,7 @@ public class Scene_storyList : MonoBehaviour
     {
       if (!PDataBase.isClearTutorial[0])
       {
-        FindObjectOfType<UI_Tutorial>().EndTutorialDel();
+        FindObjectOfType<UI_Tutorial>().EndTutorialDel(null);
       }
       UIManager.LoadLevel(BCSceneManager.ACTION.ACTION_INSERT, UIManager.Scene.ingame, UIManager.Scene.main);
     }
@@ -468,7 +467,7 @@ public class Scene_storyList : MonoBehaviour
       }
       if (curStylePotionIdx4Date == -1)
       {
-        if (PDataBase.storyState[boyIdx, ((dateIdx == (int)DateType.nDate1 ? ((int)StoryPage.nDate1) : (int)StoryPage.nDate2))] == (int)StoryState.unlock && !PData.boy[boyIdx].isClearEnding)
+        if (PDataBase.storyState[boyIdx, ((dateIdx == (int)DateType.nDate1 ? ((int)StoryPage.nDate1) : (int)StoryPage.nDate2))] == (int)StoryState.closed && !PData.boy[boyIdx].isClearEnding)
         {
           UIManager.OpenPu("Panel_puBuyPotionDate");
           puBuyPotion_lblPrice[(int)BuyPotionLabel.date].text = FenbeNia.XMLTableManager.potionTable[PData.PotionParse(boyIdx, ((dateIdx == (int)DateType.nDate1 ? ((int)StoryPage.nDate1) : (int)StoryPage.nDate2)))].priceDisposable;
@@ -480,7 +479,7 @@ public class Scene_storyList : MonoBehaviour
       // is granted instead of charging.
       if (curStylePotionIdx4Date == -1)
       {
-        if (PDataBase.storyState[boyIdx, ((dateIdx == (int)DateType.nDate1 ? ((int)StoryPage.nDate1) : (int)StoryPage.nDate2))] != (int)StoryState.unlock || PData.boy[boyIdx].isClearEnding)
+        if (PDataBase.storyState[boyIdx, ((dateIdx == (int)DateType.nDate1 ? ((int)StoryPage.nDate1) : (int)StoryPage.nDate2))] != (int)StoryState.closed || PData.boy[boyIdx].isClearEnding)
         {
           SetOnetimePotion4Date();
         }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using FenbeNia;
-using BC;
 
 public class UI_Package : MonoBehaviour
 {

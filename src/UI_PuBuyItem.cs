@@ -60,7 +60,7 @@ public class UI_PuBuyItem : MonoBehaviour
     /// <summary>
     /// Shows or hides the banner, sets the item sprite at native size and sets the caption.
     /// </summary>
-    public void SetInfo(string spriteName, string labelText, bool banner)
+    public void SetInfo(string spriteName, string labelText, bool banner = true)
     {
         sp[0].gameObject.SetActive(banner);
         sp[1].spriteName = spriteName;

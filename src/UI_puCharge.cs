@@ -1,6 +1,5 @@
 using UnityEngine;
 using FenbeNia;
-using BC;
 
 public class UI_puCharge : MonoBehaviour
 {
@@ -98,7 +97,7 @@ public class UI_puCharge : MonoBehaviour
         
 
         // Any wing grade above the lowest counts as owned.
-        if (PData.WingState != Enums.GradeType.흔녀)
+        if (PData.WingState != Enums.ItemState.buyable)
         {
             Transform tr = GameObject.Find("puChargeTab0Wing").transform;
             if (!tr)

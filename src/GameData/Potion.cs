@@ -44,7 +44,7 @@ namespace GameData
 
 			// Maps grade and new level to a story slot of this boy's row.
 			int story = PData.StoryParse(tbl.grade,this.Lv);
-			if (PDataBase.storyState[tbl.style,story] == (int)Enums.StoryState.locked)
+			if (PDataBase.storyState[tbl.style,story] == (int)Enums.StoryState.closed)
 			{
 				// Opens only if the slot before it is opened; after slots 3, 7 and 11 it checks
 				// two back instead, so those slots are skipped as prerequisites.

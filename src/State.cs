@@ -1,0 +1,7 @@
+/// <summary>
+/// Shared state of the scene scripts that declare a State field without an enum of their own.
+/// </summary>
+public enum State
+{
+	Waiting
+}
