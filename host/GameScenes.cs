@@ -1,0 +1,111 @@
+// The engine's part of the start: no scene file exists, so each scene name gets a root object named after it,
+// carrying its Scene_<name> script and the few objects that script looks up (the methods named after the scenes).
+using System.Reflection;
+using UnityEngine;
+using FenbeNia;
+
+public static partial class GameScenes
+{
+    public static void Register()
+    {
+        EngineHost.SceneLoader = name => typeof(GameScenes).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new GameObject(name) });
+    }
+
+    /// <summary>
+    /// The UI root the framework looks up; it outlives the scenes and holds the wealth labels.
+    /// </summary>
+    public static GameObject CreateUIRoot()
+    {
+        GameObject root = new GameObject("UI Root");
+        Object.DontDestroyOnLoad(root);
+        root.AddComponent<UIFramework>();
+        root.AddComponent<UIManager>();
+        Add<UILabel>(root, "lblWealth0");
+        Add<UILabel>(root, "lblWealth1");
+        return root;
+    }
+
+    static GameObject Add(GameObject parent, string name, bool active = true)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.parent = parent.transform;
+        go.SetActive(active);
+        return go;
+    }
+
+    static T Add<T>(GameObject parent, string name) where T : Component
+    {
+        return Add(parent, name).AddComponent<T>();
+    }
+
+    /// <summary>
+    /// A closed popup: the panel and its content (child 0), holding the named labels.
+    /// </summary>
+    static GameObject Popup(GameObject parent, string name, params string[] labels)
+    {
+        GameObject pu = Add(parent, name, false);
+        GameObject content = Add(pu, "content");
+        foreach (string label in labels)
+        {
+            Add<UILabel>(content, label);
+        }
+        return pu;
+    }
+
+    /// <summary>
+    /// The cat with its ball, item sprites, speech bubble and quest marker.
+    /// </summary>
+    static UI_Cat Cat(GameObject parent, string name)
+    {
+        GameObject go = Add(parent, name, false);
+        UI_Cat cat = go.AddComponent<UI_Cat>();
+        cat.ment = Add(go, "ment", false);
+        Add<UILabel>(cat.ment, "lbl");
+        Add(go, "quest");
+        GameObject ballParent = Add(go, "ball");
+        cat.ball = new MeshRenderer[] { Add<MeshRenderer>(ballParent, "ball0"), Add<MeshRenderer>(ballParent, "ball1") };
+        cat.spItem = new UISprite[7];
+        for (int i = 0; i < 7; i++)
+        {
+            cat.spItem[i] = Add<UISprite>(go, "spItem" + i);
+        }
+        cat.spItem[3].gameObject.AddComponent<UIButton>();
+        cat.spItem[3].gameObject.AddComponent<UIEventTrigger>();
+        go.AddComponent<UIPanel>();
+        cat.tex0 = new Texture[10];
+        cat.tex1 = new Texture[10];
+        go.SetActive(true);
+        return cat;
+    }
+
+    static void logo(GameObject root)
+    {
+        Scene_logo logo = root.AddComponent<Scene_logo>();
+        logo.pnlBrandCover = Add(root, "brandCover");
+        logo.go = Add(root, "intro");
+    }
+
+    static void main(GameObject root)
+    {
+        Scene_main main = root.AddComponent<Scene_main>();
+        main.go = Add(root, "menu");
+        foreach (string button in new[] { "ingame", "lobby", "album", "coupon", "puName", "puSetting" })
+        {
+            Add(main.go, button);
+        }
+        Add<UIInput>(main.go, "couponInput");
+        main.sliderOption = new UISlider[] { Add<UISlider>(root, "sliderMusic"), Add<UISlider>(root, "sliderSound"), Add<UISlider>(root, "sliderVoice") };
+        Cat(Popup(root, "Panel_puDaily").transform.GetChild(0).gameObject, "cat4Pu");
+        Popup(root, "Panel_puSetting", "name");
+        Popup(root, "Panel_puBuyItem", "puBuyItem_lbl0", "puBuyItem_lbl1");
+        Popup(root, "Panel_puPreOrder");
+
+        GameObject namePu = new GameObject("Panel_puName");
+        namePu.SetActive(false);
+        UI_puName puName = namePu.AddComponent<UI_puName>();
+        puName.go = Add(namePu, "content");
+        puName.myname = new UIInput[] { Add<UIInput>(puName.go, "name0"), Add<UIInput>(puName.go, "name1") };
+        Add(puName.go, "ok");
+        EngineHost.RegisterPrefab("prefab/Panel_puName", namePu);
+    }
+}
