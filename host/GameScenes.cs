@@ -96,7 +96,7 @@ public static partial class GameScenes
         Add<UIInput>(main.go, "couponInput");
         main.sliderOption = new UISlider[] { Add<UISlider>(root, "sliderMusic"), Add<UISlider>(root, "sliderSound"), Add<UISlider>(root, "sliderVoice") };
         Cat(Popup(root, "Panel_puDaily").transform.GetChild(0).gameObject, "cat4Pu");
-        Popup(root, "Panel_puSetting", "name");
+        Popup(root, "Panel_puSetting", "name").transform.GetChild(0).gameObject.AddComponent<PrinotoLayer>();
         Popup(root, "Panel_puBuyItem", "puBuyItem_lbl0", "puBuyItem_lbl1");
         Popup(root, "Panel_puPreOrder");
 

@@ -31,5 +31,14 @@ public static class Program
             }
             return false;
         }, seconds);
+
+        Console.WriteLine("music: " + FenbeNia.UIManagerBase<UIManager>.music + ", BP " + PDataBase.wealth[0].Value + ", cash " + PDataBase.wealth[1].Value);
+        foreach (Transform tr in BCSceneManager.Instance.CurrentScene.GetComponentsInChildren<Transform>())
+        {
+            if (tr.name.StartsWith("Panel_"))
+            {
+                Console.WriteLine("open popup: " + tr.name);
+            }
+        }
     }
 }

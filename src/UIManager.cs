@@ -218,6 +218,77 @@ public class UIManager : UIManagerBase<UIManager>
 		{
 			ClosePu();
 		}
+		else if (gui.name == "shareTW")
+		{
+			// The share reward is paid once per share entry: illustrations (dates, endings) pay the illust reward.
+			SNSShareInfo info = snsShareInfo;
+			if (SNS.Post(info.ment, info.tex) && !PDataBase.isSNSShare[(int)info.idx, (int)Enums.SNSType.twitter, (int)Enums.SNSShareState.reward])
+			{
+				PDataBase.ShareSNS(info.idx, Enums.SNSType.twitter, Enums.SNSShareState.reward);
+				PDataBase.AddWealth((ulong)XMLTableManager.constantsTable[(int)(info.idx < Enums.SNSShareList.pDress_0_0 ? Enums.ConstantsTableType.rewardSnsImgShareIllust : Enums.ConstantsTableType.rewardSnsImgShare)].Value, WealthInfo.Type.cash);
+				PrinoToSingletonGameObject<UIFramework>.Instance.SetToast(Localization.Get("text33"));
+			}
+		}
+		else if (gui.name == "review")
+		{
+			Application.OpenURL(Constants.storeURL[1]);
+			if (!PDataBase.IsClearReview)
+			{
+				PDataBase.IsClearReview = true;
+				PDataBase.AddWealth((ulong)XMLTableManager.constantsTable[(int)Enums.ConstantsTableType.rewardReview].Value, WealthInfo.Type.cash);
+			}
+			ClosePu();
+		}
+		else if (gui.name.StartsWith("videoBuff"))
+		{
+			// The video button of buff timer 2 or 3 gives buff row 5 or 6, whose purchase locks that button.
+			int idx = Prisalin.StringRemove0UptoWord(gui.name, "videoBuff") + 3;
+			BC21ADLib.ReqADVideo(() => { PData.BuySpecialItem(idx); FindObjectOfType<Scene_ingame>().VideoAd(idx); });
+		}
+		else if (System.Enum.IsDefined(typeof(Enums.SKU), gui.name))
+		{
+			Enums.SKU sku = (Enums.SKU)System.Enum.Parse(typeof(Enums.SKU), gui.name);
+			if (sku == Enums.SKU.hero_catfoot3)
+			{
+				BC21ADLib.ReqADVideo(() => OnPurchase(sku, true));
+			}
+			else
+			{
+				Billing.Purchase(gui.name, paid => OnPurchase(sku, paid));
+			}
+		}
+	}
+
+	/// <summary>
+	/// A paid SKU: gems (0-4) add the cash of special item row 8 + sku, whose line the scene shows;
+	/// packages 90-92 are PData packages 0-2, the video SKU package 3 (the cat items), the confession
+	/// package goes by its value. Then the open scene's BuyPkg updates the screen.
+	/// </summary>
+	static void OnPurchase(Enums.SKU sku, bool paid)
+	{
+		int idx = (int)sku;
+		if (!paid)
+		{
+			return;
+		}
+		if (idx < 5)
+		{
+			PDataBase.AddWealth((ulong)XMLTableManager.specialItemTable[idx + 8].Value[0], WealthInfo.Type.cash);
+		}
+		else
+		{
+			PData.BuyInappPackage(sku == Enums.SKU.hero_catfoot3 ? 3 : idx >= 90 ? idx - 90 : idx);
+		}
+		Scene_ingame ingame = BCSceneManager.Instance.CurrentScene.GetComponent<Scene_ingame>();
+		Scene_lobby lobby = BCSceneManager.Instance.CurrentScene.GetComponent<Scene_lobby>();
+		if (ingame)
+		{
+			ingame.BuyPkg(idx);
+		}
+		if (lobby)
+		{
+			lobby.BuyPkg(idx);
+		}
 	}
 	#endregion
 

@@ -32,6 +32,8 @@ namespace FenbeNia
         Action<object> onOk;
         Action<object> onCancel;
         int fadeId;
+        Coroutine noticeShow;
+        Coroutine toastShow;
         #endregion
 
         #region // func ----------
@@ -93,7 +95,7 @@ namespace FenbeNia
         public void SetNotice(string msg)
         {
             lblNotice.text = msg;
-            StartCoroutine(Show(notice, 3f));
+            noticeShow = Show(noticeShow, notice, 3f);
         }
 
         /// <summary>
@@ -102,10 +104,22 @@ namespace FenbeNia
         public void SetToast(string msg)
         {
             lblToast.text = msg;
-            StartCoroutine(Show(lblToast.gameObject, 2f));
+            toastShow = Show(toastShow, lblToast.gameObject, 2f);
         }
 
-        IEnumerator Show(GameObject go, float time)
+        /// <summary>
+        /// Shows go for time seconds; a new message restarts the time of the one still shown.
+        /// </summary>
+        Coroutine Show(Coroutine running, GameObject go, float time)
+        {
+            if (running != null)
+            {
+                StopCoroutine(running);
+            }
+            return StartCoroutine(_Show(go, time));
+        }
+
+        IEnumerator _Show(GameObject go, float time)
         {
             go.SetActive(true);
             yield return new WaitForSeconds(time);

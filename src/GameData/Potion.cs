@@ -46,11 +46,11 @@ namespace GameData
 			int story = PData.StoryParse(tbl.grade,this.Lv);
 			if (PDataBase.storyState[tbl.style,story] == (int)Enums.StoryState.closed)
 			{
-				// Opens only if the slot before it is opened; after slots 3, 7 and 11 it checks
+				// Opens only if the slot before it is open (opened or read); after slots 3, 7 and 11 it checks
 				// two back instead, so those slots are skipped as prerequisites.
 				if (story==0 || (story!=0 && PDataBase.storyState[tbl.style,
 				                                                   (story-1==3 || story-1==7 || story-1==11) ? 
-						                                                   story-2 : story-1] == (int)Enums.StoryState.opened))
+						                                                   story-2 : story-1] != (int)Enums.StoryState.closed))
 				{
 					PDataBase.UpdateStoryState((Enums.ChrList)tbl.Style,story,Enums.StoryState.opened);
 					PData.boy[(int)tbl.Style].nextEpisode += 1;
@@ -58,7 +58,7 @@ namespace GameData
 				}
 				else
 				{
-					// Tells the in-game scene an earlier episode is still unread or this one was
+					// Tells the in-game scene an earlier episode is still closed or this one was
 					// already open.
 					Scene_ingame.nonReadPrevStory = true;
 				}

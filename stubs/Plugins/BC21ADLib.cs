@@ -1,4 +1,4 @@
-// Stand-in for the BC21ADLib ad SDK: no ads are shown; the banner and icon states and the interstitial requests are recorded
+// Stand-in for the BC21ADLib ad SDK: no ads are shown; the banner and icon states and the interstitial requests are recorded; a rewarded video completes at once
 using System.Collections.Generic;
 
 public static class BC21ADLib
@@ -30,5 +30,13 @@ public static class BC21ADLib
     public static void ReqADMid(AniType type)
     {
         MidRequests.Add(type);
+    }
+
+    /// <summary>
+    /// A rewarded video: it plays to its end at once and reports completion.
+    /// </summary>
+    public static void ReqADVideo(System.Action onComplete)
+    {
+        onComplete();
     }
 }

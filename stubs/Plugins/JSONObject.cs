@@ -35,7 +35,7 @@ public class JSONObject
         {
             return;
         }
-        mJson = node.ToJsonString();
+        mJson = node.ToJsonString(new JsonSerializerOptions { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping });
         if (node is JsonObject)
         {
             list = new List<JSONObject>();

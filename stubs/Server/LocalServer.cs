@@ -87,10 +87,11 @@ namespace GameServer
 			{
 				return bundleNames.Contains(Path.GetFileNameWithoutExtension(path)) ? new byte[0] : null;
 			}
-			if (path.StartsWith("/app/xml/") || path.StartsWith("/app/story/"))
+			if (path.StartsWith("/app/xml/"))
 			{
-				string file = Path.Combine(baseDir, path.Substring("/app/".Length));
-				return File.Exists(file) ? File.ReadAllBytes(file) : null;
+				// XMLDownloader fetches the tables and the story scripts from this one folder.
+				string file = new[] { "xml", "story" }.Select(dir => Path.Combine(baseDir, dir, path.Substring("/app/xml/".Length))).FirstOrDefault(File.Exists);
+				return file != null ? File.ReadAllBytes(file) : null;
 			}
 			if (path == "/GetServerTimer")
 			{

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 
@@ -27,12 +28,24 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>
-    /// What a new start of the game does with the player data: load it again from the saves.
+    /// What a new start of the game does with the player data: PData's statics start empty and its
+    /// static set-up runs again (field defaults, `new PDataBase()` and Init), loading everything from the saves.
     /// </summary>
     protected static void Restart()
     {
-        new PDataBase();
-        PData.Init();
+        foreach (FieldInfo f in typeof(PData).GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+        {
+            if (!f.IsInitOnly && !f.IsLiteral)
+            {
+                f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+            }
+        }
+        // (Reflection's Invoke of a type initializer does not run it again; a direct call does.)
+        DynamicMethod cctor = new DynamicMethod("Restart", null, Type.EmptyTypes, typeof(PData), true);
+        ILGenerator il = cctor.GetILGenerator();
+        il.Emit(OpCodes.Call, typeof(PData).TypeInitializer);
+        il.Emit(OpCodes.Ret);
+        cctor.Invoke(null, null);
     }
 
     /// <summary>
