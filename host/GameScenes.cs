@@ -1,5 +1,4 @@
-// The engine's part of the start: no scene file exists, so each scene name gets a root object named after it,
-// carrying its Scene_<name> script and the few objects that script looks up (the methods named after the scenes).
+// The scene loader: each scene name gets a root object carrying its Scene_<name> script and the objects it looks up.
 using System.Reflection;
 using UnityEngine;
 using FenbeNia;
@@ -14,7 +13,7 @@ public static partial class GameScenes
     /// <summary>
     /// The UI root the framework looks up; it outlives the scenes and holds the wealth labels.
     /// </summary>
-    public static GameObject CreateUIRoot()
+    public static void CreateUIRoot()
     {
         GameObject root = new GameObject("UI Root");
         Object.DontDestroyOnLoad(root);
@@ -22,7 +21,6 @@ public static partial class GameScenes
         root.AddComponent<UIManager>();
         Add<UILabel>(root, "lblWealth0");
         Add<UILabel>(root, "lblWealth1");
-        return root;
     }
 
     static GameObject Add(GameObject parent, string name, bool active = true)
@@ -50,6 +48,11 @@ public static partial class GameScenes
             Add<UILabel>(content, label);
         }
         return pu;
+    }
+
+    static GameObject Content(GameObject pu)
+    {
+        return pu.transform.GetChild(0).gameObject;
     }
 
     /// <summary>
@@ -80,32 +83,29 @@ public static partial class GameScenes
 
     static void logo(GameObject root)
     {
-        Scene_logo logo = root.AddComponent<Scene_logo>();
-        logo.pnlBrandCover = Add(root, "brandCover");
-        logo.go = Add(root, "intro");
+        root.AddComponent<Scene_logo>().go = Add(root, "intro");
+        Add(root, "brandCover");
     }
 
     static void main(GameObject root)
     {
         Scene_main main = root.AddComponent<Scene_main>();
-        main.go = Add(root, "menu");
         foreach (string button in new[] { "ingame", "lobby", "album", "coupon", "puName", "puSetting" })
         {
-            Add(main.go, button);
+            Add(root, button);
         }
-        Add<UIInput>(main.go, "couponInput");
+        Add<UIInput>(root, "couponInput");
         main.sliderOption = new UISlider[] { Add<UISlider>(root, "sliderMusic"), Add<UISlider>(root, "sliderSound"), Add<UISlider>(root, "sliderVoice") };
-        Cat(Popup(root, "Panel_puDaily").transform.GetChild(0).gameObject, "cat4Pu");
-        Popup(root, "Panel_puSetting", "name").transform.GetChild(0).gameObject.AddComponent<PrinotoLayer>();
+        Cat(Content(Popup(root, "Panel_puDaily")), "cat4Pu");
+        Content(Popup(root, "Panel_puSetting", "name")).AddComponent<PrinotoLayer>();
         Popup(root, "Panel_puBuyItem", "puBuyItem_lbl0", "puBuyItem_lbl1");
         Popup(root, "Panel_puPreOrder");
 
         GameObject namePu = new GameObject("Panel_puName");
         namePu.SetActive(false);
-        UI_puName puName = namePu.AddComponent<UI_puName>();
-        puName.go = Add(namePu, "content");
-        puName.myname = new UIInput[] { Add<UIInput>(puName.go, "name0"), Add<UIInput>(puName.go, "name1") };
-        Add(puName.go, "ok");
+        GameObject content = Add(namePu, "content");
+        namePu.AddComponent<UI_puName>().myname = new UIInput[] { Add<UIInput>(content, "name0"), Add<UIInput>(content, "name1") };
+        Add(content, "ok");
         EngineHost.RegisterPrefab("prefab/Panel_puName", namePu);
     }
 }

@@ -1,5 +1,4 @@
-// The start: does Unity's part (the scene loader, the UI root, the frame loop on the simulated clock) and runs
-// the game from its first scene, printing the log and the scene stack as it goes.
+// The start: Unity's part (scene loader, UI root, frame loop on the simulated clock), printing the log and scene stack.
 // Usage: dotnet run --project host [-- <server url, e.g. http://127.0.0.1:5123> [<seconds, default 15>]]
 using System;
 using System.IO;

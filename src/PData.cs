@@ -327,7 +327,7 @@ public class PData : PDataBase
 	{
 		InitStory((Enums.ChrList)chrIdx);
 		// Story 0 opens when the boy's first potion is owned. Story 7 opens when his outfit has
-		// any state other than none.
+		// any state other than buyable.
 		if (potion[PotionParse(chrIdx, 0)].Lv > 0)
 			UpdateStoryState((Enums.ChrList)chrIdx, 0, Enums.StoryState.opened);
 		if (boy[chrIdx].dressState != (int)Enums.ItemState.buyable)

@@ -17,7 +17,6 @@ public class PDataBase
 	private static string ES2ID_pDataBase_clearProlog { get { return SecurityPlayerPrefs.MakeHash("ES2ID_pDataBase_clearProlog"); } }
 	private static string ES2ID_pDataBase_clearReview { get { return SecurityPlayerPrefs.MakeHash("ES2ID_pDataBase_clearReview"); } }
 	private static string ES2ID_pDataBase_clearTutorial { get { return SecurityPlayerPrefs.MakeHash("ES2ID_pDataBase_clearTutorial"); } }
-	private static string ES2ID_pDataBase_clearWealthEvent { get { return SecurityPlayerPrefs.MakeHash("ES2ID_pDataBase_clearWealthEvent"); } }
 	private static string ES2ID_pDataBase_dailyReward { get { return SecurityPlayerPrefs.MakeHash("ES2ID_pDataBase_dailyReward"); } }
 	private static string ES2ID_pDataBase_dailyPackage { get { return SecurityPlayerPrefs.MakeHash("ES2ID_pDataBase_dailyPackage"); } }
 	private static string ES2ID_pDataBase_buyPkg { get { return SecurityPlayerPrefs.MakeHash("ES2ID_pDataBase_buyPkg"); } }
@@ -210,7 +209,7 @@ public class PDataBase
 		isClearProlog = Load(ES2ID_pDataBase_clearProlog, false);
 		isClearReview = Load(ES2ID_pDataBase_clearReview, false);
 		isClearTutorial = LoadArray(ES2ID_pDataBase_clearTutorial, new bool[Enum.GetNames(typeof(Enums.Tutorial)).Length]);
-		isClearWealthEvent = LoadArray(ES2ID_pDataBase_clearWealthEvent, new bool[Enum.GetNames(typeof(Enums.WealthEvent)).Length]);
+		isClearWealthEvent = new bool[Enum.GetNames(typeof(Enums.WealthEvent)).Length];
 		dailyReward = Load<string>(ES2ID_pDataBase_dailyReward, null);
 		dailyPackage = Load<string>(ES2ID_pDataBase_dailyPackage, null);
 		buyPkg = LoadArray(ES2ID_pDataBase_buyPkg, new bool[4]);

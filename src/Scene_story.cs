@@ -827,7 +827,7 @@ public class Scene_story : DialogManager
         else if( gui.name == "buyHint" )		// 팝업 툴팁 버튼
         {
             ConstantsTable cTable = XMLTableManager.constantsTable[(int)Enums.ConstantsTableType.priceHint];
-            // The hint costs the costHint constant in wealth type 1; when short, the charge popup
+            // The hint costs the priceHint constant in wealth type 1; when short, the charge popup
             // is offered.
             if( FenbeNia.WealthInfo.CheckWealth( new FenbeNia.WealthInfo(1, cTable.Value) ) == Enums.ErrorCode.S_OK )
             {

@@ -167,7 +167,7 @@ public class Scene_storyList : MonoBehaviour
 		};
 
     // A date button becomes clickable once its preceding page is opened. The sprite changes only
-    // once its own page is past unlock, and the title and mark show only once the page is opened.
+    // once its own page is past closed, and the title and mark show only once the page is opened.
     for (int i = 0; i < 3; i++)
     {
       if (PDataBase.storyState[boyIdx, int.Parse(dateInfo[i, 0])] > (int)StoryState.closed && (PDataBase.storyState[boyIdx, (int.Parse(dateInfo[i, 0]) - 1)] == (int)StoryState.opened))

@@ -194,11 +194,7 @@ public class UIManager : UIManagerBase<UIManager>
 	/// </summary>
 	public void OnClick(GameObject gui)
 	{
-		if (gui.name == string.Empty)
-		{
-
-		}
-		else if (gui.name == "closePuCharge")
+		if (gui.name == "closePuCharge")
 		{
 			if (IsPuName("Panel_puCharge"))
 			{
@@ -213,10 +209,6 @@ public class UIManager : UIManagerBase<UIManager>
 		else if (gui.name == "puSetting")
 		{
 			OpenPu("Panel_puSetting");
-		}
-		else if (gui.name == "closePuSetting")
-		{
-			ClosePu();
 		}
 		else if (gui.name == "shareTW")
 		{
@@ -333,25 +325,23 @@ public class UIManager : UIManagerBase<UIManager>
 
 	#region // asset ----------
 	/// <summary>
-	/// From the named asset bundle, or from any loaded one when no name is given; from Resources
-	/// (path + name) when fromAssetBundle is false or the bundle is not loaded.
+	/// From the named asset bundle, or from the first loaded one that holds it when no name is given;
+	/// else (fromAssetBundle false, bundle not loaded, asset not in it) from Resources (path + name).
 	/// </summary>
 	public static T LoadAsset<T>(string path, string name, bool fromAssetBundle = true, string bundleName = null) where T : UnityEngine.Object
 	{
-		AssetBundle bundle = null;
 		if (fromAssetBundle)
 		{
-			Dictionary<string, AssetBundle> bundles = AssetBundleManager.Instance.bundles;
-			if (bundleName == null)
+			foreach (KeyValuePair<string, AssetBundle> bundle in AssetBundleManager.Instance.bundles)
 			{
-				bundle = bundles.Values.FirstOrDefault();
-			}
-			else
-			{
-				bundles.TryGetValue(bundleName, out bundle);
+				T asset = bundleName == null || bundle.Key == bundleName ? bundle.Value.LoadAsset<T>(name) : null;
+				if (asset)
+				{
+					return asset;
+				}
 			}
 		}
-		return bundle ? bundle.LoadAsset<T>(name) : Resources.Load<T>(path + name);
+		return Resources.Load<T>(path + name);
 	}
 	#endregion
 

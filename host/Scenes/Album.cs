@@ -1,11 +1,8 @@
+// The album scene: the illustration locks and reward buttons, the profile, the boy tabs, the book's pages and popups.
 using UnityEngine;
 
 public static partial class GameScenes
 {
-    /// <summary>
-    /// The album: the 4x4 illustration locks with a reward button under each column, the profile,
-    /// the boy tabs and the book's two pages (endings and dates of a boy), and the illustration popups.
-    /// </summary>
     static void album(GameObject root)
     {
         Scene_album album = root.AddComponent<Scene_album>();
@@ -36,10 +33,10 @@ public static partial class GameScenes
         album.ui2dAlbumNext = AlbumPage(tab1, "pageNext", album.spAlbum, 1);
         Add<Animator>(root, "Panel_ani");
 
-        GameObject full = Popup(root, "Panel_illustFull").transform.GetChild(0).gameObject;
+        GameObject full = Content(Popup(root, "Panel_illustFull"));
         Add<UI2DSprite>(full, "illust");
         Add(full, "closeIllust");
-        GameObject mini = Popup(root, "Panel_illustMini").transform.GetChild(0).gameObject;
+        GameObject mini = Content(Popup(root, "Panel_illustMini"));
         Add(mini, "frame", false);
         Add<UI2DSprite>(mini, "illustMini");
         Add(mini, "closeIllust", false);

@@ -12,7 +12,7 @@ public static partial class GameScenes
     {
         GameObject pu = Popup(root, "Panel_puCharge");
         pu.AddComponent<UI_puCharge>();
-        GameObject content = pu.transform.GetChild(0).gameObject;
+        GameObject content = Content(pu);
         for (int i = 0; i < 3; i++)
         {
             Add<UIToggle>(content, "tab" + i).group = 10;

@@ -1,5 +1,4 @@
-// The download scene: the progress bar and count, the download cat with its potion ball and speech bubble,
-// the potion picture with its description and the cat paws that light up on a press.
+// The download scene: the progress bar, the download cat with its ball, the potion picture and the cat paws.
 using UnityEngine;
 
 public static partial class GameScenes

@@ -1,5 +1,4 @@
-// The in-game scene: the heroine, the cat with its ball and paws, the tap area, the background boosters, the bottom bar
-// with the shop tabs (boosters, cat paws, potions, accessories, specials), the event effects and the popups.
+// The in-game scene: the heroine, the cat, the tap area, the boosters, the shop tabs, the event effects and the popups.
 using System.Collections;
 using UnityEngine;
 
@@ -44,15 +43,13 @@ public static partial class GameScenes
         UIWidget touch = Add<UIWidget>(root, "touch");
         touch.width = 720;
         touch.height = 1280;
-        touch.gameObject.AddComponent<BoxCollider>();
         GameObject particle = new GameObject("particleTouch");
         particle.AddComponent<OneShotParticle>();
         EngineHost.RegisterPrefab("particle/touch", particle);
         s.particleTouch = particle;
 
         GameObject chr = Add(root, "chr");
-        s.player = StoryPlayer(chr);
-        s.player.name = "player";
+        s.player = StoryPlayer(chr, "player");
         s.player.sp2dWing = Add(s.player.gameObject, "wing", false);
         s.player.ment.SetActive(true);
         s.player.gameObject.AddComponent<Animator>();
@@ -111,7 +108,7 @@ public static partial class GameScenes
         {
             s.spTimer[i] = Add<UISprite>(s.goMenu, "timer" + i);
             s.spTimer[i].gameObject.AddComponent<UIButton>();
-            s.lblTimer[i] = Add<UILabel>(Add(s.spTimer[i].gameObject, "timerInfo", false), "lblTimer");
+            s.lblTimer[i] = Add<UILabel>(s.spTimer[i].gameObject, "lblTimer");
         }
         s.goAccToggle = new GameObject[2];
         for (int i = 0; i < 2; i++)
@@ -262,16 +259,16 @@ public static partial class GameScenes
         Add(story, "lobbyDirect");
         Add(story, "closeDirect");
 
-        GameObject buyItem = Popup(root, "Panel_puBuyItem");
-        UI_PuBuyItem puBuyItem = buyItem.AddComponent<UI_PuBuyItem>();
-        puBuyItem.sp = new UISprite[] { Add<UISprite>(Content(buyItem), "banner"), Add<UISprite>(Content(buyItem), "item") };
-        puBuyItem.lbl = Add<UILabel>(Content(buyItem), "lbl");
-        Add(Content(buyItem), "buyItem");
+        GameObject buyItemPu = Popup(root, "Panel_puBuyItem");
+        GameObject buyItem = Content(buyItemPu);
+        UI_PuBuyItem puBuyItem = buyItemPu.AddComponent<UI_PuBuyItem>();
+        puBuyItem.sp = new UISprite[] { Add<UISprite>(buyItem, "banner"), Add<UISprite>(buyItem, "item") };
+        puBuyItem.lbl = Add<UILabel>(buyItem, "lbl");
+        Add(buyItem, "buyItem");
 
         GameObject sns = Content(Popup(root, "Panel_snsShare", "snsShareMent"));
         Add(sns, "shareTW");
-        s.playerSNS = StoryPlayer(sns);
-        s.playerSNS.name = "playerSNS";
+        s.playerSNS = StoryPlayer(sns, "playerSNS");
         s.playerSNS.gameObject.SetActive(false);
 
         root.SetActive(true);

@@ -1,13 +1,8 @@
-// The lobby (closet) scene: the dress and boy-dress rows, the special dress, the bottom bar and their popups.
+// The lobby (closet) scene: the heroine, the dress and boy-dress rows, the special dress, the bottom bar and the popups.
 using UnityEngine;
 
 public static partial class GameScenes
 {
-    /// <summary>
-    /// The closet: the heroine on the 3D panel, the dress rows (tab 0) and the boys' dress rows (tab 1), each row named
-    /// after its style or boy with its wear button (label first, then the price group), the special dress button, the
-    /// bottom bar and the popups (style up, bought-dress share, boy dress gift, favor, packages, charge).
-    /// </summary>
     static void lobby(GameObject root)
     {
         TutorialPrefab();
@@ -21,8 +16,7 @@ public static partial class GameScenes
         Animator ani3D = Add<Animator>(root, "Panel_3D");
         ani3D.enabled = false;
         lobby.trLagPos = Add(ani3D.gameObject, "lagPos").transform;
-        lobby.playerMain = StoryPlayer(lobby.trLagPos.gameObject);
-        lobby.playerMain.name = "playerMain";
+        lobby.playerMain = StoryPlayer(lobby.trLagPos.gameObject, "playerMain");
         lobby.playerMain.sp2dWing = Add(lobby.playerMain.gameObject, "wing", false);
         lobby.particleDress = Add(root, "particleDress", false);
         lobby.sp2dDirect = Add<UI2DSprite>(root, "direct");
@@ -49,7 +43,6 @@ public static partial class GameScenes
         lobby.tab0_lblName = new UILabel[4];
         lobby.tab0_lblSP = new UILabel[4];
         lobby.tab0_lblPrice = new UILabel[4];
-        lobby.tab0_lblBtn = new UILabel[4];
         lobby.tab0_spDress = new UI2DSprite[4];
         GameObject tab1 = Add(root, "tab1Items");
         lobby.tab1_lblName = new UILabel[4];
@@ -63,8 +56,7 @@ public static partial class GameScenes
             lobby.tab0_lblSP[i] = Add<UILabel>(row, "lblSP");
             lobby.tab0_spDress[i] = Add<UI2DSprite>(row, "spDress");
             lobby.sliderSp[i] = Add<UISlider>(row, "sliderSp");
-            GameObject button = LobbyButton(row, "puStyleUp", lobby.tab0_lblPrice, i);
-            lobby.tab0_lblBtn[i] = button.GetComponentInChildren<UILabel>();
+            LobbyButton(row, "puStyleUp", lobby.tab0_lblPrice, i);
             Add(row, "nextDress");
 
             row = Add(tab1, i.ToString());
@@ -73,9 +65,9 @@ public static partial class GameScenes
             LobbyButton(row, "puGift", lobby.tab1_lblPrice, i);
         }
 
-        GameObject styleUp = Popup(root, "Panel_puStyleup").transform.GetChild(0).gameObject;
-        GameObject styleUpT0 = Popup(root, "Panel_puStyleUpT0").transform.GetChild(0).gameObject;
-        GameObject styleUpT1 = Popup(root, "Panel_puStyleUpT1").transform.GetChild(0).gameObject;
+        GameObject styleUp = Content(Popup(root, "Panel_puStyleup"));
+        GameObject styleUpT0 = Content(Popup(root, "Panel_puStyleUpT0"));
+        GameObject styleUpT1 = Content(Popup(root, "Panel_puStyleUpT1"));
         lobby.puStyleUp_lblNext = new UILabel[] { Add<UILabel>(styleUp, "lblNextName"), Add<UILabel>(styleUp, "lblNextSP"), Add<UILabel>(styleUp, "lblNextPrice") };
         lobby.puStyleUp_lblLast = new UILabel[] { Add<UILabel>(styleUp, "lblLastName"), Add<UILabel>(styleUp, "lblLastSP"), Add<UILabel>(styleUp, "lblLastPrice"), Add<UILabel>(styleUp, "lblLastSale") };
         lobby.puStyleUp_spNext = new UI2DSprite[] { Add<UI2DSprite>(styleUp, "spNext"), Add<UI2DSprite>(styleUpT0, "spNext") };
@@ -86,22 +78,20 @@ public static partial class GameScenes
         Add(styleUpT0, "buyItem");
         Add(styleUpT1, "buyPkg");
 
-        GameObject share = Popup(root, "Panel_snsShare", "snsShareMent").transform.GetChild(0).gameObject;
-        lobby.playerSNS = StoryPlayer(share);
-        lobby.playerSNS.name = "playerSNS";
+        GameObject share = Content(Popup(root, "Panel_snsShare", "snsShareMent"));
+        lobby.playerSNS = StoryPlayer(share, "playerSNS");
         lobby.playerSNS.sp2dWing = Add(lobby.playerSNS.gameObject, "wing", false);
         lobby.boySNS = StoryBoy(share, "boySNS");
         lobby.goShareTW = Add(share, "shareTW");
 
         GameObject buyDressPu = Popup(root, "Panel_puBuyDress");
-        GameObject buyDress = buyDressPu.transform.GetChild(0).gameObject;
+        GameObject buyDress = Content(buyDressPu);
         UI_puBuyDress puBuyDress = buyDressPu.AddComponent<UI_puBuyDress>();
         puBuyDress.lblInfo = new UILabel[] { Add<UILabel>(buyDress, "puBuyDress_lblName"), Add<UILabel>(buyDress, "puBuyDress_lblPrice"), Add<UILabel>(buyDress, "puBuyDress_lblMent") };
         puBuyDress.sp2d = Add<UI2DSprite>(buyDress, "sp2dBoy");
         Add(buyDress, "gift");
 
-        GameObject favorPu = Popup(root, "Panel_puFavor");
-        GameObject favor = favorPu.transform.GetChild(0).gameObject;
+        GameObject favor = Content(Popup(root, "Panel_puFavor"));
         favor.AddComponent<Layer_puFavor>();
         favor.AddComponent<Animator>();
         lobby.sliderFavor = new UISlider[4];
@@ -113,7 +103,7 @@ public static partial class GameScenes
         }
         Add(favor, "closePuFavor");
 
-        GameObject pkgAll = Popup(root, "Panel_puPkgAll").transform.GetChild(0).gameObject;
+        GameObject pkgAll = Content(Popup(root, "Panel_puPkgAll"));
         GameObject table = Add(pkgAll, "table");
         table.AddComponent<UITable>();
         for (int i = 0; i < 4; i++)
@@ -122,7 +112,7 @@ public static partial class GameScenes
         }
         lobby.goWing = Add(table, "wing");
         Add(Add(pkgAll, "closeToday"), "check", false);
-        Package(Popup(root, "Panel_puPkg0").transform.GetChild(0).gameObject, "pkg0");
+        Package(Content(Popup(root, "Panel_puPkg0")), "pkg0");
 
         ChargePopup(root);
     }
@@ -130,14 +120,13 @@ public static partial class GameScenes
     /// <summary>
     /// A wear button of a row: its label first, then the price group with the price label kept in prices[i].
     /// </summary>
-    static GameObject LobbyButton(GameObject parent, string name, UILabel[] prices, int i)
+    static void LobbyButton(GameObject parent, string name, UILabel[] prices, int i)
     {
         GameObject button = Add(parent, name);
         button.AddComponent<UISprite>();
         button.AddComponent<UIButton>();
         Add<UILabel>(button, "lblBtn");
         prices[i] = Add<UILabel>(Add(button, "price"), "lblPrice");
-        return button;
     }
 
     /// <summary>

@@ -1,11 +1,8 @@
+// The prologue scene: a leaflet of seven pages, each turned by its "leaflet" button, the last ("leaflet2") ending it.
 using UnityEngine;
 
 public static partial class GameScenes
 {
-    /// <summary>
-    /// The prologue leaflet: seven pages, the first shown; each page's "leaflet" button turns it,
-    /// the last page's "leaflet2" (under its page animation) leaves for regular play.
-    /// </summary>
     static void prolog(GameObject root)
     {
         Scene_prolog prolog = root.AddComponent<Scene_prolog>();

@@ -1,11 +1,8 @@
+// The story scene: background, speakers, cover, dialog box, choices, effect layers and popups; the heroine and boy builders.
 using UnityEngine;
 
 public static partial class GameScenes
 {
-    /// <summary>
-    /// The story: background, the speakers on one position container, the cover, the dialog box,
-    /// the choices with their favor marks, the effect layers (child 0 each) and the popups.
-    /// </summary>
     static void story(GameObject root)
     {
         Scene_story story = root.AddComponent<Scene_story>();
@@ -23,7 +20,7 @@ public static partial class GameScenes
         }
 
         GameObject chr = Add(root, "chr");
-        story.player = StoryPlayer(chr);
+        story.player = StoryPlayer(chr, "player4Story");
         story.boy = StoryBoy(chr, "boy4Story");
         story.cat = Cat(chr, "cat4Story");
         story.cat.gameObject.SetActive(false);
@@ -64,12 +61,12 @@ public static partial class GameScenes
         Add<UILabel>(cover, "lblSubtitle");
         Add(cover, "closeCover");
 
-        GameObject hint = Popup(root, "Panel_buyHint").transform.GetChild(0).gameObject;
+        GameObject hint = Content(Popup(root, "Panel_buyHint"));
         StoryBoy(hint, "boy4Hint");
         Add<UILabel>(hint, "lblHint").gameObject.AddComponent<SetString>();
         Add(hint, "buyHint");
 
-        GameObject iab = Popup(root, "Panel_IAB").transform.GetChild(0).gameObject;
+        GameObject iab = Content(Popup(root, "Panel_IAB"));
         story.IABPu_go = new GameObject[] { Add(iab, "item"), Add(iab, "itemBought", false), Add(iab, "catView"), Add(iab, "catAni", false) };
         Add<UI2DSprite>(story.IABPu_go[0], "puIAB_sp2dItem");
         Add<UILabel>(story.IABPu_go[0], "puIAB_lblItem");
@@ -81,18 +78,18 @@ public static partial class GameScenes
         Add(story.IABPu_go[1], "closeItem0");
         Cat(story.IABPu_go[2], "cat4Pu");
 
-        GameObject mini = Popup(root, "Panel_illustMini").transform.GetChild(0).gameObject;
+        GameObject mini = Content(Popup(root, "Panel_illustMini"));
         Add<UI2DSprite>(mini, "illustMini");
         story.illustMini_go = new GameObject[] { Add(mini, "illustMiniTitle", false), Add(mini, "illustMiniButtons", false) };
         Add(story.illustMini_go[1], "closeIllust");
         Add(story.illustMini_go[1], "shareTW");
 
-        GameObject full = Popup(root, "Panel_illustFull").transform.GetChild(0).gameObject;
+        GameObject full = Content(Popup(root, "Panel_illustFull"));
         Add<UI2DSprite>(full, "illustFullImg");
         Add(full, "closeIllust");
         Add(full, "shareTW");
 
-        GameObject favor = Popup(root, "Panel_puFavor", "puFavor_lbl0", "puFavor_lbl1").transform.GetChild(0).gameObject;
+        GameObject favor = Content(Popup(root, "Panel_puFavor", "puFavor_lbl0", "puFavor_lbl1"));
         GameObject mask = Add(favor, "mask4Boy");
         mask.AddComponent<UI2DSprite>();
         mask.AddComponent<UI_Mask4Boy>();
@@ -103,9 +100,9 @@ public static partial class GameScenes
     /// <summary>
     /// The heroine as the story shows her: face sprites, hair, accessories, body and speech bubble.
     /// </summary>
-    static UI_Player StoryPlayer(GameObject parent)
+    static UI_Player StoryPlayer(GameObject parent, string name)
     {
-        UI_Player player = Add<UI_Player>(parent, "player4Story");
+        UI_Player player = Add<UI_Player>(parent, name);
         GameObject go = player.gameObject;
         player.sp = new UISprite[8];
         for (int i = 0; i < 8; i++)

@@ -79,11 +79,12 @@ public static partial class GameScenes
         Add(Content(Popup(root, "Panel_puPotionCheckDate", "puPCD_lbl")), "drinkDate");
         Add(Content(Popup(root, "Panel_puPotionCheckSDate")), "drinkSDate");
 
-        GameObject buyDress = Popup(root, "Panel_puBuyDress");
-        UI_puBuyDress puBuyDress = buyDress.AddComponent<UI_puBuyDress>();
-        puBuyDress.lblInfo = new[] { Add<UILabel>(Content(buyDress), "dressName"), Add<UILabel>(Content(buyDress), "dressPrice"), Add<UILabel>(Content(buyDress), "dressMent") };
-        puBuyDress.sp2d = Add<UI2DSprite>(Content(buyDress), "sp2d");
-        Add(Content(buyDress), "gift");
+        GameObject buyDressPu = Popup(root, "Panel_puBuyDress");
+        GameObject buyDress = Content(buyDressPu);
+        UI_puBuyDress puBuyDress = buyDressPu.AddComponent<UI_puBuyDress>();
+        puBuyDress.lblInfo = new[] { Add<UILabel>(buyDress, "dressName"), Add<UILabel>(buyDress, "dressPrice"), Add<UILabel>(buyDress, "dressMent") };
+        puBuyDress.sp2d = Add<UI2DSprite>(buyDress, "sp2d");
+        Add(buyDress, "gift");
         GameObject dressCheck = Content(Popup(root, "Panel_puDressCheck", "puDC_lbl"));
         Add<UI2DSprite>(dressCheck, "puDC_sp2d");
         Add(dressCheck, "onBoy");
@@ -98,11 +99,6 @@ public static partial class GameScenes
         Add(share, "shareTW");
         list.boySNS = StoryBoy(share, "boySNS");
         list.boySNS.gameObject.SetActive(false);
-    }
-
-    static GameObject Content(GameObject pu)
-    {
-        return pu.transform.GetChild(0).gameObject;
     }
 
     /// <summary>

@@ -1,5 +1,4 @@
-// The tutorial panel prefab ("prefab/Panel_Tutorial") that ingame, lobby, choice and storyList add while the first
-// tutorial runs: the cat's speech popup with its next button, the skip button and one arrow for every arrow step.
+// The tutorial panel prefab that ingame, lobby, choice and storyList add while the first tutorial runs.
 using UnityEngine;
 using FenbeNia;
 
@@ -8,7 +7,7 @@ public static partial class GameScenes
     /// <summary>
     /// Registers the tutorial panel; the arrows are shown in child order, one for each table step of type 1 or 2.
     /// </summary>
-    public static void TutorialPrefab()
+    static void TutorialPrefab()
     {
         GameObject panel = new GameObject("Panel_Tutorial");
         panel.SetActive(false);

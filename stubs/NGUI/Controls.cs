@@ -7,17 +7,10 @@ public class UIButtonColor : MonoBehaviour
     public enum State
     {
         Normal,
-        Hover,
-        Pressed,
         Disabled,
     }
 
     protected State mState = State.Normal;
-
-    public State state
-    {
-        get { return mState; }
-    }
 
     public virtual void SetState(State state, bool instant)
     {
@@ -103,7 +96,7 @@ public class UIToggle : MonoBehaviour
     }
 }
 
-public class UIProgressBar : MonoBehaviour
+public class UISlider : MonoBehaviour
 {
     private float mValue = 1f;
 
@@ -112,10 +105,6 @@ public class UIProgressBar : MonoBehaviour
         get { return mValue; }
         set { mValue = Mathf.Clamp01(value); }
     }
-}
-
-public class UISlider : UIProgressBar
-{
 }
 
 public class UIInput : MonoBehaviour

@@ -58,7 +58,6 @@ public abstract class UITweener : MonoBehaviour
             comp = go.AddComponent<T>();
         }
         comp.duration = duration;
-        comp.mForward = true;
         return comp;
     }
 }

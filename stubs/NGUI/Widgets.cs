@@ -23,8 +23,8 @@ public class UIWidget : UIRect
         get { return new Vector2(width, height); }
     }
 
-    // NGUI snaps the widget to whole pixels; sprites also take their art's own size.
-    public virtual void MakePixelPerfect()
+    // NGUI snaps the widget to whole pixels (a blank placeholder sprite has no size of its own to take).
+    public void MakePixelPerfect()
     {
         Vector3 pos = transform.localPosition;
         transform.localPosition = new Vector3(Mathf.Round(pos.x), Mathf.Round(pos.y), Mathf.Round(pos.z));
@@ -45,16 +45,6 @@ public class UISprite : UIBasicSprite
 public class UI2DSprite : UIBasicSprite
 {
     public Sprite sprite2D;
-
-    public override void MakePixelPerfect()
-    {
-        base.MakePixelPerfect();
-        if (sprite2D != null)
-        {
-            width = Mathf.RoundToInt(sprite2D.rect.width);
-            height = Mathf.RoundToInt(sprite2D.rect.height);
-        }
-    }
 }
 
 public class UILabel : UIWidget

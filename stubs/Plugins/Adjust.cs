@@ -1,5 +1,5 @@
-// Stand-in for the Adjust SDK (com.adjust.sdk): tracked events are kept in Adjust.TrackedEvents
-using System.Collections.Generic;
+// Stand-in for the Adjust SDK (com.adjust.sdk): nothing leaves the device; every tracked event is logged
+using UnityEngine;
 
 namespace com.adjust.sdk
 {
@@ -15,11 +15,9 @@ namespace com.adjust.sdk
 
     public static class Adjust
     {
-        public static List<AdjustEvent> TrackedEvents = new List<AdjustEvent>();
-
         public static void trackEvent(AdjustEvent adjustEvent)
         {
-            TrackedEvents.Add(adjustEvent);
+            Debug.Log("Adjust: " + adjustEvent.eventToken);
         }
     }
 }

@@ -1,5 +1,5 @@
-// Stand-in for the BC21ADLib ad SDK: no ads are shown; the banner and icon states and the interstitial requests are recorded; a rewarded video completes at once
-using System.Collections.Generic;
+// Stand-in for the BC21ADLib ad SDK: no ads are shown; banner, icon and interstitial requests are logged; a rewarded video completes at once
+using UnityEngine;
 
 public static class BC21ADLib
 {
@@ -8,28 +8,24 @@ public static class BC21ADLib
         none,
     }
 
-    public static bool BannerShown;
-    public static bool IconShown;
-    public static List<AniType> MidRequests = new List<AniType>();
-
     public static void ReqADBanner(bool show)
     {
-        BannerShown = show;
+        Debug.Log("BC21ADLib: banner " + (show ? "shown" : "hidden"));
     }
 
     public static void HideADIcon()
     {
-        IconShown = false;
+        ReqADIcon(false);
     }
 
     public static void ReqADIcon(bool show)
     {
-        IconShown = show;
+        Debug.Log("BC21ADLib: icon " + (show ? "shown" : "hidden"));
     }
 
     public static void ReqADMid(AniType type)
     {
-        MidRequests.Add(type);
+        Debug.Log("BC21ADLib: interstitial " + type);
     }
 
     /// <summary>

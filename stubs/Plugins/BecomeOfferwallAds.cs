@@ -1,20 +1,17 @@
-// Stand-in for the BecomeOfferwallAds offerwall SDK: no offerwall is shown; popups and retention reports are recorded
-using System.Collections.Generic;
+// Stand-in for the BecomeOfferwallAds offerwall SDK: no offerwall is shown; popups and retention reports are logged
+using UnityEngine;
 
 public class BecomeOfferwallAds
 {
     public static BecomeOfferwallAds Instance = new BecomeOfferwallAds();
 
-    public List<string> ShownPopups = new List<string>();
-    public List<string> Retentions = new List<string>();
-
     public void ShowPopup(string appId)
     {
-        ShownPopups.Add(appId);
+        Debug.Log("BecomeOfferwallAds: popup " + appId);
     }
 
     public void SendRetention(string ment)
     {
-        Retentions.Add(ment);
+        Debug.Log("BecomeOfferwallAds: retention " + ment);
     }
 }

@@ -9,7 +9,6 @@ namespace UnityEngine
     public enum NetworkReachability
     {
         NotReachable,
-        ReachableViaCarrierDataNetwork,
         ReachableViaLocalAreaNetwork
     }
 
@@ -41,11 +40,6 @@ namespace UnityEngine
         public static float time
         {
             get { return (float)EngineHost.now; }
-        }
-
-        public static float deltaTime
-        {
-            get { return EngineHost.deltaTime; }
         }
     }
 
@@ -112,7 +106,6 @@ namespace UnityEngine
     {
         class Store
         {
-            public Dictionary<string, int> Ints { get; set; } = new Dictionary<string, int>();
             public Dictionary<string, float> Floats { get; set; } = new Dictionary<string, float>();
             public Dictionary<string, string> Strings { get; set; } = new Dictionary<string, string>();
         }
@@ -150,7 +143,7 @@ namespace UnityEngine
 
         public static bool HasKey(string key)
         {
-            return Data.Ints.ContainsKey(key) || Data.Floats.ContainsKey(key) || Data.Strings.ContainsKey(key);
+            return Data.Floats.ContainsKey(key) || Data.Strings.ContainsKey(key);
         }
 
         public static void DeleteKey(string key)
@@ -161,15 +154,8 @@ namespace UnityEngine
 
         static void Remove(string key)
         {
-            Data.Ints.Remove(key);
             Data.Floats.Remove(key);
             Data.Strings.Remove(key);
-        }
-
-        public static int GetInt(string key, int defaultValue = 0)
-        {
-            int v;
-            return Data.Ints.TryGetValue(key, out v) ? v : defaultValue;
         }
 
         public static float GetFloat(string key, float defaultValue = 0f)
@@ -182,13 +168,6 @@ namespace UnityEngine
         {
             string v;
             return Data.Strings.TryGetValue(key, out v) ? v : defaultValue;
-        }
-
-        public static void SetInt(string key, int value)
-        {
-            Remove(key);
-            Data.Ints[key] = value;
-            Save();
         }
 
         public static void SetFloat(string key, float value)

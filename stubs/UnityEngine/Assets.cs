@@ -14,13 +14,7 @@ namespace UnityEngine
     {
     }
 
-    // A blank placeholder has no pixels: its rect is empty unless a test sets one.
     public class Sprite : Object
-    {
-        public Rect rect;
-    }
-
-    public class AudioClip : Object
     {
     }
 
@@ -65,7 +59,7 @@ namespace UnityEngine
     {
     }
 
-    public class Renderer : Component
+    public class MeshRenderer : Component
     {
         Material shared;
         public string sortingLayerName = "Default";
@@ -84,17 +78,9 @@ namespace UnityEngine
         }
     }
 
-    public class MeshRenderer : Renderer
-    {
-    }
-
-    public class Collider : Component
+    public class BoxCollider : Component
     {
         public bool enabled = true;
-    }
-
-    public class BoxCollider : Collider
-    {
     }
 
     public struct AnimatorStateInfo
@@ -167,7 +153,7 @@ namespace UnityEngine
             }
             if (type == typeof(TextAsset) || type == typeof(Object))
             {
-                foreach (string ext in new[] { ".txt", ".xml", ".bytes", ".json" })
+                foreach (string ext in new[] { ".txt", ".xml" })
                 {
                     string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ext);
                     if (File.Exists(file))
@@ -211,11 +197,6 @@ namespace UnityEngine
         public T LoadAsset<T>(string name) where T : Object
         {
             return (T)Resources.Placeholder(typeof(T), this.name + "/" + name);
-        }
-
-        public void Unload(bool unloadAllLoadedObjects)
-        {
-            destroyed = true;
         }
     }
 }

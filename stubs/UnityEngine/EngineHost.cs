@@ -14,7 +14,6 @@ namespace UnityEngine
         public static bool IsDebugBuild;
         public static string ServerUrl;
         public static Action<string> SceneLoader;
-        public static int RandomSeed;
         public static readonly List<string> OpenedUrls = new List<string>();
 
         internal class Pending
@@ -33,7 +32,6 @@ namespace UnityEngine
         internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
         static readonly Dictionary<Tuple<Type, string, int>, MethodInfo> methods = new Dictionary<Tuple<Type, string, int>, MethodInfo>();
         internal static double now;
-        internal static float deltaTime;
         internal static int frame;
 
         // The prefab becomes an asset (out of the scene, active, no messages); build it inactive to keep its Awake from running.
@@ -76,9 +74,8 @@ namespace UnityEngine
             OpenedUrls.Clear();
             Resources.cache.Clear();
             now = 0;
-            deltaTime = 0f;
             frame = 0;
-            Random.rng = new System.Random(RandomSeed);
+            Random.rng = new System.Random(0);
             Debug.Entries.Clear();
             Debug.Errors.Clear();
             PlayerPrefs.Load();
@@ -88,7 +85,6 @@ namespace UnityEngine
         {
             frame++;
             now += dt;
-            deltaTime = dt;
             List<MonoBehaviour> live = new List<MonoBehaviour>();
             foreach (GameObject go in objects)
             {
@@ -138,7 +134,7 @@ namespace UnityEngine
                     {
                         invokes.Remove(p);
                     }
-                    p.due += p.rate > 0f ? p.rate : dt;
+                    p.due += p.rate;
                     if (Method(p.owner.GetType(), p.method, 0) == null)
                     {
                         Debug.LogError("Trying to Invoke method: " + p.owner.GetType().Name + "." + p.method + " couldn't be called.");
@@ -240,7 +236,7 @@ namespace UnityEngine
                 {
                     if (Enabled(c))
                     {
-                        Send(c, "OnDisable");
+                        Call(c, "OnDisable");
                     }
                     if (c is MonoBehaviour)
                     {
@@ -259,11 +255,11 @@ namespace UnityEngine
             if (!c.awoken)
             {
                 c.awoken = true;
-                Send(c, "Awake");
+                Call(c, "Awake");
             }
             if (!c.destroyed && Enabled(c) && c.gameObject.activeInHierarchy)
             {
-                Send(c, "OnEnable");
+                Call(c, "OnEnable");
             }
         }
 
@@ -284,7 +280,7 @@ namespace UnityEngine
                         {
                             if (c.awoken && !c.destroyed && Enabled(c))
                             {
-                                Send(c, "OnDisable");
+                                Call(c, "OnDisable");
                             }
                         }
                     }
@@ -295,7 +291,7 @@ namespace UnityEngine
                     {
                         if (c.awoken && !c.destroyed)
                         {
-                            Send(c, "OnDestroy");
+                            Call(c, "OnDestroy");
                         }
                     }
                 }
@@ -320,9 +316,9 @@ namespace UnityEngine
             {
                 if (c.gameObject.activeInHierarchy && Enabled(c))
                 {
-                    Send(c, "OnDisable");
+                    Call(c, "OnDisable");
                 }
-                Send(c, "OnDestroy");
+                Call(c, "OnDestroy");
             }
             c.gameObject.components.Remove(c);
             c.destroyed = true;
@@ -393,20 +389,11 @@ namespace UnityEngine
             }
             object wait = c.body.Current;
             c.frame = frame;
-            if (wait is IEnumerator)
-            {
-                wait = StartRoutine(c.owner, (IEnumerator)wait);
-            }
             if (wait is WaitForSeconds)
             {
                 c.wake = now + ((WaitForSeconds)wait).seconds;
             }
             c.wait = wait;
-        }
-
-        internal static void Send(Component c, string message)
-        {
-            Call(c, message);
         }
 
         // Calls an instance method of any access level (inherited ones too); an exception is logged as Unity does.

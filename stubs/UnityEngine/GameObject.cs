@@ -66,23 +66,7 @@ namespace UnityEngine
 
         public static GameObject Find(string name)
         {
-            string[] path = name.TrimStart('/').Split('/');
-            foreach (GameObject go in EngineHost.objects)
-            {
-                if (go.name == path[0] && go.activeInHierarchy)
-                {
-                    if (path.Length == 1)
-                    {
-                        return go;
-                    }
-                    Transform t = go.transform.Find(name.Substring(name.IndexOf('/', 1) + 1));
-                    if (t != null && t.gameObject.activeInHierarchy)
-                    {
-                        return t.gameObject;
-                    }
-                }
-            }
-            return null;
+            return EngineHost.objects.Find(go => go.name == name && go.activeInHierarchy);
         }
 
         public T AddComponent<T>() where T : Component
@@ -192,11 +176,6 @@ namespace UnityEngine
         public T GetComponent<T>()
         {
             return go.GetComponent<T>();
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return go.GetComponent(type);
         }
 
         public T GetComponentInChildren<T>(bool includeInactive = false)

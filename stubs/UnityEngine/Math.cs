@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): Vector2, Vector3, Quaternion, Rect, Color, Mathf and Random.
+// Stand-in for the Unity engine (UnityEngine): Vector2, Vector3, Quaternion, Color, Mathf and Random.
 namespace UnityEngine
 {
     public struct Vector2
@@ -20,11 +20,6 @@ namespace UnityEngine
         public static implicit operator Vector3(Vector2 v)
         {
             return new Vector3(v.x, v.y, 0f);
-        }
-
-        public override string ToString()
-        {
-            return "(" + x + ", " + y + ")";
         }
     }
 
@@ -49,31 +44,6 @@ namespace UnityEngine
         public static Vector3 one
         {
             get { return new Vector3(1f, 1f, 1f); }
-        }
-
-        public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
-        {
-            return a + (b - a) * Mathf.Clamp01(t);
-        }
-
-        public static Vector3 operator +(Vector3 a, Vector3 b)
-        {
-            return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
-        }
-
-        public static Vector3 operator -(Vector3 a, Vector3 b)
-        {
-            return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-        }
-
-        public static Vector3 operator *(Vector3 a, float d)
-        {
-            return new Vector3(a.x * d, a.y * d, a.z * d);
-        }
-
-        public override string ToString()
-        {
-            return "(" + x + ", " + y + ", " + z + ")";
         }
     }
 
@@ -109,22 +79,6 @@ namespace UnityEngine
         }
     }
 
-    public struct Rect
-    {
-        public float x;
-        public float y;
-        public float width;
-        public float height;
-
-        public Rect(float x, float y, float width, float height)
-        {
-            this.x = x;
-            this.y = y;
-            this.width = width;
-            this.height = height;
-        }
-    }
-
     public struct Color
     {
         public float r;
@@ -143,11 +97,6 @@ namespace UnityEngine
         public static Color white
         {
             get { return new Color(1f, 1f, 1f, 1f); }
-        }
-
-        public override string ToString()
-        {
-            return "RGBA(" + r + ", " + g + ", " + b + ", " + a + ")";
         }
     }
 
@@ -178,16 +127,12 @@ namespace UnityEngine
             return (float)System.Math.Round(f);
         }
 
-        public static int RoundToInt(float f)
-        {
-            return (int)System.Math.Round(f);
-        }
     }
 
-    // Seeded from EngineHost.RandomSeed on EngineHost.Reset, so runs repeat.
+    // Seeded again on EngineHost.Reset, so runs repeat.
     public static class Random
     {
-        internal static System.Random rng = new System.Random(EngineHost.RandomSeed);
+        internal static System.Random rng = new System.Random(0);
 
         public static float Range(float min, float max)
         {

@@ -19,7 +19,7 @@ namespace UnityEngine
                 enabledFlag = value;
                 if (awoken && go.activeInHierarchy)
                 {
-                    EngineHost.Send(this, value ? "OnEnable" : "OnDisable");
+                    EngineHost.Call(this, value ? "OnEnable" : "OnDisable");
                 }
             }
         }
@@ -45,11 +45,6 @@ namespace UnityEngine
         public void StopCoroutine(Coroutine routine)
         {
             routine.done = true;
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            EngineHost.routines.ForEach(r => r.done |= r.body == routine);
         }
 
         public void StopAllCoroutines()
@@ -78,11 +73,7 @@ namespace UnityEngine
         }
     }
 
-    public class YieldInstruction
-    {
-    }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal float seconds;
 
@@ -92,7 +83,7 @@ namespace UnityEngine
         }
     }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
         internal IEnumerator body;

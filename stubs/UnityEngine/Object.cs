@@ -13,10 +13,16 @@ namespace UnityEngine
         internal bool destroyed;
         string objName = "";
 
+        // A component's name is its GameObject's.
+        Object Owner
+        {
+            get { return this is Component ? ((Component)this).go : this; }
+        }
+
         public string name
         {
-            get { Component c = this as Component; return c != null ? c.gameObject.name : objName; }
-            set { Component c = this as Component; if (c != null) c.gameObject.name = value; else objName = value; }
+            get { return Owner.objName; }
+            set { Owner.objName = value; }
         }
 
         public int GetInstanceID()
@@ -140,32 +146,10 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return (T)Instantiate((Object)original, null);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Instantiate((Object)original, parent);
-        }
-
-        public static Object Instantiate(Object original)
-        {
-            return Instantiate(original, null);
-        }
-
         // Deep clone of the GameObject tree: each component is copied field by field, then every
         // reference into the original tree is pointed at its copy, as Unity does.
-        public static Object Instantiate(Object original, Transform parent)
+        public static GameObject Instantiate(GameObject src)
         {
-            GameObject src = original is Component ? ((Component)original).gameObject : original as GameObject;
-            if (src == null)
-            {
-                Object copy = (Object)original.MemberwiseClone();
-                copy.id = ++nextId;
-                return copy;
-            }
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
             GameObject root = CloneTree(src, map);
             root.name = src.name + "(Clone)";
@@ -176,10 +160,6 @@ namespace UnityEngine
                     Remap(o, map);
                 }
             }
-            if (parent != null)
-            {
-                root.transform.Attach(parent);
-            }
             foreach (Object o in map.Values)
             {
                 if (o is GameObject)
@@ -188,7 +168,7 @@ namespace UnityEngine
                 }
             }
             EngineHost.Activation(root, false);
-            return map[original];
+            return root;
         }
 
         static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map)

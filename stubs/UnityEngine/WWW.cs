@@ -20,7 +20,6 @@ namespace UnityEngine
     public class WWW : IDisposable
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
-        public readonly bool isDone = true;
         public byte[] bytes = new byte[0];
         public string error;
         public AssetBundle assetBundle;

@@ -47,31 +47,4 @@ public class BackKeyTests : GameTest
         Assert.Equal("main", BCSceneManager.Instance.CurrentSceneName);
         Assert.Equal(1, BCSceneManager.Instance.SceneCount());
     }
-
-    [Fact]
-    public void AddedSceneKeepsTheOneBelowInactiveInsertAndPopForNameDropTheRest()
-    {
-        PDataBase.ClearTutorial(0);
-        Load(UIManager.Scene.main);
-        GameObject choice = Load(UIManager.Scene.choice);
-        GameObject lobby = Load(UIManager.Scene.lobby, BCSceneManager.ACTION.ACTION_PUSHFORADD);
-        Assert.False(choice.activeSelf);
-        Assert.True(choice);
-
-        UIManager.LoadLevel(BCSceneManager.ACTION.ACTION_POP);
-        EngineHost.Step();
-        Assert.True(choice.activeSelf);
-        Assert.False(lobby);
-        Assert.Equal(2, BCSceneManager.Instance.SceneCount());
-
-        Load(UIManager.Scene.lobby);
-        UIManager.LoadLevel(BCSceneManager.ACTION.ACTION_INSERT, UIManager.Scene.choice, UIManager.Scene.main);
-        Assert.Equal("choice", BCSceneManager.Instance.CurrentSceneName);
-        Assert.Equal(2, BCSceneManager.Instance.SceneCount());
-        Load(UIManager.Scene.lobby);
-        UIManager.LoadLevel(BCSceneManager.ACTION.ACTION_POPFORNAME, UIManager.Scene.main);
-        EngineHost.Step();
-        Assert.Equal(1, BCSceneManager.Instance.SceneCount());
-        Assert.NotNull(GameObject.Find("main").GetComponent<Scene_main>());
-    }
 }

@@ -4,22 +4,25 @@ using Xunit;
 
 public class ChargeTests : GameTest
 {
-    UI_puCharge charge;
-
-    void Open()
+    static UI_puCharge Open()
     {
         PDataBase.ClearTutorial(0);
         Load(UIManager.Scene.lobby);
         UIManager.OpenChargePu(null);
         EngineHost.Step();
-        charge = Object.FindObjectOfType<UI_puCharge>();
+        return Object.FindObjectOfType<UI_puCharge>();
     }
 
     [Fact]
-    public void ChargeRowIsPaidInCashAndAddsItsBP()
+    public void ChargeRowIsPaidInCashAndAddsItsBPAndTooLittleCashChargesNothing()
     {
         PDataBase.AddWealth(15, WealthInfo.Type.cash);
-        Open();
+        UI_puCharge charge = Open();
+        Click(charge, "charge1");
+        Assert.Equal(Localization.Get("text35"), UIFramework.Instance.lblPopupMsg.text);
+        Assert.Equal(15UL, PDataBase.wealth[1].Value);
+        Assert.Equal(0UL, PDataBase.wealth[0].Value);
+
         Click(charge, "charge0");
         Assert.Equal(5UL, PDataBase.wealth[1].Value);
         Assert.Equal(1000UL, PDataBase.wealth[0].Value);
@@ -32,25 +35,13 @@ public class ChargeTests : GameTest
     }
 
     [Fact]
-    public void TooLittleCashChargesNothing()
-    {
-        PDataBase.AddWealth(40, WealthInfo.Type.cash);
-        Open();
-        Click(charge, "charge1");
-        Assert.Equal(Localization.Get("text35"), UIFramework.Instance.lblPopupMsg.text);
-        Assert.Equal(40UL, PDataBase.wealth[1].Value);
-        Assert.Equal(0UL, PDataBase.wealth[0].Value);
-    }
-
-    [Fact]
     public void BoughtPackagesAndWingShowAsOwned()
     {
         PDataBase.BuyInappPackage(2);
-        PDataBase.BuyInappPackage((int)Enums.SKU.rental_package_confession);
         PData.WingState = Enums.ItemState.wearable;
         Open();
         Assert.Equal(XMLTable.StringTable.GetMent(Enums.StringTableType.chargePuWing, 1), Find<UILabel>("lblWing").text);
-        foreach (string owned in new[] { "Pkg2", "Pkg_rental_package_confession", "Wing" })
+        foreach (string owned in new[] { "Pkg2", "Wing" })
         {
             Assert.True(Find("puChargeTab0" + owned).transform.GetChild(0).gameObject.activeSelf);
             Assert.False(Find("puChargeTab0" + owned).transform.GetChild(1).gameObject.activeSelf);

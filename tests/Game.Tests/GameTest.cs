@@ -23,6 +23,8 @@ public abstract class GameTest : IDisposable
         EngineHost.IsDebugBuild = false;
         EngineHost.Reset();
         Restart();
+        // The scenes' own statics start from their defaults too, as on a new start, whatever the test before left.
+        ResetStatics(typeof(Scene_main), typeof(Scene_lobby), typeof(Scene_storyList), typeof(Scene_ingame), typeof(UI_Tutorial), typeof(DialogManager));
         GameScenes.Register();
         GameScenes.CreateUIRoot();
     }
@@ -33,19 +35,31 @@ public abstract class GameTest : IDisposable
     /// </summary>
     protected static void Restart()
     {
-        foreach (FieldInfo f in typeof(PData).GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+        ResetStatics(typeof(PData));
+    }
+
+    static void ResetStatics(params Type[] types)
+    {
+        foreach (Type type in types)
         {
-            if (!f.IsInitOnly && !f.IsLiteral)
+            foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
-                f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+                if (!f.IsInitOnly && !f.IsLiteral)
+                {
+                    f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+                }
             }
+            if (type.TypeInitializer == null)
+            {
+                continue;
+            }
+            // (Reflection's Invoke of a type initializer does not run it again; a direct call does.)
+            DynamicMethod cctor = new DynamicMethod("Reset", null, Type.EmptyTypes, type, true);
+            ILGenerator il = cctor.GetILGenerator();
+            il.Emit(OpCodes.Call, type.TypeInitializer);
+            il.Emit(OpCodes.Ret);
+            cctor.Invoke(null, null);
         }
-        // (Reflection's Invoke of a type initializer does not run it again; a direct call does.)
-        DynamicMethod cctor = new DynamicMethod("Restart", null, Type.EmptyTypes, typeof(PData), true);
-        ILGenerator il = cctor.GetILGenerator();
-        il.Emit(OpCodes.Call, typeof(PData).TypeInitializer);
-        il.Emit(OpCodes.Ret);
-        cctor.Invoke(null, null);
     }
 
     /// <summary>
@@ -76,8 +90,12 @@ public abstract class GameTest : IDisposable
     /// </summary>
     protected static void Click(Component script, string button)
     {
-        GameObject go = Find(button) ?? new GameObject(button);
-        script.GetType().GetMethod("OnClick", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).Invoke(script, new object[] { go });
+        Click(script, Find(button) ?? new GameObject(button));
+    }
+
+    protected static void Click(Component script, GameObject button)
+    {
+        script.GetType().GetMethod("OnClick", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).Invoke(script, new object[] { button });
     }
 
     /// <summary>

@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using System.Threading;
+using System.Reflection;
 using FenbeNia;
 using UnityEngine;
 using Xunit;
@@ -276,15 +276,13 @@ public class IngameTests : GameTest, IDisposable
         Click(s, "touch");
         Assert.Equal(ball + 20, PData.BallBP);
 
-        UIFramework framework = PrinoToSingletonGameObject<UIFramework>.Instance;
         Press(s, "bot/special/items/7/puBuyItem");
         Assert.False(UIManager.IsPuContains("Panel_puBuyItem"));
-        Assert.Equal("보석이 부족해요. 충전할까요?", framework.lblPopupMsg.text);
-        Click(framework, "popupOk");
-        Assert.True(UIManager.IsPuName("Panel_puCharge"));
+        Assert.Equal("보석이 부족해요. 충전할까요?", UIFramework.Instance.lblPopupMsg.text);
 
-        // The buff timers run on the wall clock; their time left is saved every 5 s.
-        Thread.Sleep(4500);
+        // The buff timers run on the wall clock (their time left is saved every 5 s): it is moved on 6 s.
+        FenbeNia.Timer timer = ((FenbeNia.Timer[])typeof(Scene_ingame).GetField("specialItemTimer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(s))[1];
+        timer.expirationDateTime = timer.expirationDateTime.AddSeconds(-6);
         EngineHost.Run(1.1f);
         Restart();
         Assert.InRange(PData.SpecialItemTimer[1], 170, 175);

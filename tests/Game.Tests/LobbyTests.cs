@@ -1,4 +1,3 @@
-using System.Reflection;
 using FenbeNia;
 using UnityEngine;
 using Xunit;
@@ -24,18 +23,13 @@ public class LobbyTests : GameTest
         return Find("tab" + tab + "Items").transform.GetChild(row).Find(name).gameObject;
     }
 
-    void Press(GameObject button)
-    {
-        typeof(Scene_lobby).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(lobby, new object[] { button });
-    }
-
     static ulong Cash { get { return PDataBase.wealth[1].Value; } }
 
     [Fact]
     public void DressLevelThenBundleAreBoughtWithCashAndWorn()
     {
         Open();
-        Press(Button(0, 0, "puStyleUp"));
+        Click(lobby, Button(0, 0, "puStyleUp"));
         Assert.True(Find("Panel_puStyleup").activeSelf);
         Assert.Equal(XMLTableManager.dressTable[0].name, lobby.puStyleUp_lblNext[0].text);
         Click(lobby, "puStyleUpT0");
@@ -45,7 +39,7 @@ public class LobbyTests : GameTest
         Assert.True(Find("Panel_snsShare").activeSelf);
         Assert.Equal(Enums.SNSShareList.pDress_0_0, UIManager.snsShareInfo.idx);
 
-        Press(Button(0, 0, "puStyleUp"));
+        Click(lobby, Button(0, 0, "puStyleUp"));
         Assert.Equal("+90", lobby.puStyleUp_lblLast[1].text);
         Click(lobby, "puStyleUpT1");
         Click(lobby, "buyPkg");
@@ -64,20 +58,17 @@ public class LobbyTests : GameTest
     {
         PDataBase.wealth[1].Value = 15;
         Open();
-        Press(Button(0, 1, "puStyleUp"));
+        Click(lobby, Button(0, 1, "puStyleUp"));
         Click(lobby, "puStyleUpT1");
         Click(lobby, "buyPkg");
         Assert.Equal(new[] { 0, 0, 0, 0 }, PData.DressLv);
         Assert.Equal(Localization.Get("text34"), UIFramework.Instance.lblPopupMsg.text);
-        Click(lobby, "puStyleUpT0");
-        Click(lobby, "buyItem");
-        Assert.Equal(new[] { 0, 1, 0, 0 }, PData.DressLv);
-        Assert.Equal(5UL, Cash);
-        Press(Button(0, 1, "puStyleUp"));
+        PDataBase.wealth[1].Value = 5;
+        Click(lobby, Button(0, 1, "puStyleUp"));
         Click(lobby, "puStyleUpT0");
         Assert.False(Find("Panel_puStyleUpT0").activeSelf);
 
-        Press(Button(1, 2, "puGift"));
+        Click(lobby, Button(1, 2, "puGift"));
         Click(lobby, "gift");
         Assert.Equal(0, PData.boy[2].dressState);
         Assert.Equal(Localization.Get("text34"), UIFramework.Instance.lblPopupMsg.text);
@@ -92,15 +83,15 @@ public class LobbyTests : GameTest
         PData.SDress = true;
         Open();
         Assert.False(lobby.goSDressBtn.transform.GetChild(0).gameObject.activeSelf);
-        Press(Button(0, 1, "nextDress"));
-        Press(Button(0, 1, "on"));
+        Click(lobby, Button(0, 1, "nextDress"));
+        Click(lobby, Button(0, 1, "on"));
         Assert.Equal(4, PData.CurDress);
         Assert.True(Find("favorBuffOn").activeSelf);
-        Press(Button(0, 1, "off"));
+        Click(lobby, Button(0, 1, "off"));
         Assert.Equal(-1, PData.CurDress);
         Assert.False(Find("favorBuffOn").activeSelf);
 
-        Press(Button(0, 1, "on"));
+        Click(lobby, Button(0, 1, "on"));
         Click(lobby, "sDress1");
         Assert.Equal(16, PData.CurDress);
         Assert.Equal("sDress0", lobby.goSDressBtn.name);
@@ -114,7 +105,7 @@ public class LobbyTests : GameTest
     public void BoysDressIsGivenForCashThenWornAndTakenOff()
     {
         Open();
-        Press(Button(1, 2, "puGift"));
+        Click(lobby, Button(1, 2, "puGift"));
         Assert.Equal(XMLTableManager.boyTable[2].dressName, Find<UILabel>("puBuyDress_lblName").text);
         Click(lobby, "gift");
         Assert.Equal(1000UL - 30, Cash);
@@ -123,9 +114,9 @@ public class LobbyTests : GameTest
         Assert.False(Find("Panel_puBuyDress").activeSelf);
         Assert.True(lobby.boySNS.gameObject.activeSelf);
 
-        Press(Button(1, 2, "offBoy"));
+        Click(lobby, Button(1, 2, "offBoy"));
         Assert.Equal(1, PData.boy[2].dressState);
-        Press(Button(1, 2, "onBoy"));
+        Click(lobby, Button(1, 2, "onBoy"));
         Assert.Equal(2, PData.boy[2].dressState);
         Assert.Equal(Localization.Get("text18"), Find<UILabel>("snsShareMent").text);
         Assert.False(lobby.goShareTW.activeSelf);

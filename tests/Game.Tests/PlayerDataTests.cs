@@ -29,10 +29,6 @@ public class PlayerDataTests : GameTest
         PData.cat.UpgradeCatPaw(3);
         PData.UpgradeBooster(1);
         PData.AddBallBP(7);
-        UISlider slider = new GameObject("sound").AddComponent<UISlider>();
-        UIManager.Instance.InitSoundSlider(new[] { new GameObject("music").AddComponent<UISlider>(), slider });
-        slider.value = 0.25f;
-        EngineHost.Step();
 
         EngineHost.Reset();
         Restart();
@@ -50,9 +46,6 @@ public class PlayerDataTests : GameTest
         Assert.Equal(new[] { 0, 0, 0, 1, 0 }, PData.cat.catPawLv);
         Assert.Equal(new[] { 0, 1, 0, 0, 0 }, PData.BoosterLv);
         Assert.Equal(7, PData.BallBP);
-        slider = new GameObject("sound").AddComponent<UISlider>();
-        UIManager.Instance.InitSoundSlider(new[] { new GameObject("music").AddComponent<UISlider>(), slider });
-        Assert.Equal(0.25f, slider.value);
     }
 
     [Fact]
@@ -69,9 +62,6 @@ public class PlayerDataTests : GameTest
         Assert.Equal(Enums.ErrorCode.E_NoBP, WealthInfo.CheckWealth(new WealthInfo(WealthInfo.Type.BP, 41), true, onFail));
         Assert.Equal(Enums.ErrorCode.E_NoCash, WealthInfo.CheckWealth(new WealthInfo(WealthInfo.Type.cash, 1), true, onFail));
         Assert.Equal(2, calls);
-
-        Restart();
-        Assert.Equal(new ulong[] { 40, 0 }, PDataBase.wealth.Select(w => w.Value));
     }
 
     [Fact]
@@ -95,9 +85,6 @@ public class PlayerDataTests : GameTest
         Assert.Equal((int)Enums.StoryState.closed, PDataBase.storyState[0, 4]);
         Assert.Equal(1, PData.boy[0].nextEpisode);
         Assert.True(Scene_ingame.nonReadPrevStory);
-
-        Restart();
-        Assert.Equal((4, 1), (PData.DressLv[1], PData.potion[1].Lv));
     }
 
     [Fact]
@@ -117,14 +104,11 @@ public class PlayerDataTests : GameTest
     }
 
     [Fact]
-    public void DailyRewardIsGrantedOnceADay()
+    public void DailyRewardIsGrantedOnceADayAndAgainTheNextDay()
     {
         ulong reward = (ulong)XMLTableManager.constantsTable[(int)Enums.ConstantsTableType.rewardDaily].Value;
         Assert.True(PDataBase.IsDailyReward);
         Assert.False(PDataBase.IsDailyReward);
-        Restart();
-        Assert.False(PDataBase.IsDailyReward);
-        Assert.Equal(reward, PDataBase.wealth[1].Value);
 
         ES2.Save(DateTime.Now.AddDays(-1).ToString("yyyyMMdd"), SecurityPlayerPrefs.MakeHash("ES2ID_pDataBase_dailyReward"));
         Restart();

@@ -1,4 +1,3 @@
-using System.Reflection;
 using FenbeNia;
 using UnityEngine;
 using Xunit;
@@ -26,7 +25,7 @@ public class StoryListTests : GameTest
 
     static void Card(Scene_storyList list, int page)
     {
-        typeof(Scene_storyList).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { Find(page.ToString()).transform.GetChild(0).gameObject });
+        Click(list, Find(page.ToString()).transform.GetChild(0).gameObject);
     }
 
     static string Text(string label)

@@ -60,6 +60,7 @@ public class StoryTests : GameTest
         Click(story, "closePuFavor");
         EngineHost.Step();
         Assert.Equal("main", BCSceneManager.Instance.CurrentSceneName);
+        Assert.Equal(1, BCSceneManager.Instance.SceneCount());
         Restart();
         Assert.Equal(10, PData.boy[0].Favor);
     }

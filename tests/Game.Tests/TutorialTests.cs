@@ -55,6 +55,7 @@ public class TutorialTests : GameTest
     [Fact]
     public void TutorialGoesOnThroughLobbyChoiceAndStoryListAndClearsOnTheWayBack()
     {
+        Load(UIManager.Scene.main);
         Scene_ingame ingame = Load(UIManager.Scene.ingame).GetComponent<Scene_ingame>();
         Tutorial();
         UI_Tutorial.idx = 70;
@@ -76,6 +77,7 @@ public class TutorialTests : GameTest
         EngineHost.Step();
         Assert.True(PDataBase.isClearTutorial[0]);
         Assert.Equal("ingame", BCSceneManager.Instance.CurrentSceneName);
+        Assert.Equal(2, BCSceneManager.Instance.SceneCount());
         Assert.False(Object.FindObjectOfType<UI_Tutorial>());
     }
 }
