@@ -166,11 +166,11 @@ public class Scene_storyList : MonoBehaviour
       {"0", "btn_p7_8ending"}
 		};
 
-    // A date button becomes clickable once its preceding page is opened. The sprite changes only
+    // A date button becomes clickable once its preceding page is open (opened or read). The sprite changes only
     // once its own page is past closed, and the title and mark show only once the page is opened.
     for (int i = 0; i < 3; i++)
     {
-      if (PDataBase.storyState[boyIdx, int.Parse(dateInfo[i, 0])] > (int)StoryState.closed && (PDataBase.storyState[boyIdx, (int.Parse(dateInfo[i, 0]) - 1)] == (int)StoryState.opened))
+      if (PDataBase.storyState[boyIdx, int.Parse(dateInfo[i, 0])] > (int)StoryState.closed && (PDataBase.storyState[boyIdx, (int.Parse(dateInfo[i, 0]) - 1)] != (int)StoryState.closed))
       {
         potion_btn[i].normalSprite = dateInfo[i, 1];
         potion_btn[i].GetComponent<BoxCollider>().enabled = true;
@@ -181,7 +181,7 @@ public class Scene_storyList : MonoBehaviour
           potion_btn[i].transform.GetChild(1).gameObject.SetActive(true);
         }
       }
-      else if ((PDataBase.storyState[boyIdx, (int.Parse(dateInfo[i, 0]) - 1)] == (int)StoryState.opened))
+      else if ((PDataBase.storyState[boyIdx, (int.Parse(dateInfo[i, 0]) - 1)] != (int)StoryState.closed))
       {
         potion_btn[i].GetComponent<BoxCollider>().enabled = true;
       }

@@ -121,7 +121,7 @@ public class StoryListTests : GameTest
     [Fact]
     public void NormalDateWithoutPotionIsBoughtWithCashForAOneTimeRarePotion()
     {
-        Page(2, StoryState.opened);
+        Page(2, StoryState.read);
         Scene_storyList list = Open();
         Assert.True(Find("nDate1").GetComponent<BoxCollider>().enabled);
         Assert.False(Find("nDate2").GetComponent<BoxCollider>().enabled);
