@@ -109,27 +109,27 @@ public class Scene_storyList : MonoBehaviour
 
   /// <summary>
   /// Once the first potion of this character's block of four is owned, opens date pages 3 and 11
-  /// after their preceding pages 2 and 10 are opened, with a toast for each page opened.
+  /// after their preceding pages 2 and 10 are open (opened or read), with a toast for each page opened.
   /// </summary>
   void UpdateDateState()
   {
     // Each character owns four consecutive potion slots starting at boyIdx * 4.
     if (PData.potion[boyIdx * 4].Lv > 0)
     {
-      if (PDataBase.storyState[boyIdx, 3] == 0 && (PDataBase.storyState[boyIdx, 2]) == (int)StoryState.opened)
+      if (PDataBase.storyState[boyIdx, 3] == 0 && (PDataBase.storyState[boyIdx, 2]) != (int)StoryState.closed)
       {
         PDataBase.UpdateStoryState((ChrList)boyIdx, 3, StoryState.opened);
         SetToast("1");
       }
-      if (PDataBase.storyState[boyIdx, 11] == 0 && (PDataBase.storyState[boyIdx, 10]) == (int)StoryState.opened)
+      if (PDataBase.storyState[boyIdx, 11] == 0 && (PDataBase.storyState[boyIdx, 10]) != (int)StoryState.closed)
       {
         PDataBase.UpdateStoryState((ChrList)boyIdx, 11, StoryState.opened);
         SetToast("2");
       }
     }
-    // Prompts for the special date whenever page 6 is opened and sDate is not, so the prompt
-    // repeats on every visit until sDate opens.
-    if (PDataBase.storyState[boyIdx, (int)StoryPage.sDate] != (int)StoryState.opened && PDataBase.storyState[boyIdx, 6] == (int)StoryState.opened)
+    // Prompts for the special date whenever page 6 is open (opened or read) and sDate is still closed,
+    // so the prompt repeats on every visit until sDate opens.
+    if (PDataBase.storyState[boyIdx, (int)StoryPage.sDate] == (int)StoryState.closed && PDataBase.storyState[boyIdx, 6] != (int)StoryState.closed)
     {
       SetPuMask(UIManager.OpenPu("Panel_puSDate"));
       GameObject.Find("puSDate_lbl").GetComponent<UILabel>().text = string.Format(Localization.Get("text9"), FenbeNia.XMLTableManager.constantsTable[14].Value);

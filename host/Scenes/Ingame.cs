@@ -166,7 +166,7 @@ public static partial class GameScenes
         GameObject video = Add(items, "0");
         s.specialTabPriceSale = new UILabel[] { Add<UILabel>(video, "salePrice") };
         s.specialTablblBtn[0] = SpecialItemButton(video, "hero_catfoot3", out s.specialTabPrice[0]);
-        foreach (int i in new[] { 1, 2, 3, 4, 5, 6, 7, 12, 13 })
+        foreach (int i in new[] { 1, 2, 3, 4, 5, 6, 7, 13, 14 })
         {
             GameObject item = Add(items, i.ToString());
             UILabel price;

@@ -50,15 +50,15 @@ public class PurchaseTests : GameTest
 
         UIManager.OpenChargePu(null);
         Billing.PayNext();
-        Click(UI, "rental_gem_5500");
+        Click(UI, "rental_gem_165000");
         EngineHost.Step();
-        Assert.Equal(55UL, Cash);
-        Assert.Equal("55", Find<UILabel>("lblWealth1").text);
+        Assert.Equal(1650UL, Cash);
+        Assert.Equal("1,650", Find<UILabel>("lblWealth1").text);
         Assert.True(Find("puChargeTab0Pkg_rental_package_confession").transform.GetChild(0).gameObject.activeSelf);
 
         Restart();
         Assert.True(PDataBase.buyPkgExtra.ContainsKey("rental_package_confession"));
-        Assert.Equal(55UL, Cash);
+        Assert.Equal(1650UL, Cash);
     }
 
     [Fact]

@@ -147,7 +147,7 @@ public class StoryListTests : GameTest
         PData.potion[B * 4].Lv = 1;
         PData.potion[B * 4 + 2].Lv = 3;
         PData.CurPotion = 0;
-        Page(10, StoryState.opened);
+        Page(10, StoryState.read);
         Scene_storyList list = Open();
         Assert.Equal((int)StoryState.opened, PDataBase.storyState[B, 11]);
         Assert.True(Find("Panel_puToast").activeSelf);
@@ -165,7 +165,7 @@ public class StoryListTests : GameTest
     [Fact]
     public void SpecialDatePromptOffersHisDressBoughtWithCashThenAsksForHisStyle()
     {
-        Page(6, StoryState.opened);
+        Page(6, StoryState.read);
         PData.CurPotion = 0;
         Scene_storyList list = Open();
         Assert.True(UIManager.IsPuName("Panel_puSDate"));
@@ -201,7 +201,10 @@ public class StoryListTests : GameTest
     {
         PData.boy[B].SetDress(false);
         PData.CurPotion = B * 4;
+        Page(6, StoryState.opened);
+        Page(7, StoryState.read);
         Scene_storyList list = Open();
+        Assert.False(Find("Panel_puSDate").activeSelf);
         Click(list, "sDate");
         Assert.True(UIManager.IsPuName("Panel_puDressCheck"));
         Assert.Equal(XMLTableManager.boyTable[B].dressName, Text("puDC_lbl"));
