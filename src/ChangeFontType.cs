@@ -73,7 +73,7 @@ public class ChangeFontType : MonoBehaviour
 				num++;
 			}
 		}
-		UnityEngine.Debug.Log("*** Static Label Count : " + num + " ***");
+		UnityEngine.Debug.Log("*** Localize Label Count : " + num + " ***");
 	}
 
 	public void OnChangeTextByKey(string _FindingText, string _Key)
@@ -85,5 +85,18 @@ public class ChangeFontType : MonoBehaviour
 			" , Key : ",
 			_Key
 		}));
+		UILabel[] componentsInChildren = base.GetComponentsInChildren<UILabel>(true);
+		for (int i = 0; i < componentsInChildren.Length; i++)
+		{
+			if (componentsInChildren[i].text == _FindingText)
+			{
+				componentsInChildren[i].text = Localization.Get(_Key);
+				UILocalize component = componentsInChildren[i].GetComponent<UILocalize>();
+				if (component != null)
+				{
+					component.key = _Key;
+				}
+			}
+		}
 	}
 }

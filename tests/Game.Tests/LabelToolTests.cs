@@ -27,7 +27,11 @@ public class LabelToolTests : GameTest
         Assert.Contains("Log: - LabelName : lbl1, Text : t1", Debug.Entries);
         Debug.Entries.Clear();
         tool.OnShowLocalizeLabel();
-        Assert.Equal(new[] { "Log: - LabelName : lbl2, Text : t2", "Log: *** Static Label Count : 1 ***" }, Debug.Entries);
+        Assert.Equal(new[] { "Log: - LabelName : lbl2, Text : t2", "Log: *** Localize Label Count : 1 ***" }, Debug.Entries);
+
+        tool.OnChangeTextByKey("t2", "text1");
+        Assert.Equal(new[] { "t0", "t1", Localization.Get("text1") }, System.Array.ConvertAll(labels, l => l.text));
+        Assert.Equal("text1", labels[2].GetComponent<UILocalize>().key);
     }
 
     [Fact]
