@@ -50,6 +50,16 @@ public static partial class GameScenes
         return pu;
     }
 
+    /// <summary>
+    /// A closed popup that no button of its own dismisses: its content carries a PrinotoLayer, so that the back key ends it.
+    /// </summary>
+    static GameObject LayerPopup(GameObject parent, string name, params string[] labels)
+    {
+        GameObject pu = Popup(parent, name, labels);
+        Content(pu).AddComponent<PrinotoLayer>();
+        return pu;
+    }
+
     static GameObject Content(GameObject pu)
     {
         return pu.transform.GetChild(0).gameObject;
@@ -90,16 +100,27 @@ public static partial class GameScenes
     static void main(GameObject root)
     {
         Scene_main main = root.AddComponent<Scene_main>();
-        foreach (string button in new[] { "ingame", "lobby", "album", "coupon", "puName", "puSetting" })
+        foreach (string button in new[] { "ingame", "lobby", "album", "coupon", "puName", "puSetting", "puEvent" })
         {
             Add(root, button);
         }
         Add<UIInput>(root, "couponInput");
         main.sliderOption = new UISlider[] { Add<UISlider>(root, "sliderMusic"), Add<UISlider>(root, "sliderSound"), Add<UISlider>(root, "sliderVoice") };
-        Cat(Content(Popup(root, "Panel_puDaily")), "cat4Pu");
-        Content(Popup(root, "Panel_puSetting", "name")).AddComponent<PrinotoLayer>();
-        Popup(root, "Panel_puBuyItem", "puBuyItem_lbl0", "puBuyItem_lbl1");
-        Popup(root, "Panel_puPreOrder");
+        Cat(Content(LayerPopup(root, "Panel_puDaily")), "cat4Pu");
+        LayerPopup(root, "Panel_puSetting", "name");
+        LayerPopup(root, "Panel_puBuyItem", "puBuyItem_lbl0", "puBuyItem_lbl1");
+        LayerPopup(root, "Panel_puPreOrder");
+
+        // The wealth events 3 to 7, each a row of its done mark and its button.
+        GameObject eventPu = LayerPopup(root, "Panel_puEvent");
+        PuWealthEvent wealthEvent = eventPu.AddComponent<PuWealthEvent>();
+        wealthEvent.goClearEvent = new GameObject[5];
+        for (int i = 0; i < 5; i++)
+        {
+            GameObject row = Add(Content(eventPu), "event" + i);
+            wealthEvent.goClearEvent[i] = Add(row, "clear", false);
+            Add(row, ((Enums.WealthEvent)(i + 3)).ToString());
+        }
 
         GameObject namePu = new GameObject("Panel_puName");
         namePu.SetActive(false);

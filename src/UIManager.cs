@@ -184,6 +184,18 @@ public class UIManager : UIManagerBase<UIManager>
 		return Pu(0).Concat(Pu(1)).Any(go => go.name == name);
 	}
 
+	/// <summary>
+	/// Popups closed by hiding only their content (a layer's end, the favor popup's animation) leave
+	/// the lists at the end of the frame, after the layer's own checks of the top popup.
+	/// </summary>
+	void LateUpdate()
+	{
+		foreach (List<GameObject> list in pu)
+		{
+			list.RemoveAll(go => go && go.transform.childCount > 0 && !go.transform.GetChild(0).gameObject.activeSelf);
+		}
+	}
+
 	public static void OpenChargePu(object o)
 	{
 		OpenPu("Panel_puCharge");
@@ -206,9 +218,9 @@ public class UIManager : UIManagerBase<UIManager>
 				PDataBase.UpdateWealthInfo();
 			}
 		}
-		else if (gui.name == "puSetting")
+		else if (gui.name == "puSetting" || gui.name == "puEvent")
 		{
-			OpenPu("Panel_puSetting");
+			OpenPu("Panel_" + gui.name);
 		}
 		else if (gui.name == "shareTW")
 		{

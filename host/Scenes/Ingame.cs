@@ -210,16 +210,16 @@ public static partial class GameScenes
         // Popups.
         GameObject intendBuff = Add(root, "Panel_puIntendBuff");
         Add(Add(intendBuff, "content", false), "goBuffTab");
-        Popup(root, "Panel_feverAD");
-        Popup(root, "Panel_puWing");
+        LayerPopup(root, "Panel_feverAD");
+        LayerPopup(root, "Panel_puWing");
         ChargePopup(root);
 
-        GameObject share = Content(Popup(root, "Panel_puPotionShare", "puPotionShare_lblDesc"));
+        GameObject share = Content(LayerPopup(root, "Panel_puPotionShare", "puPotionShare_lblDesc"));
         Add<UISprite>(share, "puPotionShare_spPotion");
         Add(share, "drink");
         Add(share, "shareTW");
 
-        GameObject puPotion = Content(Popup(root, "Panel_puPotion", "puPotion_lblName", "puPotion_lblGrade", "puPotion_lblLv", "puPotion_lblDesc"));
+        GameObject puPotion = Content(LayerPopup(root, "Panel_puPotion", "puPotion_lblName", "puPotion_lblGrade", "puPotion_lblLv", "puPotion_lblDesc"));
         Add<UISprite>(puPotion, "puPotion_spPotion");
         s.puPotion_goLv = Add<UISprite>(puPotion, "lv").gameObject;
         s.puPotion_goUp = Add(puPotion, "up", false);
@@ -235,7 +235,7 @@ public static partial class GameScenes
         Add(quest, "okQuest");
 
         // The shelves: a style tab (group 4) shows its four potions, three level slots each, named by slot number.
-        GameObject shelves = Content(Popup(root, "Panel_puShelves"));
+        GameObject shelves = Content(LayerPopup(root, "Panel_puShelves"));
         Tabs(Add(shelves, "tabs"), 4, 4);
         GameObject sign = Add<Animator>(shelves, "Grid sign").gameObject;
         s.puShelves_btn = new UIButton[12];
@@ -259,14 +259,14 @@ public static partial class GameScenes
         Add(story, "lobbyDirect");
         Add(story, "closeDirect");
 
-        GameObject buyItemPu = Popup(root, "Panel_puBuyItem");
+        GameObject buyItemPu = LayerPopup(root, "Panel_puBuyItem");
         GameObject buyItem = Content(buyItemPu);
         UI_PuBuyItem puBuyItem = buyItemPu.AddComponent<UI_PuBuyItem>();
         puBuyItem.sp = new UISprite[] { Add<UISprite>(buyItem, "banner"), Add<UISprite>(buyItem, "item") };
         puBuyItem.lbl = Add<UILabel>(buyItem, "lbl");
         Add(buyItem, "buyItem");
 
-        GameObject sns = Content(Popup(root, "Panel_snsShare", "snsShareMent"));
+        GameObject sns = Content(LayerPopup(root, "Panel_snsShare", "snsShareMent"));
         Add(sns, "shareTW");
         s.playerSNS = StoryPlayer(sns, "playerSNS");
         s.playerSNS.gameObject.SetActive(false);

@@ -65,9 +65,9 @@ public static partial class GameScenes
             LobbyButton(row, "puGift", lobby.tab1_lblPrice, i);
         }
 
-        GameObject styleUp = Content(Popup(root, "Panel_puStyleup"));
-        GameObject styleUpT0 = Content(Popup(root, "Panel_puStyleUpT0"));
-        GameObject styleUpT1 = Content(Popup(root, "Panel_puStyleUpT1"));
+        GameObject styleUp = Content(LayerPopup(root, "Panel_puStyleup"));
+        GameObject styleUpT0 = Content(LayerPopup(root, "Panel_puStyleUpT0"));
+        GameObject styleUpT1 = Content(LayerPopup(root, "Panel_puStyleUpT1"));
         lobby.puStyleUp_lblNext = new UILabel[] { Add<UILabel>(styleUp, "lblNextName"), Add<UILabel>(styleUp, "lblNextSP"), Add<UILabel>(styleUp, "lblNextPrice") };
         lobby.puStyleUp_lblLast = new UILabel[] { Add<UILabel>(styleUp, "lblLastName"), Add<UILabel>(styleUp, "lblLastSP"), Add<UILabel>(styleUp, "lblLastPrice"), Add<UILabel>(styleUp, "lblLastSale") };
         lobby.puStyleUp_spNext = new UI2DSprite[] { Add<UI2DSprite>(styleUp, "spNext"), Add<UI2DSprite>(styleUpT0, "spNext") };
@@ -78,13 +78,13 @@ public static partial class GameScenes
         Add(styleUpT0, "buyItem");
         Add(styleUpT1, "buyPkg");
 
-        GameObject share = Content(Popup(root, "Panel_snsShare", "snsShareMent"));
+        GameObject share = Content(LayerPopup(root, "Panel_snsShare", "snsShareMent"));
         lobby.playerSNS = StoryPlayer(share, "playerSNS");
         lobby.playerSNS.sp2dWing = Add(lobby.playerSNS.gameObject, "wing", false);
         lobby.boySNS = StoryBoy(share, "boySNS");
         lobby.goShareTW = Add(share, "shareTW");
 
-        GameObject buyDressPu = Popup(root, "Panel_puBuyDress");
+        GameObject buyDressPu = LayerPopup(root, "Panel_puBuyDress");
         GameObject buyDress = Content(buyDressPu);
         UI_puBuyDress puBuyDress = buyDressPu.AddComponent<UI_puBuyDress>();
         puBuyDress.lblInfo = new UILabel[] { Add<UILabel>(buyDress, "puBuyDress_lblName"), Add<UILabel>(buyDress, "puBuyDress_lblPrice"), Add<UILabel>(buyDress, "puBuyDress_lblMent") };
@@ -112,7 +112,7 @@ public static partial class GameScenes
         }
         lobby.goWing = Add(table, "wing");
         Add(Add(pkgAll, "closeToday"), "check", false);
-        Package(Content(Popup(root, "Panel_puPkg0")), "pkg0");
+        Package(Content(LayerPopup(root, "Panel_puPkg0")), "pkg0");
 
         ChargePopup(root);
     }

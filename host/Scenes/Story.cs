@@ -61,7 +61,7 @@ public static partial class GameScenes
         Add<UILabel>(cover, "lblSubtitle");
         Add(cover, "closeCover");
 
-        GameObject hint = Content(Popup(root, "Panel_buyHint"));
+        GameObject hint = Content(LayerPopup(root, "Panel_buyHint"));
         StoryBoy(hint, "boy4Hint");
         Add<UILabel>(hint, "lblHint").gameObject.AddComponent<SetString>();
         Add(hint, "buyHint");
@@ -95,6 +95,7 @@ public static partial class GameScenes
         mask.AddComponent<UI_Mask4Boy>();
         StoryBoy(mask, "boy4Pu");
         Add(favor, "closePuFavor");
+        ChargePopup(root);
     }
 
     /// <summary>

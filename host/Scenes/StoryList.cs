@@ -61,44 +61,45 @@ public static partial class GameScenes
             }
         }
 
-        GameObject favor = Content(Popup(root, "Panel_puFavorCheck", "epiCnt"));
+        GameObject favor = Content(LayerPopup(root, "Panel_puFavorCheck", "epiCnt"));
         Mask4Boy(favor);
         Add<UISlider>(favor, "favor");
-        GameObject sDate = Content(Popup(root, "Panel_puSDate", "puSDate_lbl"));
+        GameObject sDate = Content(LayerPopup(root, "Panel_puSDate", "puSDate_lbl"));
         Mask4Boy(sDate);
         Add(sDate, "sDate");
-        Popup(root, "Panel_puToast", "puToast_lbl");
+        LayerPopup(root, "Panel_puToast", "puToast_lbl");
         list.puBuyPotion_lblPrice = new UILabel[2];
-        GameObject buyPotion = Content(Popup(root, "Panel_puBuyPotion"));
+        GameObject buyPotion = Content(LayerPopup(root, "Panel_puBuyPotion"));
         list.puBuyPotion_lblPrice[0] = Add<UILabel>(buyPotion, "puBP_lblPrice");
         Add(buyPotion, "buyPotion");
-        Add(Content(Popup(root, "Panel_puPotionCheck")), "drink");
-        GameObject buyDate = Content(Popup(root, "Panel_puBuyPotionDate", "puBPD_lbl"));
+        Add(Content(LayerPopup(root, "Panel_puPotionCheck")), "drink");
+        GameObject buyDate = Content(LayerPopup(root, "Panel_puBuyPotionDate", "puBPD_lbl"));
         list.puBuyPotion_lblPrice[1] = Add<UILabel>(buyDate, "puBPD_lblPrice");
         Add(buyDate, "buyPotionDate");
-        Add(Content(Popup(root, "Panel_puPotionCheckDate", "puPCD_lbl")), "drinkDate");
-        Add(Content(Popup(root, "Panel_puPotionCheckSDate")), "drinkSDate");
+        Add(Content(LayerPopup(root, "Panel_puPotionCheckDate", "puPCD_lbl")), "drinkDate");
+        Add(Content(LayerPopup(root, "Panel_puPotionCheckSDate")), "drinkSDate");
 
-        GameObject buyDressPu = Popup(root, "Panel_puBuyDress");
+        GameObject buyDressPu = LayerPopup(root, "Panel_puBuyDress");
         GameObject buyDress = Content(buyDressPu);
         UI_puBuyDress puBuyDress = buyDressPu.AddComponent<UI_puBuyDress>();
         puBuyDress.lblInfo = new[] { Add<UILabel>(buyDress, "dressName"), Add<UILabel>(buyDress, "dressPrice"), Add<UILabel>(buyDress, "dressMent") };
         puBuyDress.sp2d = Add<UI2DSprite>(buyDress, "sp2d");
         Add(buyDress, "gift");
-        GameObject dressCheck = Content(Popup(root, "Panel_puDressCheck", "puDC_lbl"));
+        GameObject dressCheck = Content(LayerPopup(root, "Panel_puDressCheck", "puDC_lbl"));
         Add<UI2DSprite>(dressCheck, "puDC_sp2d");
         Add(dressCheck, "onBoy");
-        GameObject ending = Content(Popup(root, "Panel_puEnding"));
+        GameObject ending = Content(LayerPopup(root, "Panel_puEnding"));
         Mask4Boy(ending);
         Add(ending, "ending");
-        GameObject review = Content(Popup(root, "Panel_puReview"));
+        GameObject review = Content(LayerPopup(root, "Panel_puReview"));
         Cat(review, "cat4Pu");
         Add(review, "review");
 
-        GameObject share = Content(Popup(root, "Panel_snsShare", "snsShareMent"));
+        GameObject share = Content(LayerPopup(root, "Panel_snsShare", "snsShareMent"));
         Add(share, "shareTW");
         list.boySNS = StoryBoy(share, "boySNS");
         list.boySNS.gameObject.SetActive(false);
+        ChargePopup(root);
     }
 
     /// <summary>

@@ -27,6 +27,7 @@ public class BackKeyTests : GameTest
         Back();
         EngineHost.Run(1.1f);
         Assert.False(favor.activeInHierarchy);
+        Assert.False(UIManager.IsPuContains("Panel_puFavor"));
         Click(lobby, "puFavor");
         Back();
         EngineHost.Run(1.1f);
@@ -46,5 +47,29 @@ public class BackKeyTests : GameTest
         Back();
         Assert.Equal("main", BCSceneManager.Instance.CurrentSceneName);
         Assert.Equal(1, BCSceneManager.Instance.SceneCount());
+    }
+
+    [Fact]
+    public void BackClosesTheDailyRewardThenTheEventPopupWhichMarksTheClearedEventsFromTheFourthOn()
+    {
+        Scene_main main = Load(UIManager.Scene.main).GetComponent<Scene_main>();
+        Assert.True(UIManager.IsPuName("Panel_puDaily"));
+        Back();
+        Assert.False(UIManager.IsPuContains("Panel_puDaily"));
+
+        PDataBase.isClearWealthEvent[2] = true;
+        PDataBase.isClearWealthEvent[4] = true;
+        Click(main, "puEvent");
+        Click(UIManager.Instance, "puEvent");
+        PuWealthEvent pu = Find<PuWealthEvent>("Panel_puEvent");
+        Assert.Equal(new[] { false, true, false, false, false }, System.Array.ConvertAll(pu.goClearEvent, g => g.activeSelf));
+        Assert.Equal(new[] { true, false, true, true, true }, System.Array.ConvertAll(pu.goClearEvent, g => g.transform.parent.GetChild(1).gameObject.activeSelf));
+        Debug.Entries.Clear();
+        Back();
+        Assert.False(pu.gameObject.activeSelf);
+        Assert.False(UIManager.IsPuContains("Panel_puEvent"));
+        Assert.Contains("Log: BC21ADLib: icon hidden", Debug.Entries);
+        Back();
+        Assert.Equal("main", BCSceneManager.Instance.CurrentSceneName);
     }
 }

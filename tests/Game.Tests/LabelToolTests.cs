@@ -33,28 +33,4 @@ public class LabelToolTests : GameTest
         Assert.Equal(new[] { "t0", "t1", Localization.Get("text1") }, System.Array.ConvertAll(labels, l => l.text));
         Assert.Equal("text1", labels[2].GetComponent<UILocalize>().key);
     }
-
-    [Fact]
-    public void PuWealthEventMarksClearedEventsFromTheFourthOnWhenShown()
-    {
-        GameObject panel = new GameObject("Panel_puWealthEvent");
-        panel.SetActive(false);
-        PuWealthEvent pu = panel.AddComponent<PuWealthEvent>();
-        pu.goClearEvent = new GameObject[3];
-        for (int i = 0; i < 3; i++)
-        {
-            GameObject item = new GameObject("event" + i);
-            item.transform.parent = panel.transform;
-            pu.goClearEvent[i] = new GameObject("clear");
-            pu.goClearEvent[i].transform.parent = item.transform;
-            pu.goClearEvent[i].SetActive(false);
-            new GameObject("btn").transform.parent = item.transform;
-        }
-        PDataBase.isClearWealthEvent[2] = true;
-        PDataBase.isClearWealthEvent[4] = true;
-
-        panel.SetActive(true);
-        Assert.Equal(new[] { false, true, false }, System.Array.ConvertAll(pu.goClearEvent, g => g.activeSelf));
-        Assert.Equal(new[] { true, false, true }, System.Array.ConvertAll(pu.goClearEvent, g => g.transform.parent.GetChild(1).gameObject.activeSelf));
-    }
 }

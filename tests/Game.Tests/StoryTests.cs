@@ -94,6 +94,9 @@ public class StoryTests : GameTest
         Click(story, "buyHint");
         Assert.Equal(Localization.Get("text34"), Find<UILabel>("popup_lblMsg").text);
         Assert.False(PData.boy[0].hint);
+        Click(UIFramework.Instance, "popupOk");
+        Assert.True(UIManager.IsPuName("Panel_puCharge"));
+        Click(UIManager.Instance, "closePuCharge");
 
         PDataBase.AddWealth(6, WealthInfo.Type.cash);
         Click(story, "buyHint");
