@@ -1,9 +1,11 @@
 using System;
 using System.IO;
 using System.Collections;
+using System.Linq;
 using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 using UnityEngine;
@@ -39,6 +41,7 @@ namespace FenbeNia
 
         protected override void Awake()
         {
+            base.Awake();
             if (Lumi.IsDebugBuild(false))
             {
                 if (deleteFile)
@@ -49,7 +52,7 @@ namespace FenbeNia
                     PlayerPrefs.Save();
 
                     File.Delete(getDataPath() + saveDataPlayerFileName);
-                    File.Delete(getDataPath() + saveDataPlayerBaseKeyName);
+                    File.Delete(getDataPath() + "/" + saveDataPlayerBaseKeyName + ".dat");
                     deleteFile = false;
 
                     Debug.LogWarning("[ PrinoTo F/W Log ] File deleted.");
@@ -147,12 +150,13 @@ namespace FenbeNia
             string path = getDataPath() + saveDataPlayerFileName;
             try
             {
-                FileStream file = File.Open(path, FileMode.OpenOrCreate);
+                using FileStream file = File.Open(path, FileMode.OpenOrCreate);
 
                 if (graph != null)
                 {
                     MemoryStream serializationStream = SerializePlayerData(graph);
                     serializationStream.WriteTo(file);
+                    file.SetLength(file.Position);
                 }
 
                 file.Close();
@@ -224,6 +228,7 @@ namespace FenbeNia
         private static bool DeserializePlayerData(System.IO.Stream serializationStream)
         {
             BinaryFormatter formatter = new BinaryFormatter();
+            formatter.Binder = new SaveDataBinder();
 
             try
             {
@@ -242,6 +247,8 @@ namespace FenbeNia
         public static void SetSerializePData(object graph)
         {
             MemoryStream serializationStream = SerializePlayerData(graph);
+            if (serializationStream == null)
+                return;
             PlayerPrefs.SetString(graph.ToString(), Convert.ToBase64String(serializationStream.GetBuffer()));
         }
 
@@ -250,6 +257,7 @@ namespace FenbeNia
             string dataStr = PlayerPrefs.GetString(graph.ToString());
 
             BinaryFormatter formatter = new BinaryFormatter();
+            formatter.Binder = new SaveDataBinder();
             try
             {
                 graph = formatter.Deserialize(new MemoryStream(Convert.FromBase64String(dataStr)));
@@ -318,6 +326,7 @@ namespace FenbeNia
         private static bool SetPlayerProperty<T>(System.IO.Stream serializationStream)
         {
             BinaryFormatter formatter = new BinaryFormatter();
+            formatter.Binder = new SaveDataBinder();
 
             PropertyInfo[] Properties;
             Properties = typeof(T).GetProperties(BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy);
@@ -413,6 +422,30 @@ namespace FenbeNia
         private static string getDataPath()
         {
             return Application.persistentDataPath;
+        }
+
+        /// <summary>
+        /// Lets the formatter build only what the save data holds: the game's own types, primitives,
+        /// strings, enums and dates, and arrays and generic collections of these.
+        /// </summary>
+        private sealed class SaveDataBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(typeName + ", " + assemblyName);
+                if (type == null || !IsSaveDataType(type))
+                    throw new SerializationException("Not a save data type : " + typeName);
+                return type;
+            }
+
+            private static bool IsSaveDataType(Type type)
+            {
+                if (type.IsArray)
+                    return IsSaveDataType(type.GetElementType());
+                if (type.IsGenericType)
+                    return type.Namespace == "System.Collections.Generic" && type.GetGenericArguments().All(IsSaveDataType);
+                return type.Assembly == typeof(StorageManager).Assembly || type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(DateTime);
+            }
         }
     #endregion
     }
