@@ -87,7 +87,7 @@ public class CouponManager : Singleton<CouponManager> {
         {
             // Runs after the single yielded frame. Without a response by then, the request is sent
             // again. With retryTime 3 that is up to 4 requests, and after that OnFailed gets the
-            // code and desc of the last stored response.
+            // code and desc of the last stored response, or nulls when none came.
             if (!this.CouponCheckSuccess)
             {
                 if (this.CouponCheckRetry < this.retryTime)
@@ -97,7 +97,7 @@ public class CouponManager : Singleton<CouponManager> {
                 }
                 else {
                     Debug.LogError("CouponManager CouponCheck. over retry");
-                    if (OnFailed != null) { OnFailed(CouponManager.Instance.CouponCheckJson["code"].str, CouponManager.Instance.CouponCheckJson["desc"].str); }
+                    if (OnFailed != null) { OnFailed(CouponManager.Instance.CouponCheckJson?["code"].str, CouponManager.Instance.CouponCheckJson?["desc"].str); }
                 }
             }
         }
@@ -148,7 +148,7 @@ public class CouponManager : Singleton<CouponManager> {
                 else
                 {
                     Debug.LogError("CouponManager useCoupon. over retry");
-                    if (OnFailed != null) { OnFailed(CouponManager.Instance.useCouponJson["code"].str, CouponManager.Instance.useCouponJson["desc"].str); }
+                    if (OnFailed != null) { OnFailed(CouponManager.Instance.useCouponJson?["code"].str, CouponManager.Instance.useCouponJson?["desc"].str); }
                 }
             }
         }
@@ -190,7 +190,7 @@ public class CouponManager : Singleton<CouponManager> {
                 else
                 {
                     Debug.LogError("CouponManager confirmCoupon. over retry");
-                    if (OnFailed != null) { OnFailed(CouponManager.Instance.confirmCouponJson["code"].str, CouponManager.Instance.confirmCouponJson["desc"].str); }
+                    if (OnFailed != null) { OnFailed(CouponManager.Instance.confirmCouponJson?["code"].str, CouponManager.Instance.confirmCouponJson?["desc"].str); }
                 }
             }
         }

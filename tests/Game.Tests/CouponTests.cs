@@ -49,6 +49,12 @@ public class CouponTests : GameTest
         Assert.Equal("존재하지 않는 쿠폰입니다.\n", PopupText());
         EngineHost.Run(1f);
         Assert.Equal(cash + 500, Wealth(WealthInfo.Type.cash));
+
+        // Without any answer, the last retry reports the failure too.
+        EngineHost.ServerUrl = null;
+        EnterCoupon("WELCOME100");
+        EngineHost.Run(1f);
+        Assert.Equal("\n", PopupText());
     }
 
     [Fact]
