@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Globalization;
 
 public class PData : PDataBase
 {
@@ -77,9 +78,9 @@ public class PData : PDataBase
 	/// <summary>
 	/// Table values are percents with one decimal, stored times 10. For example, "2.5" becomes 25.
 	/// </summary>
-	public static int CriProb { get { return (int)(float.Parse(boosterTable.Where(t => t.subType == 1).ElementAt(BoosterLv[1]).value) * 10); } }
-	public static float FeverTime { get { return float.Parse(boosterTable.Where(t => t.subType == 2).ElementAt(BoosterLv[2]).value); } }
-	public static int[] EventProb { get { return new int[] { (int)(float.Parse(boosterTable.Where(t => t.subType == 3).ElementAt(BoosterLv[3]).value) * 10), (int)(float.Parse(boosterTable.Where(t => t.subType == 4).ElementAt(BoosterLv[4]).value) * 10) }; } }
+	public static int CriProb { get { return (int)(float.Parse(boosterTable.Where(t => t.subType == 1).ElementAt(BoosterLv[1]).value, CultureInfo.InvariantCulture) * 10); } }
+	public static float FeverTime { get { return float.Parse(boosterTable.Where(t => t.subType == 2).ElementAt(BoosterLv[2]).value, CultureInfo.InvariantCulture); } }
+	public static int[] EventProb { get { return new int[] { (int)(float.Parse(boosterTable.Where(t => t.subType == 3).ElementAt(BoosterLv[3]).value, CultureInfo.InvariantCulture) * 10), (int)(float.Parse(boosterTable.Where(t => t.subType == 4).ElementAt(BoosterLv[4]).value, CultureInfo.InvariantCulture) * 10) }; } }
 	#endregion
 	#region Accessory
 	private static string[] accLv;

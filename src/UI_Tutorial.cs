@@ -1,6 +1,7 @@
 using UnityEngine;
 using FenbeNia;
 using System.Collections;
+using System.Globalization;
 
 public class UI_Tutorial : MonoBehaviour
 {
@@ -69,7 +70,7 @@ public class UI_Tutorial : MonoBehaviour
         float delay;
         // The wait before a step is the delay of the step before it, read from the ment_delay
         // text; if the text does not parse as a number there is no wait.
-        if (idx >= 1 && float.TryParse(XMLTableManager.tutorialTable[idx - 1].ment_delay, out delay))
+        if (idx >= 1 && float.TryParse(XMLTableManager.tutorialTable[idx - 1].ment_delay, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out delay))
         {
             yield return new WaitForSeconds(delay);
         }

@@ -1,6 +1,7 @@
 namespace FenbeNia
 {
     using System;
+    using System.Globalization;
     using System.Reflection;
     using UnityEngine;
 
@@ -35,7 +36,7 @@ namespace FenbeNia
         /// </summary>
         public static Vector2[] StringToVector2(string s)
         {
-            return Array.ConvertAll(s.Split('/'), xy => new Vector2(float.Parse(xy.Split(',')[0]), float.Parse(xy.Split(',')[1])));
+            return Array.ConvertAll(s.Split('/'), xy => new Vector2(float.Parse(xy.Split(',')[0], CultureInfo.InvariantCulture), float.Parse(xy.Split(',')[1], CultureInfo.InvariantCulture)));
         }
 
         /// <summary>

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using FenbeNia;
 using System.Linq;
+using System.Globalization;
 
 namespace GameData
 {
@@ -25,18 +26,18 @@ namespace GameData
 		public System.Collections.Generic.IEnumerable<XMLTable.ShopUpgradeTable> catPawTable = XMLTableManager.shopUpgradeTable.Where(t => t.mainType == 1);
 		public virtual float PawCnt{
 			get{
-				return float.Parse(catPawTable.Where(t => t.subType == 0).ElementAt(catPawLv[0]).value);
+				return float.Parse(catPawTable.Where(t => t.subType == 0).ElementAt(catPawLv[0]).value, CultureInfo.InvariantCulture);
 			}
 		}
 		public virtual float TimeSecAuto{
 			get{
-				return float.Parse(catPawTable.Where(t => t.subType == 1).ElementAt(catPawLv[1]).value);
+				return float.Parse(catPawTable.Where(t => t.subType == 1).ElementAt(catPawLv[1]).value, CultureInfo.InvariantCulture);
 			}
 		}
 		public virtual int CriProb{
 			get{
 				// The table value is scaled by 10, e.g. 2.5 becomes 25.
-				return (int)(float.Parse(catPawTable.Where(t => t.subType == 2).ElementAt(catPawLv[2]).value) * 10);
+				return (int)(float.Parse(catPawTable.Where(t => t.subType == 2).ElementAt(catPawLv[2]).value, CultureInfo.InvariantCulture) * 10);
 			}
 		}
 		public virtual int PawBP{

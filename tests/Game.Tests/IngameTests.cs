@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using FenbeNia;
@@ -164,6 +165,10 @@ public class IngameTests : GameTest, IDisposable
         Assert.Equal(0UL, PDataBase.wealth[0].Value);
         Assert.Equal(new Vector3(0.7f, 0.7f, 0f), s.catpawParent.transform.GetChild(1).localScale);
         Assert.Equal("4.6초마다 1 BP", s.lblGetBP0[0].text);
+        // Table numbers read the same under a locale that writes decimals with a comma.
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        Assert.Equal(4.6f, PData.cat.TimeSecAuto);
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 
         Press(s, "bot/catPaw/2/upgrade");
         Assert.Equal(0, PData.cat.catPawLv[2]);
