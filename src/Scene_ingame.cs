@@ -661,8 +661,10 @@ public partial class Scene_ingame : MonoBehaviour
 		yield return new WaitForSeconds( ta.duration );
 		Destroy( ts );
 		Destroy( ta );
-		// The scale is reset so the next event starts at normal size.
+		// The scale is reset and the fade turned back on so the next event starts at normal size
+		// and fades again.
 		goAphrodite.transform.localScale = new Vector2( 1f, 1f );
+		goAphrodite.GetComponent<TweenAlpha>().enabled = true;
 
 		goAphrodite.SetActive( false );
 		int bp = PData.GetBP * 50;

@@ -114,6 +114,12 @@ public class IngameTests : GameTest, IDisposable
         Assert.InRange(PData.BallBP, 500, 501);
         Assert.Equal("아프로디테의 축복! 500 BP", Toast(s));
         Assert.True(PDataBase.isClearTutorial[3]);
+
+        // The next Aphrodite is seen again.
+        s.AphroditeAni();
+        EngineHost.Run(0.1f);
+        Assert.True(s.goAphrodite.activeSelf);
+        Assert.Equal(1f, s.goAphrodite.GetComponent<UISprite>().alpha);
     }
 
     [Fact]
