@@ -75,7 +75,7 @@ public class UI_Potion4Story : MonoBehaviour
             
             // Locked cards stay clickable only when the story they depend on is finished: usually
             // the one before, 6 for index 8, and two back for indexes 4 and 12.
-            if ( (idx > 0 && idx-1 != 7 && PDataBase.storyState[PData.curBoyIdx, idx - 1] != 2) || ( idx-1 == 3 || idx-1 == 11 ) && PDataBase.storyState[PData.curBoyIdx, idx - 2] != 2 || (idx-1 == 7 && PDataBase.storyState[PData.curBoyIdx, 6] != 2))
+            if ( (idx > 0 && idx-1 != 7 && idx-1 != 3 && idx-1 != 11 && PDataBase.storyState[PData.curBoyIdx, idx - 1] != 2) || ( idx-1 == 3 || idx-1 == 11 ) && PDataBase.storyState[PData.curBoyIdx, idx - 2] != 2 || (idx-1 == 7 && PDataBase.storyState[PData.curBoyIdx, 6] != 2))
                 GetComponent<BoxCollider>().enabled = false;
         }
         else

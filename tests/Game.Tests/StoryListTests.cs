@@ -100,7 +100,10 @@ public class StoryListTests : GameTest
     public void ClosedEpisodeIsBoughtWithCashAndStaysBought()
     {
         Page(0, StoryState.read);
+        Page(2, StoryState.read);
         Scene_storyList list = Open();
+        // Page 4 follows page 2, past the date on page 3.
+        Assert.True(Find("4").GetComponentInChildren<BoxCollider>().enabled);
         Card(list, 1);
         Assert.True(Find("Panel_puBuyPotion").activeSelf);
         Assert.Equal(Price(1), Text("puBP_lblPrice"));
