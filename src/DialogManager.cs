@@ -127,9 +127,9 @@ public abstract class DialogManager : PrinoToSingletonNewGameObject<DialogManage
 
             if (this.curTable.ani[0] == 4 || this.curTable.ani[0] == 7)
             {
-                // Shows the row before the stopping row as the question text; if the very first
-                // row stops, index -1 throws.
-                this.curTable = this.table[this.curDialogIdx - 1];
+                // Shows the row before the stopping row as the question text; the very first row
+                // shows itself.
+                this.curTable = this.table[Math.Max(this.curDialogIdx - 1, 0)];
                 this.SetNameAndLine();
                 this.curTable = this.table[this.curDialogIdx];
                 this.Next(this.curDialogIdx);

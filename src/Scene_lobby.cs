@@ -460,6 +460,8 @@ public partial class Scene_lobby : MonoBehaviour {
 				UpdateAllTab0Item();
 				UIManager.ClosePu();
 				OpenSnsShare(true);
+				// The share names the top level that is worn.
+				tbl = XMLTableManager.dressTable[PData.CurDress];
 				UIManager.snsShareInfo.idx = (SNSShareList) (lastBtnIdx * 4 + 20 + (tbl.lv - 1));
 				UIManager.snsShareInfo.ment = string.Format(StringTable.GetMent(StringTableType.snsPDress, 0),
 						((StyleTypeKor) lastBtnIdx).ToString(), tbl.lv, tbl.SP);

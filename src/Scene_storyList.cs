@@ -406,8 +406,10 @@ public class Scene_storyList : MonoBehaviour
     {
       PData.boy[boyIdx].SetDress(true);
       UIManager.ClosePu(0);
-      // Reuses the sDate branch through a temporary object named "sDate".
-      OnClick(new GameObject("sDate"));
+      // Reuses the sDate branch through a temporary object named "sDate", removed after.
+      GameObject sDate = new GameObject("sDate");
+      OnClick(sDate);
+      Destroy(sDate);
     }
     else if (gui.name == "puEnding")
     {

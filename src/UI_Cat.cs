@@ -72,8 +72,8 @@ public partial class UI_Cat : MonoBehaviour {
 				spItem[i].spriteName = PData.cat.catPawTable.Where(t=>t.subType == i+1).ElementAt(6).nameImg.Remove(0,2);
 			}
 			spItem[3].GetComponent<UIButton>().normalSprite = spItem[3].spriteName;
-			ball[1].material.SetTexture("_MainTex2",tex0[6]);
-			ball[1].material.SetTexture("_MainTex3",tex1[6]);
+			ball[1].material.SetTexture("_MainTex2",tex0[5]);
+			ball[1].material.SetTexture("_MainTex3",tex1[5]);
 			ball[0].sortingLayerName = "cat_mesh";
 			ball[1].sortingLayerName = "cat_mesh";
 		}

@@ -69,10 +69,17 @@ public class UI_Player : MonoBehaviour
 
     int curPotionIdx, curPotionLv; // 현재 착용중인 포션
     bool deafult; // 기본 캐릭터 
+    string lastEye; // 감기 전 눈
 
     void OnEnable()
     {
         StartCoroutine(Blink());
+    }
+    // A blink cut short by disabling opens the eye again.
+    void OnDisable()
+    {
+        if (lastEye != null) sp[1].spriteName = lastEye;
+        lastEye = null;
     }
     void Start()
     {
@@ -210,10 +217,11 @@ public class UI_Player : MonoBehaviour
             
             // The eye is saved so a face change during a blink is not kept; one made in those 0.05
             // s is overwritten.
-            string lastEye = sp[1].spriteName;
+            lastEye = sp[1].spriteName;
             sp[1].spriteName = "all_eye_off";
             yield return new WaitForSeconds(0.05f);
             sp[1].spriteName = lastEye;
+            lastEye = null;
         }
     }
     public void SetMent() {

@@ -69,6 +69,8 @@ public class UI_ShopUpgradeItem : MonoBehaviour
     // Enter 시에 -- 충분히 골드가 있으면 화살표 애니메이션 시작!
     void OnEnable()
     {
+        // The first enable comes before Start, so the subtype is read from the name here too.
+        Init();
         Transform btnAni = sprite[1].transform.FindChild("btnAni");
         // Accessories are paid from wealth slot 1; the other kinds use slot 0 plus BallBP. The
         // price string must parse as a ulong.

@@ -156,10 +156,10 @@ public class UI_Tutorial : MonoBehaviour
             trStepParent.GetChild(arrowIdx).gameObject.SetActive(false);
         }
         // Minus two, because NextTutorial adds one back, so this goes back one step. The arrow
-        // index is also lowered by two, though the shown code adds to it again only on arrow
-        // steps.
+        // index drops by one for each arrow step among the one left and the one shown again,
+        // since showing an arrow step adds one back.
         idx -= 2;
-        arrowIdx -= 2;
+        arrowIdx -= (XMLTableManager.tutorialTable[idx + 2].type > 0 ? 1 : 0) + (XMLTableManager.tutorialTable[idx + 1].type > 0 ? 1 : 0);
         NextTutorial();
     }
 
@@ -168,9 +168,11 @@ public class UI_Tutorial : MonoBehaviour
         trStepParent.gameObject.SetActive(false);
 
         puTutorial_go.SetActive(false);
-        // A temporary object is built only to reach the "clearTutorial" branch, and it is never
-        // destroyed.
-        OnClick(new GameObject("clearTutorial"));
+        // A temporary object is built only to reach the "clearTutorial" branch, and removed
+        // after.
+        GameObject clear = new GameObject("clearTutorial");
+        OnClick(clear);
+        Destroy(clear);
     }
 
     void OnClick(GameObject gui)

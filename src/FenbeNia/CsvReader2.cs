@@ -116,8 +116,8 @@ public class Timer
 	
 	public void SetTime(float sec)
 	{
-		// setTimeSec is not updated here, so ProgressValue keeps the value from any earlier
-		// SetTime.
+		// setTimeSec keeps the whole seconds, as ProgressValue counts them.
+		setTimeSec = (int)sec;
 		expirationDateTime = System.DateTime.Now.AddMilliseconds(sec*1000);
 	}
 	

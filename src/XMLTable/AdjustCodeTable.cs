@@ -35,10 +35,10 @@ namespace XMLTable
                 // column.
                 value = XMLTableManager.adjustCodeTable.Where(t => t.type == (int)type).ElementAt(idx).value;
             } catch (System.Exception e) {
-                // Any lookup failure, such as an index past the filtered rows, returns the stack
-                // trace text as the value instead of throwing, so callers receive a non-empty
-                // string either way.
-                value = e.StackTrace;
+                // Any lookup failure, such as an index past the filtered rows, is logged and
+                // returns no value instead of throwing.
+                UnityEngine.Debug.LogError(e.Message);
+                value = null;
             }
             return value;
         }

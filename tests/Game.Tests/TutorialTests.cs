@@ -35,6 +35,12 @@ public class TutorialTests : GameTest
         Next(tutorial, 3);
         Assert.False(tutorial.puTutorial_go.activeSelf);
         Assert.True(Arrow(0).activeSelf);
+        // Back to the speech step before it and on again shows the same arrow.
+        tutorial.PrevTutorial();
+        EngineHost.Run(0.6f);
+        Assert.False(Arrow(0).activeSelf);
+        Next(tutorial, 1);
+        Assert.True(Arrow(0).activeSelf);
         Assert.True(UIManager.IsTutorialBtn("touch"));
         Assert.False(UIManager.IsTutorialBtn("ball"));
         Click(ingame, "ball");
