@@ -248,7 +248,9 @@ namespace FenbeNia
         {
             MemoryStream serializationStream = SerializePlayerData(graph);
             if (serializationStream == null)
+            {
                 return;
+            }
             PlayerPrefs.SetString(graph.ToString(), Convert.ToBase64String(serializationStream.GetBuffer()));
         }
 
@@ -434,16 +436,22 @@ namespace FenbeNia
             {
                 Type type = Type.GetType(typeName + ", " + assemblyName);
                 if (type == null || !IsSaveDataType(type))
+                {
                     throw new SerializationException("Not a save data type : " + typeName);
+                }
                 return type;
             }
 
             private static bool IsSaveDataType(Type type)
             {
                 if (type.IsArray)
+                {
                     return IsSaveDataType(type.GetElementType());
+                }
                 if (type.IsGenericType)
+                {
                     return type.Namespace == "System.Collections.Generic" && type.GetGenericArguments().All(IsSaveDataType);
+                }
                 return type.Assembly == typeof(StorageManager).Assembly || type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(DateTime);
             }
         }
