@@ -10,7 +10,7 @@ using UnityEngine;
 public class AssetBundleManager : Singleton<AssetBundleManager>
 {
 	#region // variable ----------
-	public delegate void OnDownLoadProgress(float progress, int index, int totalSize);
+	public delegate void OnDownLoadProgress(float progress, int doneCount, int totalCount);
 	public delegate void OnDownLoadNotification(bool isSuccess);
 
 	public OnDownLoadProgress downloadProgress;

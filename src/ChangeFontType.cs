@@ -36,7 +36,7 @@ public class ChangeFontType : MonoBehaviour
 		// Labels without a UILocalize component keep whatever text they were given; this lists and
 		// counts them.
 		UILabel[] componentsInChildren = base.GetComponentsInChildren<UILabel>(true);
-		int num = 0;
+		int labelCount = 0;
 		for (int i = 0; i < componentsInChildren.Length; i++)
 		{
 			if (componentsInChildren[i].GetComponent<UILocalize>() == null)
@@ -48,17 +48,17 @@ public class ChangeFontType : MonoBehaviour
 					", Text : ",
 					componentsInChildren[i].text
 				}));
-				num++;
+				labelCount++;
 			}
 		}
-		UnityEngine.Debug.Log("*** Static Label Count : " + num + " ***");
+		UnityEngine.Debug.Log("*** Static Label Count : " + labelCount + " ***");
 	}
 
 	public void OnShowLocalizeLabel()
 	{
 		// Only labels that carry a UILocalize component are listed and counted here.
 		UILabel[] componentsInChildren = base.GetComponentsInChildren<UILabel>(true);
-		int num = 0;
+		int labelCount = 0;
 		for (int i = 0; i < componentsInChildren.Length; i++)
 		{
 			if (componentsInChildren[i].GetComponent<UILocalize>() != null)
@@ -70,10 +70,10 @@ public class ChangeFontType : MonoBehaviour
 					", Text : ",
 					componentsInChildren[i].text
 				}));
-				num++;
+				labelCount++;
 			}
 		}
-		UnityEngine.Debug.Log("*** Localize Label Count : " + num + " ***");
+		UnityEngine.Debug.Log("*** Localize Label Count : " + labelCount + " ***");
 	}
 
 	public void OnChangeTextByKey(string _FindingText, string _Key)

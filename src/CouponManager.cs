@@ -68,8 +68,8 @@ public class CouponManager : Singleton<CouponManager> {
                 // into the use stage. Anything else is reported through OnFailed.
                 if (CouponCheckJson["data"].list != null)
                 {
-                    CouponServerData rewadData = new CouponServerData(CouponCheckJson);
-                    useCoupon(code, rewadData);
+                    CouponServerData rewardData = new CouponServerData(CouponCheckJson);
+                    useCoupon(code, rewardData);
                 }
                 else {
                     if (OnFailed != null) { OnFailed(CouponCheckJson["code"].str, CouponCheckJson["desc"].str); }

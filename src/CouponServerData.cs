@@ -34,10 +34,10 @@ public class CouponServerData {
         public int compCnt { get; private set; }
         public string compDesc { get; private set; }
 
-        public Reward(int _compIdx, int _compCnt, string _compDes) {
+        public Reward(int _compIdx, int _compCnt, string _compDesc) {
             compIdx = _compIdx;
             compCnt = _compCnt;
-            compDesc = _compDes;
+            compDesc = _compDesc;
         }
 
         public Reward(JSONObject json)

@@ -173,13 +173,13 @@ public abstract class DialogManager : PrinoToSingletonNewGameObject<DialogManage
     }
     protected void SetNameAndLine()
     {
-        string _fullName = "fullName";
-        string userNickname = "userName";
+        string fullNameTag = "fullName";
+        string userNameTag = "userName";
         if (this.curTable.name != "-")
         {
             // Replaces the placeholders fullName and userName with the player's names; "-" means
             // no speaker.
-            this.lblName.text = (this.curTable.name).Replace(_fullName, PData.FullName).Replace(userNickname, PDataBase.name[1]);
+            this.lblName.text = (this.curTable.name).Replace(fullNameTag, PData.FullName).Replace(userNameTag, PDataBase.name[1]);
         }
         else
         {
@@ -191,12 +191,12 @@ public abstract class DialogManager : PrinoToSingletonNewGameObject<DialogManage
         if (lastChoiceIdx != -1)
         {
             
-            this.lblLine.text = this.curTable.Line[this.lastChoiceIdx].Replace(_fullName, PData.FullName).Replace(userNickname, PDataBase.name[1]).Replace(@"\n", "\n");
+            this.lblLine.text = this.curTable.Line[this.lastChoiceIdx].Replace(fullNameTag, PData.FullName).Replace(userNameTag, PDataBase.name[1]).Replace(@"\n", "\n");
             this.lastChoiceIdx = -1;
         }
         else if (this.curTable.ani[0] != 4)
         {
-            this.lblLine.text = this.curTable.Line[0].Replace(_fullName, PData.FullName).Replace(userNickname, PDataBase.name[1]).Replace(@"\n", "\n");
+            this.lblLine.text = this.curTable.Line[0].Replace(fullNameTag, PData.FullName).Replace(userNameTag, PDataBase.name[1]).Replace(@"\n", "\n");
         }
 
         TweenAlpha.Begin(this.lblLine.gameObject, 0.5f, 1f).from = 0f;

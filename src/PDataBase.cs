@@ -65,9 +65,9 @@ public class PDataBase
 	/// [0] family name, [1] given name; empty strings until set.
 	/// </summary>
 	public static string[] name { get; private set; }
-	public static void SetName(string first, string second)
+	public static void SetName(string familyName, string givenName)
 	{
-		name = new string[] { first, second };
+		name = new string[] { familyName, givenName };
 		ES2.Save(name, ES2ID_pDataBase_name);
 	}
 	#endregion

@@ -46,24 +46,24 @@ public class RewardSample : MonoBehaviour {
 	void getReward(CouponServerData.Reward reward) {
 
 		int itemType = reward.compIdx;
-		string itemIDA = string.Empty;
-		int compCntA = 0;
+		string itemID = string.Empty;
+		int compCnt = 0;
 
 		// compIdx 0 grants compCnt gold. compIdx 1 grants the fixed item "100024" plus 2000 gold
 		// and ignores compCnt. Other values grant nothing.
 		switch (itemType)
 		{
 			case 0:
-				compCntA = reward.compCnt;
-				getGold(compCntA);
-				Debug.Log(string.Format("{0} 엽전을 획득했습니다.", compCntA));
+				compCnt = reward.compCnt;
+				getGold(compCnt);
+				Debug.Log(string.Format("{0} 엽전을 획득했습니다.", compCnt));
 				break;
 			case 1:
-				itemIDA = "100024";
-				compCntA = 2000;
-				getItem(itemIDA);
-				getGold(compCntA);
-				Debug.Log(string.Format("축하합니다!\n보상이 지급되었습니다.\ngold : {0} item : {1}", compCntA, itemIDA));
+				itemID = "100024";
+				compCnt = 2000;
+				getItem(itemID);
+				getGold(compCnt);
+				Debug.Log(string.Format("축하합니다!\n보상이 지급되었습니다.\ngold : {0} item : {1}", compCnt, itemID));
 				break;
 		}
 	}

@@ -167,17 +167,17 @@ public class Scene_album : MonoBehaviour {
 			} else if (gui.name.Contains("boy")) {
 				// Before the turn, the page the book turns away from is filled with the current
 				// character, and the page it turns to with the new one.
-				int tempBoyIdx = Prisalin.StringRemove0UptoWord(gui.name, "boy");
-				if (boyIdx == tempBoyIdx) return;
-				else if (tempBoyIdx > boyIdx) UpdateAlbum(boyIdx, ui2dAlbumPrev, 0);
+				int newBoyIdx = Prisalin.StringRemove0UptoWord(gui.name, "boy");
+				if (boyIdx == newBoyIdx) return;
+				else if (newBoyIdx > boyIdx) UpdateAlbum(boyIdx, ui2dAlbumPrev, 0);
 				else UpdateAlbum(boyIdx, ui2dAlbumNext, 1);
-				StartCoroutine("BookAni", tempBoyIdx);
-				if (tempBoyIdx > boyIdx) UpdateAlbum(tempBoyIdx, ui2dAlbumNext, 1);
-				else UpdateAlbum(tempBoyIdx, ui2dAlbumPrev, 0);
+				StartCoroutine("BookAni", newBoyIdx);
+				if (newBoyIdx > boyIdx) UpdateAlbum(newBoyIdx, ui2dAlbumNext, 1);
+				else UpdateAlbum(newBoyIdx, ui2dAlbumPrev, 0);
 
 				// boyIdx must be updated only after BookAni has started and both pages are filled,
 				// because those steps compare against the old value.
-				boyIdx = tempBoyIdx;
+				boyIdx = newBoyIdx;
 				SetProfile();
 			} else if (gui.name.Contains("dateN")) {
 				int idx = Prisalin.StringRemove0UptoWord(gui.name, "dateN");

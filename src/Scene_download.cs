@@ -22,7 +22,7 @@ public class Scene_download : MonoBehaviour
 	public UILabel lblPotionDesc;
 	public Transform trCatpawParent;
 
-	int idx = 0;
+	int imageIdx = 0;
 	int totalCnt = 0;
 	#endregion
 
@@ -54,7 +54,7 @@ public class Scene_download : MonoBehaviour
 
 			// Shows the next of the spRes sprites every 5 s, wrapping through indices 0 to 4 by
 			// GetCircularIdx.
-			sp2d.sprite2D = spRes[idx = Prisalin.GetCircularIdx(idx, false, 0, 4)];
+			sp2d.sprite2D = spRes[imageIdx = Prisalin.GetCircularIdx(imageIdx, false, 0, 4)];
 		}
 	}
 
@@ -103,15 +103,15 @@ public class Scene_download : MonoBehaviour
 
 			// The index 0 to 15 picks both the image file (1 to 16) and the potion row, so
 			// PData.potion needs at least 16 entries.
-			int temp = Random.Range(0, 16);
-			sp2d.sprite2D = Resources.Load<Sprite>("image/download/download_image1_" + (temp + 1));
+			int potionIdx = Random.Range(0, 16);
+			sp2d.sprite2D = Resources.Load<Sprite>("image/download/download_image1_" + (potionIdx + 1));
 			lblPotionDesc.GetComponent<TweenAlpha>().Toggle();
-			lblPotionDesc.text = PData.potion[temp].tbl.desc;
+			lblPotionDesc.text = PData.potion[potionIdx].tbl.desc;
 
-			var temp2 = FenbeNia.XMLTableManager.stringTable.Where(x => x.type == (int)Enums.StringTableType.catMent);
+			var catMents = FenbeNia.XMLTableManager.stringTable.Where(x => x.type == (int)Enums.StringTableType.catMent);
 			// Throws if the string table has no catMent rows, since Random.Range(0, 0) gives 0 and
 			// ElementAt(0) then fails.
-			lblCatMent.text = temp2.ElementAt(Random.Range(0, temp2.Count())).ment;
+			lblCatMent.text = catMents.ElementAt(Random.Range(0, catMents.Count())).ment;
 
 			// Switching the parent off and back on restarts its enable-driven tweens, so each
 			// press replays the speech bubble.
@@ -164,8 +164,8 @@ public class Scene_download : MonoBehaviour
 
 	IEnumerator CatpawPress()
 	{
-		string[] ar = { "cat_angry", "cat_curious", "cat_gloomy", "cat_soft" };
-		UIManager.AudioPlay(ar[Random.Range(0, 4)], 0f, true);
+		string[] catVoices = { "cat_angry", "cat_curious", "cat_gloomy", "cat_soft" };
+		UIManager.AudioPlay(catVoices[Random.Range(0, 4)], 0f, true);
 
 		for (int i = 0; i < trCatpawParent.childCount; i++)
 		{
@@ -195,10 +195,10 @@ public class Scene_download : MonoBehaviour
 		AssetBundleManager.Instance.assetBundleRequestArray(Constants.GetABUrls(), Constants.GetABVersion());
 	}
 
-	private void onDownLoadProgress(float f, int index, int totalSize)
+	private void onDownLoadProgress(float progress, int doneCount, int totalCount)
 	{
-		bar.value = f;
-		lblCnt.text = index + "/" + totalSize;
+		bar.value = progress;
+		lblCnt.text = doneCount + "/" + totalCount;
 	}
 
 	private void onDownLoadComplete(bool isSuccess)

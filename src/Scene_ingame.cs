@@ -176,10 +176,10 @@ public partial class Scene_ingame : MonoBehaviour
 		while( true ) {
 			cnt++;
 
-			string[] ar = new string[] { "cat_angry", "cat_curious", "cat_gloomy", "cat_soft" };
+			string[] catVoices = new string[] { "cat_angry", "cat_curious", "cat_gloomy", "cat_soft" };
 			// A cat voice plays on pass 1, 6, 11 and so on, not on every pass.
 			if( cnt % 5 == 1 ) {
-				UIManagerBase<UIManager>.AudioPlay( ar[UnityEngine.Random.Range( 0, 4 )], 0, true );
+				UIManagerBase<UIManager>.AudioPlay( catVoices[UnityEngine.Random.Range( 0, 4 )], 0, true );
 			}
 
 			int getBP = PData.cat.GetBP;
@@ -550,8 +550,8 @@ public partial class Scene_ingame : MonoBehaviour
 			}
 		}
 		else if( lastTabMain == 2 ) {
-			foreach( var grid in FindObjectsOfType<UI_ShopPotionItem>() ) {
-				grid.CheckPriceBtnAni();
+			foreach( var potionItem in FindObjectsOfType<UI_ShopPotionItem>() ) {
+				potionItem.CheckPriceBtnAni();
 			}
 		}
 	}
@@ -675,10 +675,10 @@ public partial class Scene_ingame : MonoBehaviour
 
 	private void AphroditeBgOff()
 	{
-		TweenAlpha cTap = GameObject.Find( "goAphroditeBg" ).GetComponent<TweenAlpha>();
+		TweenAlpha taBg = GameObject.Find( "goAphroditeBg" ).GetComponent<TweenAlpha>();
 		// Only fade out a background that is shown. Toggling it while hidden would fade it in.
-		if( cTap.value > 0.9f ) {
-			cTap.Toggle();
+		if( taBg.value > 0.9f ) {
+			taBg.Toggle();
 		}
 	}
 
@@ -1205,18 +1205,18 @@ public partial class Scene_ingame : MonoBehaviour
 				cat.SetFace( "cat_face0" );
 			}
 
-           	foreach( var grid in goBooster ) {
-				foreach( var booster in grid ) {
+           	foreach( var boosterGroup in goBooster ) {
+				foreach( var booster in boosterGroup ) {
 					booster.GetComponentInChildren<TweenScale>().enabled = true;
 				}
 			}
 
 			player.GetComponent<Animator>().PlayInFixedTime( "girlAnimation" );
 
-			GameObject tmp = NGUITools.AddChild( gui, particleTouch );
+			GameObject goParticle = NGUITools.AddChild( gui, particleTouch );
 			// The particle spawns at a random point on the touch area. While the bottom bar is up
 			// (y >= -348) the lowest 300 units are left out.
-			tmp.transform.localPosition = new Vector2( UnityEngine.Random.Range( gui.GetComponent<UIWidget>().localSize.x / -2f, gui.GetComponent<UIWidget>().localSize.x / 2f ), UnityEngine.Random.Range( gui.GetComponent<UIWidget>().localSize.y / -2f + ( GameObject.Find( "bot" ).transform.localPosition.y >= -348f ? 300 : 0 ), gui.GetComponent<UIWidget>().localSize.y / 2f ) );
+			goParticle.transform.localPosition = new Vector2( UnityEngine.Random.Range( gui.GetComponent<UIWidget>().localSize.x / -2f, gui.GetComponent<UIWidget>().localSize.x / 2f ), UnityEngine.Random.Range( gui.GetComponent<UIWidget>().localSize.y / -2f + ( GameObject.Find( "bot" ).transform.localPosition.y >= -348f ? 300 : 0 ), gui.GetComponent<UIWidget>().localSize.y / 2f ) );
 			
 
 			UIManagerBase<UIManager>.AudioPlay( "touch_hand", 0, true );

@@ -14,7 +14,7 @@ public partial class Scene_main : MonoBehaviour {
 	/// This is static, so the selected start mode outlives this scene. It is written by every mode
 	/// button before the asset bundle download begins.
 	/// </summary>
-	public static Enums.StartType idx = Enums.StartType.렌탈샵방문;
+	public static Enums.StartType startType = Enums.StartType.렌탈샵방문;
 
 	#region private properties
 	public GameObject go;
@@ -252,7 +252,7 @@ public partial class Scene_main : MonoBehaviour {
 
 		if (gui.name == "ingame")
 		{
-            idx = Enums.StartType.렌탈샵방문;
+            startType = Enums.StartType.렌탈샵방문;
 
             if (!PDataBase.IsClearProlog)
             {
@@ -264,7 +264,7 @@ public partial class Scene_main : MonoBehaviour {
 		}
 		else if (gui.name == "lobby")
 		{
-			idx = Enums.StartType.스토리진행;
+			startType = Enums.StartType.스토리진행;
 
             if (!PDataBase.IsClearProlog)
             {
@@ -276,7 +276,7 @@ public partial class Scene_main : MonoBehaviour {
 		}
         else if(gui.name == "album")
         {
-            idx = Enums.StartType.앨범;
+            startType = Enums.StartType.앨범;
 
             if (!PDataBase.IsClearProlog)
             {

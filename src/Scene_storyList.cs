@@ -292,8 +292,8 @@ public class Scene_storyList : MonoBehaviour
         UIManager.AudioPlay("gulp");
 
         BecomeOfferwallAds.Instance.SendRetention(((ChrList)boyIdx).ToString() + " 스토리 강제 오픈");
-        AdjustEvent adjustAndroidAchiveUnlock = new AdjustEvent(AdjustCodeTable.GetValue(AdjustCodeTableType.storyItem, boyIdx));
-        Adjust.trackEvent(adjustAndroidAchiveUnlock);
+        AdjustEvent adEvent = new AdjustEvent(AdjustCodeTable.GetValue(AdjustCodeTableType.storyItem, boyIdx));
+        Adjust.trackEvent(adEvent);
       }
       else
       {

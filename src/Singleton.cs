@@ -21,16 +21,16 @@ public abstract class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 				Singleton<T>._instance = (UnityEngine.Object.FindObjectOfType(typeof(T)) as T);
 				if (Singleton<T>._instance == null)
 				{
-					string text = typeof(T).ToString();
-					GameObject gameObject = GameObject.Find(text);
-					if (gameObject == null)
+					string typeName = typeof(T).ToString();
+					GameObject go = GameObject.Find(typeName);
+					if (go == null)
 					{
-						gameObject = new GameObject();
-						gameObject.name = text;
+						go = new GameObject();
+						go.name = typeName;
 					}
 					// The component is added to an existing object named after T before a new one
 					// is made.
-					Singleton<T>._instance = gameObject.AddComponent<T>();
+					Singleton<T>._instance = go.AddComponent<T>();
 				}
 			}
 			return Singleton<T>._instance;
@@ -52,13 +52,13 @@ public abstract class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 	{
 		if (parentGOName != null)
 		{
-			GameObject gameObject = GameObject.Find(parentGOName);
-			if (gameObject == null)
+			GameObject parentGO = GameObject.Find(parentGOName);
+			if (parentGO == null)
 			{
-				gameObject = new GameObject();
-				gameObject.name = parentGOName;
+				parentGO = new GameObject();
+				parentGO.name = parentGOName;
 			}
-			base.transform.parent = gameObject.transform;
+			base.transform.parent = parentGO.transform;
 		}
 	}
 

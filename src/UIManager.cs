@@ -83,7 +83,7 @@ public class UIManager : UIManagerBase<UIManager>
 		}
 
 		Scene[] modes = { Scene.ingame, Scene.lobby, Scene.album };
-		LoadLevel(BCSceneManager.ACTION.ACTION_REPLACE, PDataBase.IsClearProlog ? modes[(int)Scene_main.idx] : Scene.prolog);
+		LoadLevel(BCSceneManager.ACTION.ACTION_REPLACE, PDataBase.IsClearProlog ? modes[(int)Scene_main.startType] : Scene.prolog);
 	}
 
 	public static bool IsSceneAtLastIdx(Scene scene)

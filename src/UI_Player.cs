@@ -68,7 +68,7 @@ public class UI_Player : MonoBehaviour
 
 
     int curPotionIdx, curPotionLv; // 현재 착용중인 포션
-    bool deafult; // 기본 캐릭터 
+    bool isDefault; // 기본 캐릭터 
     string lastEye; // 감기 전 눈
 
     void OnEnable()
@@ -110,7 +110,7 @@ public class UI_Player : MonoBehaviour
         // the basic atlas.
         if (potionIdx == -1 || (potionIdx == -2 && PData.CurPotion == -1))
         {
-            deafult = true;
+            isDefault = true;
             // Level 1 keeps the Lv-1 lookups in SetFaceDef inside the array when the plain look is
             // shown.
             curPotionLv = 1;
@@ -133,7 +133,7 @@ public class UI_Player : MonoBehaviour
         }
         else
         {
-            deafult = false;
+            isDefault = false;
             // Levels are 1-based here; a level of 0 would index -1 below and throw.
             curPotionLv = (potionIdx != -2) ? potionLv : PData.CurPotionLv;
             for (int i = 0; i < 2; i++)
@@ -213,7 +213,7 @@ public class UI_Player : MonoBehaviour
 
             // The smiling eye, and the plain look's face6 eye, are not blinked.
             if (sp[1].spriteName == "all_eye_smile") continue;
-            if (deafult && sp[1].spriteName == "all_eye_face6") continue;
+            if (isDefault && sp[1].spriteName == "all_eye_face6") continue;
             
             // The eye is saved so a face change during a blink is not kept; one made in those 0.05
             // s is overwritten.

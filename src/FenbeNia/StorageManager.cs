@@ -371,8 +371,8 @@ namespace FenbeNia
         {
             //Access Denied를 피하기 위한 hashing
             MD5 md5 = MD5.Create();
-            byte[] by = md5.ComputeHash(Encoding.UTF8.GetBytes(_key));
-            string hashKey = Encoding.UTF8.GetString(by);
+            byte[] keyHash = md5.ComputeHash(Encoding.UTF8.GetBytes(_key));
+            string hashKey = Encoding.UTF8.GetString(keyHash);
 
             byte[] data = Encoding.UTF8.GetBytes(_value);
 
@@ -398,8 +398,8 @@ namespace FenbeNia
         {
             //Access Denied를 피하기 위한 hashing
             MD5 md5 = MD5.Create();
-            byte[] by = md5.ComputeHash(Encoding.UTF8.GetBytes(_key));
-            string hashKey = Encoding.UTF8.GetString(by);
+            byte[] keyHash = md5.ComputeHash(Encoding.UTF8.GetBytes(_key));
+            string hashKey = Encoding.UTF8.GetString(keyHash);
 
             string encDataStr = PlayerPrefs.GetString(hashKey);
 

@@ -52,10 +52,10 @@ namespace GameData
 			{
 				// Shifts one line further once story slot 14 is opened, and never goes below the
 				// first line; e.g. nextEpisode 2 with slot 14 opened reads line 3.
-				int idx = System.Math.Max(0,nextEpisode+(PDataBase.storyState[this.idx,14] != (int)Enums.StoryState.opened ? 0 : 1));
+				int lineIdx = System.Math.Max(0,nextEpisode+(PDataBase.storyState[this.idx,14] != (int)Enums.StoryState.opened ? 0 : 1));
 				// Lines for this boy have string-table type 9+idx, so each boy's lines must be
 				// kept in episode order.
-				return XMLTableManager.stringTable.Where(t => t.type == (9+this.idx)).ElementAt(idx).ment;
+				return XMLTableManager.stringTable.Where(t => t.type == (9+this.idx)).ElementAt(lineIdx).ment;
 			}
 		}
 		public virtual XMLTable.BoyTable tbl {
@@ -119,12 +119,12 @@ namespace GameData
 			com.adjust.sdk.Adjust.trackEvent(adjustEvent);
 		}
 		/// <summary>
-		/// idx here is the date item slot (0 or 1), not the boy index.
+		/// itemSlot is the date item slot (0 or 1).
 		/// </summary>
-		public void SetDateItemFp(int idx , int fp)
+		public void SetDateItemFp(int itemSlot , int fp)
 		{
 			AddFavor(fp);
-			this.getDateItemFp[idx] = true;
+			this.getDateItemFp[itemSlot] = true;
 			PData.SaveBoy();
 		}
 	}

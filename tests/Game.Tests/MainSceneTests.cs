@@ -26,12 +26,12 @@ public class MainSceneTests : GameTest
             Assert.True(UIManager.IsPuContains("Panel_puName"));
             UIManager.ClosePu(1);
         }
-        Assert.Equal(Enums.StartType.렌탈샵방문, Scene_main.idx);
+        Assert.Equal(Enums.StartType.렌탈샵방문, Scene_main.startType);
         Assert.Equal("main", BCSceneManager.Instance.CurrentSceneName);
 
         PDataBase.IsClearProlog = true;
         Click(main, "album");
-        Assert.Equal(Enums.StartType.앨범, Scene_main.idx);
+        Assert.Equal(Enums.StartType.앨범, Scene_main.startType);
         Assert.Equal("download", BCSceneManager.Instance.CurrentSceneName);
         Assert.Equal(2, BCSceneManager.Instance.SceneCount());
     }
