@@ -430,9 +430,7 @@ public class Constants
 		{
 			// The integer Range excludes its upper bound, so the roll is 0 to 999. Values below
 			// 100 give true, a 10% chance, and each read rolls again.
-			int num = 1000;
-			int num2 = 100;
-			return UnityEngine.Random.Range(0, num) < num2;
+			return UnityEngine.Random.Range(0, 1000) < 100;
 		}
 	}
 

@@ -70,7 +70,7 @@ public class PData : PDataBase
 
 			return (int)(
 				(val + (int)(val * (int.Parse(accTable.Where(t => t.subType == 0).ElementAt(AccLv[0]).value) / 100f)))
-				* ((int)WingState != 0 ? 1.5f : 1f)
+				* (WingState != Enums.ItemState.buyable ? 1.5f : 1f)
 			);
 		}
 	}

@@ -381,16 +381,15 @@ public partial class Scene_ingame : MonoBehaviour
 
 	private void UpdateBgBooster( int idx )
 	{
-		var idxBooster = idx;
-		foreach( var cBooster in goBooster[idxBooster] ) {
+		foreach( var cBooster in goBooster[idx] ) {
 			cBooster.SetActive( true );
 			
 			// BoosterLv is used as the row index within the subtype's rows. It must stay below
 			// that subtype's row count, or ElementAt throws.
-			cBooster.GetComponentInChildren<UISprite>().spriteName = PData.boosterTable.Where( t => t.subType == idxBooster ).ElementAt( PData.BoosterLv[idxBooster] ).nameImg;
+			cBooster.GetComponentInChildren<UISprite>().spriteName = PData.boosterTable.Where( t => t.subType == idx ).ElementAt( PData.BoosterLv[idx] ).nameImg;
 			// Each subtype starts its tween 0.2s after the one before, so the groups pop in one
 			// after another.
-			cBooster.GetComponentInChildren<TweenPosition>().delay = idxBooster * 0.2f;
+			cBooster.GetComponentInChildren<TweenPosition>().delay = idx * 0.2f;
 		}
 	}
 
@@ -692,8 +691,7 @@ public partial class Scene_ingame : MonoBehaviour
 	{
 		// The price is chosen by the potion's current level, so PriceInfo needs one entry per
 		// level up to the highest level.
-		var ec = WealthInfo.CheckWealth( spi.tbl.PriceInfo[PData.potion[spi.idx].Lv], true, ToastNoBP );
-		if( ec == Enums.ErrorCode.S_OK ) {
+		if( WealthInfo.CheckWealth( spi.tbl.PriceInfo[PData.potion[spi.idx].Lv], true, ToastNoBP ) == Enums.ErrorCode.S_OK ) {
 
 			int idx = int.Parse( spi.name );
 			curPotion = spi.idx;
@@ -704,7 +702,7 @@ public partial class Scene_ingame : MonoBehaviour
 
 			// Reaching level 3 on a potion below grade 3 updates the next grade's item, the
 			// sibling at index 1 + grade.
-			if( ( int ) PData.potion[spi.idx].tbl.Grade < 3 && PData.potion[spi.idx].Lv >= 3 ) {
+			if( PData.potion[spi.idx].tbl.grade < 3 && PData.potion[spi.idx].Lv >= 3 ) {
 				spi.transform.parent.GetChild( 1 + PData.potion[spi.idx].tbl.grade ).GetComponent<UI_ShopPotionItem>().UpdateUpgradeBtn();
 			}
 
@@ -732,7 +730,7 @@ public partial class Scene_ingame : MonoBehaviour
 
 			// Share ids for potions start at 41, one per potion index.
 			UIManager.snsShareInfo.idx = ( Enums.SNSShareList ) ( 41 + curPotion );
-			UIManager.snsShareInfo.ment = string.Format( XMLTable.StringTable.GetMent( Enums.StringTableType.snsPotion ), ( ( Enums.StyleTypeKor ) t.style ).ToString(), ( ( Enums.GradeType ) t.Grade ).ToString(), t.name );
+			UIManager.snsShareInfo.ment = string.Format( XMLTable.StringTable.GetMent( Enums.StringTableType.snsPotion ), ( ( Enums.StyleTypeKor ) t.style ).ToString(), t.Grade.ToString(), t.name );
 		}
 		else {
 			UIManager.OpenPu( "Panel_puPotion", "popup_levelup" );
@@ -984,12 +982,12 @@ public partial class Scene_ingame : MonoBehaviour
 		yield return StartCoroutine( AniDrink() );
 		// The story popup opens only after the tutorial and when this potion level's story state
 		// is not 2. Input is blocked for the 1s wait.
-		if( PDataBase.isClearTutorial[0] && PDataBase.storyState[( int ) PData.CurPotionData.tbl.style, PData.StoryParse( PData.CurPotionData.tbl.grade, PData.CurPotionData.Lv )] != 2 ) {
+		if( PDataBase.isClearTutorial[0] && PDataBase.storyState[PData.CurPotionData.tbl.style, PData.StoryParse( PData.CurPotionData.tbl.grade, PData.CurPotionData.Lv )] != 2 ) {
 			UIManagerBase<UIManager>.CameraInput( false );
 			yield return new WaitForSeconds( 1f );
 			UI_Mask4Boy ui = UIManager.OpenPu( "Panel_puStory", "popup_levelup" ).GetComponentInChildren<UI_Mask4Boy>();
-			ui.SetBoy( ( int ) PData.CurPotionData.tbl.style );
-			ui.SetMent( PData.boy[( int ) PData.CurPotionData.tbl.style].choiceMent );
+			ui.SetBoy( PData.CurPotionData.tbl.style );
+			ui.SetMent( PData.boy[PData.CurPotionData.tbl.style].choiceMent );
 			puStory_lbl.text = string.Format( Localization.Get( "text22" ), ( Enums.ChrList ) PData.CurPotionData.tbl.style ) + ( nonReadPrevStory == false ? Localization.Get( "text24" ) : Localization.Get( "text23" ) );
 			UIManagerBase<UIManager>.CameraInput( true );
 		}
@@ -1073,14 +1071,12 @@ public partial class Scene_ingame : MonoBehaviour
 			case 3:
 			case 4:
 				// Bundles 0 to 4 use special item rows 8 to 12.
-				var t0 = XMLTableManager.specialItemTable[idx + 8];
-				SetToast( t0.puMent );
+				SetToast( XMLTableManager.specialItemTable[idx + 8].puMent );
 				break;
 			case 10:
 				UpdateSpecialTab0();
 				UpdateLblGetBP();
-				var t1 = XMLTableManager.specialItemTable[0];
-				SetToast( t1.puMent );
+				SetToast( XMLTableManager.specialItemTable[0].puMent );
 				break;
 			case 90:
 				PData.CurDress = 16;
@@ -1238,7 +1234,7 @@ public partial class Scene_ingame : MonoBehaviour
 		else if( gui.name == "lobbyDirect" ) {
 			UIManager.ClosePu();
 			UIManager.LoadLevel( BCSceneManager.ACTION.ACTION_REPLACE, UIManager.Scene.lobby );
-			Scene_lobby.directIdx = ( int ) PData.CurPotionData.tbl.style;
+			Scene_lobby.directIdx = PData.CurPotionData.tbl.style;
 		}
 		else if( gui.name == "shelves" ) {
 			UIManager.OpenPu( "Panel_puShelves", "popup_glass" );

@@ -307,7 +307,7 @@ public partial class Scene_lobby : MonoBehaviour {
 				UpdateSlider(i);
 		}
 		else
-			sliderSp[idx].value = (float) PData.SP[idx] / 100f;
+			sliderSp[idx].value = PData.SP[idx] / 100f;
 	}
 	
 	public bool ClosePuFavor() {
@@ -531,7 +531,7 @@ public partial class Scene_lobby : MonoBehaviour {
 		else if (gui.name == "puFavor") {
 			trLagPos.localPosition = Vector2.zero;
 			
-			GameObject go = UIManager.OpenPu("Panel_puFavor", "popup_glass");
+			UIManager.OpenPu("Panel_puFavor", "popup_glass");
 			for (int i = 0; i < 4; i++) {
 				// Favor is shown as a fraction of the third ending threshold.
 				sliderFavor[i].value = PData.boy[i].Favor / float.Parse(Constants.endingPoint[2]);

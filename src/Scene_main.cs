@@ -151,7 +151,6 @@ public partial class Scene_main : MonoBehaviour {
     void getReward(CouponServerData.Reward reward)
     {
         int rewardType = reward.compIdx;
-        string itemID = string.Empty;
 
         switch (rewardType)
         {

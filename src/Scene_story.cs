@@ -486,7 +486,7 @@ public class Scene_story : DialogManager
             // The SNS share slot for a normal date is chrIdx*2 plus 0 for date slot 3 or 1 for
             // slot 11, e.g. character 2 in slot 11 gives 5; the same formula is used in
             // CheckDateFavor and buyItem and must stay in step.
-            if( PDataBase.isSNSShare[( (int)typeIdx == 3 ? 0 : 1 ) + (int)chrIdx * 2, 0, 0] ) 
+            if( PDataBase.isSNSShare[( typeIdx == 3 ? 0 : 1 ) + (int)chrIdx * 2, 0, 0] ) 
             {
                 GameObject.Find("puIAB_price").SetActive( false );
             }
@@ -826,10 +826,9 @@ public class Scene_story : DialogManager
         }
         else if( gui.name == "buyHint" )		// 팝업 툴팁 버튼
         {
-            ConstantsTable cTable = XMLTableManager.constantsTable[(int)Enums.ConstantsTableType.priceHint];
-            // The hint costs the priceHint constant in wealth type 1; when short, the charge popup
+            // The hint costs the priceHint constant in cash; when short, the charge popup
             // is offered.
-            if( FenbeNia.WealthInfo.CheckWealth( new FenbeNia.WealthInfo(1, cTable.Value) ) == Enums.ErrorCode.S_OK )
+            if( FenbeNia.WealthInfo.CheckWealth( new FenbeNia.WealthInfo(FenbeNia.WealthInfo.Type.cash, Enums.ConstantsTableType.priceHint) ) == Enums.ErrorCode.S_OK )
             {
                 PData.boy[(int)chrIdx].BuyHint();
                 UIManager.ClosePu(0);
@@ -862,10 +861,10 @@ public class Scene_story : DialogManager
                 
                 StartCoroutine(CatAni());
 				
-				string ment = chrIdx.ToString() + " 노멀데이트" + ( (int)typeIdx != 3 ? 2 : 1 ) + " 과금";
+				string ment = chrIdx.ToString() + " 노멀데이트" + ( typeIdx != 3 ? 2 : 1 ) + " 과금";
 				BecomeOfferwallAds.Instance.SendRetention( ment );
 				
-				AdjustEvent adEvent = new AdjustEvent(AdjustCodeTable.GetValue(Enums.AdjustCodeTableType.dateItem, (int)chrIdx * 2 + ((int)typeIdx == 3 ? 0 : 1 )));
+				AdjustEvent adEvent = new AdjustEvent(AdjustCodeTable.GetValue(Enums.AdjustCodeTableType.dateItem, (int)chrIdx * 2 + (typeIdx == 3 ? 0 : 1 )));
 				Adjust.trackEvent( adEvent );
             }
             else

@@ -232,7 +232,7 @@ namespace FenbeNia
 
             try
             {
-                object obj = formatter.Deserialize(serializationStream);
+                formatter.Deserialize(serializationStream);
             }
             catch (Exception e)
             {
@@ -346,8 +346,8 @@ namespace FenbeNia
                 int count = 0;
                 foreach (PropertyInfo p in Properties)
                 {
-                    if( (p as PropertyInfo).Name == data[count, 0] as string  && (p as PropertyInfo).GetSetMethod() != null)
-                        (p as PropertyInfo).SetValue(null, data[count, 1],  null);
+                    if( p.Name == data[count, 0] as string  && p.GetSetMethod() != null)
+                        p.SetValue(null, data[count, 1],  null);
 
                     count++;
                 }

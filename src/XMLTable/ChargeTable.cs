@@ -18,7 +18,7 @@ namespace XMLTable
         /// Parses as int before widening to long, so a charge above int.MaxValue or a non-numeric
         /// string throws FormatException or OverflowException.
         /// </summary>
-        public virtual WealthInfo ChargeInfo { get { return new WealthInfo(this.chargeType, (long)int.Parse(this.chargeValue)); } }
+        public virtual WealthInfo ChargeInfo { get { return new WealthInfo(this.chargeType, int.Parse(this.chargeValue)); } }
         public virtual string chargeDisplay { get; set; }   // 충전량 표시용
 
         public virtual int priceType { get; set; }          // 가격리소스 타입(WealthInfo.Type or Constants.OTHER) 
@@ -27,7 +27,7 @@ namespace XMLTable
         /// Same int parse as ChargeInfo; priceValue must fit in an int even though WealthInfo takes
         /// a long.
         /// </summary>
-        public virtual WealthInfo PriceInfo { get { return new WealthInfo(this.priceType, (long)int.Parse(this.priceValue)); } }
+        public virtual WealthInfo PriceInfo { get { return new WealthInfo(this.priceType, int.Parse(this.priceValue)); } }
         public virtual string priceDisplay { get; set; }    // 가격 표시용
 
         public virtual string SKU { get; set; }             // SKU
