@@ -438,7 +438,7 @@ public class Constants
 	{
 		get
 		{
-			return uint.Parse("20");
+			return uint.Parse(tutorialReward);
 		}
 	}
 
@@ -446,7 +446,7 @@ public class Constants
 	{
 		get
 		{
-			return int.Parse("3");
+			return int.Parse(endingPrice);
 		}
 	}
 
@@ -454,7 +454,7 @@ public class Constants
 	{
 		get
 		{
-			return uint.Parse("50");
+			return uint.Parse(goldEventReward);
 		}
 	}
 
@@ -462,7 +462,7 @@ public class Constants
 	{
 		get
 		{
-			return int.Parse("1000");
+			return int.Parse(shootingHeartPrice);
 		}
 	}
 

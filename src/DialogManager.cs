@@ -125,7 +125,7 @@ public abstract class DialogManager : PrinoToSingletonNewGameObject<DialogManage
             this.curTable = this.table[this.curDialogIdx];
             StartCoroutine(SetScene(false));
 
-            if (this.curTable.ani[0] == 4 || this.curTable.ani[0] == 7)
+            if (this.curTable.ani[0] == (int)Enums.StoryAniType.question || this.curTable.ani[0] == (int)Enums.StoryAniType.inapp)
             {
                 // Shows the row before the stopping row as the question text; the very first row
                 // shows itself.
@@ -157,7 +157,7 @@ public abstract class DialogManager : PrinoToSingletonNewGameObject<DialogManage
             // swap the image at once.
             if (this.curDialogIdx > 0 && ani)
             {
-                int t = XMLTableManager.constantsTable[11].Value;
+                int t = XMLTableManager.constantsTable[(int)Enums.ConstantsTableType.timeFadeIO].Value;
                 PrinoToSingletonGameObject<UIFramework>.Instance.AniFadeInOut(t);
                 // The sprite is swapped halfway through the fade, for example t = 2 swaps after 1
                 // second.
@@ -194,7 +194,7 @@ public abstract class DialogManager : PrinoToSingletonNewGameObject<DialogManage
             this.lblLine.text = this.curTable.Line[this.lastChoiceIdx].Replace(fullNameTag, PData.FullName).Replace(userNameTag, PDataBase.name[1]).Replace(@"\n", "\n");
             this.lastChoiceIdx = -1;
         }
-        else if (this.curTable.ani[0] != 4)
+        else if (this.curTable.ani[0] != (int)Enums.StoryAniType.question)
         {
             this.lblLine.text = this.curTable.Line[0].Replace(fullNameTag, PData.FullName).Replace(userNameTag, PDataBase.name[1]).Replace(@"\n", "\n");
         }

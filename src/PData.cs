@@ -66,10 +66,10 @@ public class PData : PDataBase
 			// Per-tap BP is the booster base value plus the first accessory's percent of it, times
 			// 1.5 while the wing is in any state other than the enum's zero value. For example,
 			// base "100" and accessory "20" give 100 + 20 = 120, or 180 with the wing.
-			int val = int.Parse(boosterTable.Where(t => t.subType == 0).ElementAt(BoosterLv[0]).value);
+			int val = int.Parse(boosterTable.Where(t => t.subType == (int)Enums.BoosterSubType.getBP).ElementAt(BoosterLv[(int)Enums.BoosterSubType.getBP]).value);
 
 			return (int)(
-				(val + (int)(val * (int.Parse(accTable.Where(t => t.subType == 0).ElementAt(AccLv[0]).value) / 100f)))
+				(val + (int)(val * (int.Parse(accTable.Where(t => t.subType == (int)Enums.AccessorySubType.getBP).ElementAt(AccLv[(int)Enums.AccessorySubType.getBP]).value) / 100f)))
 				* (WingState != Enums.ItemState.buyable ? 1.5f : 1f)
 			);
 		}
@@ -78,9 +78,9 @@ public class PData : PDataBase
 	/// <summary>
 	/// Table values are percents with one decimal, stored times 10. For example, "2.5" becomes 25.
 	/// </summary>
-	public static int CriProb { get { return (int)(float.Parse(boosterTable.Where(t => t.subType == 1).ElementAt(BoosterLv[1]).value, CultureInfo.InvariantCulture) * 10); } }
-	public static float FeverTime { get { return float.Parse(boosterTable.Where(t => t.subType == 2).ElementAt(BoosterLv[2]).value, CultureInfo.InvariantCulture); } }
-	public static int[] EventProb { get { return new int[] { (int)(float.Parse(boosterTable.Where(t => t.subType == 3).ElementAt(BoosterLv[3]).value, CultureInfo.InvariantCulture) * 10), (int)(float.Parse(boosterTable.Where(t => t.subType == 4).ElementAt(BoosterLv[4]).value, CultureInfo.InvariantCulture) * 10) }; } }
+	public static int CriProb { get { return (int)(float.Parse(boosterTable.Where(t => t.subType == (int)Enums.BoosterSubType.criProb).ElementAt(BoosterLv[(int)Enums.BoosterSubType.criProb]).value, CultureInfo.InvariantCulture) * 10); } }
+	public static float FeverTime { get { return float.Parse(boosterTable.Where(t => t.subType == (int)Enums.BoosterSubType.feverTime).ElementAt(BoosterLv[(int)Enums.BoosterSubType.feverTime]).value, CultureInfo.InvariantCulture); } }
+	public static int[] EventProb { get { return new int[] { (int)(float.Parse(boosterTable.Where(t => t.subType == (int)Enums.BoosterSubType.feverProb).ElementAt(BoosterLv[(int)Enums.BoosterSubType.feverProb]).value, CultureInfo.InvariantCulture) * 10), (int)(float.Parse(boosterTable.Where(t => t.subType == (int)Enums.BoosterSubType.blessProb).ElementAt(BoosterLv[(int)Enums.BoosterSubType.blessProb]).value, CultureInfo.InvariantCulture) * 10) }; } }
 	#endregion
 	#region Accessory
 	private static string[] accLv;
@@ -148,8 +148,8 @@ public class PData : PDataBase
 	{
 		// Booster rows are mainType 0 and accessory rows mainType 2. subType picks the stat and
 		// ElementAt picks the level, so rows must be ordered by level.
-		boosterTable = FenbeNia.XMLTableManager.shopUpgradeTable.Where(t => t.mainType == 0);
-		accTable = FenbeNia.XMLTableManager.shopUpgradeTable.Where(t => t.mainType == 2);
+		boosterTable = FenbeNia.XMLTableManager.shopUpgradeTable.Where(t => t.mainType == (int)Enums.UpgradeMainType.booster);
+		accTable = FenbeNia.XMLTableManager.shopUpgradeTable.Where(t => t.mainType == (int)Enums.UpgradeMainType.accessory);
 
 		// The base data is set up before Init loads this class's own keys.
 		new PDataBase();
@@ -273,7 +273,7 @@ public class PData : PDataBase
 			ES2.Save(accOn, ES2ID_pData_accOn);
 		}
 
-		BecomeOfferwallAds.Instance.SendRetention("Lv." + accLv[idx] + " " + accTable.Where(t => t.subType == 0 + idx).ElementAt(AccLv[idx]).name);
+		BecomeOfferwallAds.Instance.SendRetention("Lv." + accLv[idx] + " " + accTable.Where(t => t.subType == idx).ElementAt(AccLv[idx]).name);
 
 		// Analytics codes for accessories are laid out 10 per accessory: idx * 10 + (new level -
 		// 1).
@@ -435,7 +435,7 @@ public class PData : PDataBase
 	public static void SetAlbumReward(int idx)
 	{
 		// This always pays the reward, even if this album slot was already claimed.
-		PDataBase.AddWealth((ulong)FenbeNia.XMLTableManager.constantsTable[5].Value, FenbeNia.WealthInfo.Type.cash);
+		PDataBase.AddWealth((ulong)FenbeNia.XMLTableManager.constantsTable[(int)Enums.ConstantsTableType.rewardAlbum].Value, FenbeNia.WealthInfo.Type.cash);
 
 		albumReward[idx] = true;
 
@@ -454,7 +454,7 @@ public class PData : PDataBase
 				// saved here.
 				for(int i = 0; i < SP.Length; i++)
 				{
-					sp[i] = (SP[i] + FenbeNia.XMLTableManager.constantsTable[20].Value) + "";
+					sp[i] = (SP[i] + FenbeNia.XMLTableManager.constantsTable[(int)Enums.ConstantsTableType.fpSpecialDress].Value) + "";
 				}
 				SDress = true;
 				ES2.Save(sp, ES2ID_pData_sp);

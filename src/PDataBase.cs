@@ -203,7 +203,7 @@ public class PDataBase
 	{
 		lv = Load(ES2ID_pDataBase_lv, 1);
 		ulong[] w = LoadArray(ES2ID_pDataBase_wealth, new ulong[2]);
-		wealth = new WealthInfo[] { new WealthInfo(0, (long)w[0]), new WealthInfo(1, (long)w[1]) };
+		wealth = new WealthInfo[] { new WealthInfo((int)WealthInfo.Type.BP, (long)w[0]), new WealthInfo((int)WealthInfo.Type.cash, (long)w[1]) };
 		name = LoadArray(ES2ID_pDataBase_name, new string[] { string.Empty, string.Empty });
 		userID = Load<string>(ES2ID_pDataBase_userID, null);
 		isClearProlog = Load(ES2ID_pDataBase_clearProlog, false);

@@ -30,7 +30,7 @@ public class PuWealthEvent : MonoBehaviour
 		for (int i = 0; i < goClearEvent.Length; ++i)
 		{
 			// Event flags start at index 3, so goClearEvent[i] stands for wealth event 3 + i.
-			if (PDataBase.isClearWealthEvent[3 + i])
+			if (PDataBase.isClearWealthEvent[(int)Enums.WealthEvent.rec_twitter + i])
 			{
 				goClearEvent[i].SetActive(true);
 				goClearEvent[i].transform.parent.GetChild(1).gameObject.SetActive(false);

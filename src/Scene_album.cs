@@ -101,8 +101,8 @@ public class Scene_album : MonoBehaviour {
 	/// </summary>
 	void UpdateAlbum(int boyIdx, UIButton[] ui2dAlbum, int spIdx) {
 		ui2dAlbum[0].normalSprite2D = UIManager.LoadAsset<Sprite>("image/album/",
-			"ending1_" + (boyIdx + 1) + (PDataBase.isOpenEnding[boyIdx, 2] ? string.Empty : "_lock"));
-		ui2dAlbum[0].GetComponent<BoxCollider>().enabled = PDataBase.isOpenEnding[boyIdx, 2] ? true : false;
+			"ending1_" + (boyIdx + 1) + (PDataBase.isOpenEnding[boyIdx, (int)Enums.EndingType.happy] ? string.Empty : "_lock"));
+		ui2dAlbum[0].GetComponent<BoxCollider>().enabled = PDataBase.isOpenEnding[boyIdx, (int)Enums.EndingType.happy] ? true : false;
 
 		// Each character has two date shares at rows 2*boyIdx and 2*boyIdx+1; for example
 		// character 1 reads rows 2 and 3.
@@ -116,18 +116,18 @@ public class Scene_album : MonoBehaviour {
 
 		// Special shares sit after the date rows, at row 8 + boyIdx.
 		ui2dAlbum[3].normalSprite2D = UIManager.LoadAsset<Sprite>("image/album/",
-			"special_" + (boyIdx + 1) + (PDataBase.isSNSShare[8 + boyIdx, 0, 0] ? string.Empty : "_lock"));
-		ui2dAlbum[3].GetComponent<BoxCollider>().enabled = PDataBase.isSNSShare[8 + boyIdx, 0, 0] ? true : false;
+			"special_" + (boyIdx + 1) + (PDataBase.isSNSShare[(int)Enums.SNSShareList.sDate_0 + boyIdx, 0, 0] ? string.Empty : "_lock"));
+		ui2dAlbum[3].GetComponent<BoxCollider>().enabled = PDataBase.isSNSShare[(int)Enums.SNSShareList.sDate_0 + boyIdx, 0, 0] ? true : false;
 
 		ui2dAlbum[4].normalSprite2D = UIManager.LoadAsset<Sprite>("image/album/",
-			"ending2_" + (boyIdx + 1) + (PDataBase.isOpenEnding[boyIdx, 1] ? string.Empty : "_lock"));
-		ui2dAlbum[4].GetComponent<BoxCollider>().enabled = PDataBase.isOpenEnding[boyIdx, 1] ? true : false;
+			"ending2_" + (boyIdx + 1) + (PDataBase.isOpenEnding[boyIdx, (int)Enums.EndingType.sad] ? string.Empty : "_lock"));
+		ui2dAlbum[4].GetComponent<BoxCollider>().enabled = PDataBase.isOpenEnding[boyIdx, (int)Enums.EndingType.sad] ? true : false;
 
 		// The normal ending (column 0) gates the character's main album button; endings 1 and 2
 		// gate the images above.
-		spAlbum[spIdx].GetComponent<BoxCollider>().enabled = PDataBase.isOpenEnding[boyIdx, 0] ? true : false;
+		spAlbum[spIdx].GetComponent<BoxCollider>().enabled = PDataBase.isOpenEnding[boyIdx, (int)Enums.EndingType.normal] ? true : false;
 		spAlbum[spIdx].normalSprite = "btn_p12_normal_" + (boyIdx + 1);
-		spAlbum[spIdx].SetState(PDataBase.isOpenEnding[boyIdx, 0] ? UIButtonColor.State.Normal : UIButtonColor.State.Disabled, true);
+		spAlbum[spIdx].SetState(PDataBase.isOpenEnding[boyIdx, (int)Enums.EndingType.normal] ? UIButtonColor.State.Normal : UIButtonColor.State.Disabled, true);
 	}
 	#endregion
 
@@ -162,7 +162,7 @@ public class Scene_album : MonoBehaviour {
 				int idx = Prisalin.StringRemove0UptoWord(gui.name, "reward");
 				PData.SetAlbumReward(idx);
 				UpdateRewardBtn(idx);
-				PrinoToSingletonGameObject<UIFramework>.Instance.SetToast("+" + XMLTableManager.constantsTable[5].value + Localization.Get("text33"));
+				PrinoToSingletonGameObject<UIFramework>.Instance.SetToast("+" + XMLTableManager.constantsTable[(int)Enums.ConstantsTableType.rewardAlbum].value + Localization.Get("text33"));
 				UIManager.AudioPlay("popup_mint", 0f, true);
 			} else if (gui.name.Contains("boy")) {
 				// Before the turn, the page the book turns away from is filled with the current

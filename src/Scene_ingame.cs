@@ -249,7 +249,7 @@ public partial class Scene_ingame : MonoBehaviour
 			switch( sui.mainType ) {
 
 				// boosterTable
-				case 0:
+				case Enums.UpgradeMainType.booster:
 					// Booster 0 changes tap BP, so the labels are refreshed. Booster 1 moves the
 					// tutorial forward.
 					PData.UpgradeBooster( idx );
@@ -459,7 +459,7 @@ public partial class Scene_ingame : MonoBehaviour
 	{
 		// The tip text for special sub-tab idx is the string row with type 5 + idx; this sets the
 		// one for sub-tab 0.
-		specialTabTip.text = XMLTableManager.stringTable.Single( t => t.type == 5 ).ment;
+		specialTabTip.text = XMLTableManager.stringTable.Single( t => t.type == (int)Enums.StringTableType.specialItem0 ).ment;
 
 		for( int i = 0; i < specialTabName.Length; i++ ) {
 			// Name and description labels start at table row 1, but price labels start at row 0.
@@ -540,7 +540,7 @@ public partial class Scene_ingame : MonoBehaviour
 				}
 				// A hint shows when the item's button is not "btn_p4_7" and its price is no more
 				// than wealth[0] plus the current gauge BP.
-				if( goBtnAni[i].GetComponentInParent<UI_ShopUpgradeItem>() && goBtnAni[i].GetComponentInParent<UI_ShopUpgradeItem>().sprite[1].GetComponent<UIButton>().normalSprite != "btn_p4_7" && ulong.Parse( goBtnAni[i].GetComponentInParent<UI_ShopUpgradeItem>().tbl.priceValue ) <= ( ulong ) ( ( long ) PDataBase.wealth[0].Value + PData.BallBP ) ) {
+				if( goBtnAni[i].GetComponentInParent<UI_ShopUpgradeItem>() && goBtnAni[i].GetComponentInParent<UI_ShopUpgradeItem>().sprite[1].GetComponent<UIButton>().normalSprite != "btn_p4_7" && ulong.Parse( goBtnAni[i].GetComponentInParent<UI_ShopUpgradeItem>().tbl.priceValue ) <= ( ulong ) ( ( long ) PDataBase.wealth[(int)WealthInfo.Type.BP].Value + PData.BallBP ) ) {
 					goBtnAni[i].SetActive( true );
 				}
 				else {
@@ -729,7 +729,7 @@ public partial class Scene_ingame : MonoBehaviour
 			GameObject.Find( "puPotionShare_lblDesc" ).GetComponent<UILabel>().text = "[FFFF92]" + t.name + "[-]\n" + t.desc;
 
 			// Share ids for potions start at 41, one per potion index.
-			UIManager.snsShareInfo.idx = ( Enums.SNSShareList ) ( 41 + curPotion );
+			UIManager.snsShareInfo.idx = Enums.SNSShareList.potion0 + curPotion;
 			UIManager.snsShareInfo.ment = string.Format( XMLTable.StringTable.GetMent( Enums.StringTableType.snsPotion ), ( ( Enums.StyleTypeKor ) t.style ).ToString(), t.Grade.ToString(), t.name );
 		}
 		else {
@@ -982,7 +982,7 @@ public partial class Scene_ingame : MonoBehaviour
 		yield return StartCoroutine( AniDrink() );
 		// The story popup opens only after the tutorial and when this potion level's story state
 		// is not 2. Input is blocked for the 1s wait.
-		if( PDataBase.isClearTutorial[0] && PDataBase.storyState[PData.CurPotionData.tbl.style, PData.StoryParse( PData.CurPotionData.tbl.grade, PData.CurPotionData.Lv )] != 2 ) {
+		if( PDataBase.isClearTutorial[0] && PDataBase.storyState[PData.CurPotionData.tbl.style, PData.StoryParse( PData.CurPotionData.tbl.grade, PData.CurPotionData.Lv )] != (int)Enums.StoryState.read ) {
 			UIManagerBase<UIManager>.CameraInput( false );
 			yield return new WaitForSeconds( 1f );
 			UI_Mask4Boy ui = UIManager.OpenPu( "Panel_puStory", "popup_levelup" ).GetComponentInChildren<UI_Mask4Boy>();
@@ -1065,20 +1065,20 @@ public partial class Scene_ingame : MonoBehaviour
 	public void BuyPkg( int idx )
 	{
 		switch( idx ) {
-			case 0:
-			case 1:
-			case 2:
-			case 3:
-			case 4:
+			case (int)Enums.SKU.rental_gem_5500:
+			case (int)Enums.SKU.rental_gem_11000:
+			case (int)Enums.SKU.rental_gem_33000:
+			case (int)Enums.SKU.rental_gem_77000:
+			case (int)Enums.SKU.rental_gem_165000:
 				// Bundles 0 to 4 use special item rows 8 to 12.
 				SetToast( XMLTableManager.specialItemTable[idx + 8].puMent );
 				break;
-			case 10:
+			case (int)Enums.SKU.hero_catfoot3:
 				UpdateSpecialTab0();
 				UpdateLblGetBP();
 				SetToast( XMLTableManager.specialItemTable[0].puMent );
 				break;
-			case 90:
+			case (int)Enums.SKU.rental_package_witch:
 				PData.CurDress = 16;
 				player.UpdateDress();
 				pkg[0].CheckPkg();
@@ -1086,13 +1086,13 @@ public partial class Scene_ingame : MonoBehaviour
                 DeactPkgAllBtn();
 
 				break;
-			case 91:
+			case (int)Enums.SKU.rental_package_bigcat:
 				pkg[1].CheckPkg();
 				break;
-			case 92:
+			case (int)Enums.SKU.rental_package_minicat:
 				pkg[2].CheckPkg();
 				break;
-			case 80:
+			case (int)Enums.SKU.rental_package_confession:
 				pkg[3].CheckPkg();
 				break;
 		}
@@ -1467,7 +1467,7 @@ public partial class Scene_ingame : MonoBehaviour
 						UpdateSpecialTab0();
 						break;
 				}
-				specialTabTip.text = XMLTableManager.stringTable.Single( t => t.type == 5 + idx ).ment;
+				specialTabTip.text = XMLTableManager.stringTable.Single( t => t.type == (int)Enums.StringTableType.specialItem0 + idx ).ment;
 			}
 			else if( gui.GetComponent<UIToggle>().group == 4 ) {
 				idxLastShelves = Lumi.StringRemove0UptoWord( gui.name, "tab" );

@@ -172,11 +172,11 @@ public partial class Scene_lobby : MonoBehaviour {
 		tab1_lblDressName[idx].text = tbl.dressName;
 		tab1_lblPrice[idx].text = tbl.dressPrice;
 		
-		if (PData.boy[idx].dressState > 0) {
+		if (PData.boy[idx].dressState > (int)ItemState.buyable) {
 			Transform root = tab1_lblPrice[idx].transform.parent;
 			root.gameObject.SetActive(false);
 			
-			if (PData.boy[idx].dressState == 2) {
+			if (PData.boy[idx].dressState == (int)ItemState.wearing) {
 				root.parent.name = "offBoy";
 				SetBtn(root.parent.gameObject, true);
 			}
@@ -285,13 +285,13 @@ public partial class Scene_lobby : MonoBehaviour {
 			boySNS.SetBoy(lastBtnIdx, false);
 			// Boy share entries begin at 36 in SNSShareList, one for each boy. If this boy's look
 			// was already shared, the share button is hidden and a different message is shown.
-			if (PDataBase.isSNSShare[36 + lastBtnIdx, 0, 0]) {
+			if (PDataBase.isSNSShare[(int)SNSShareList.bDress_0 + lastBtnIdx, 0, 0]) {
 				goShareTW.SetActive(false);
 				GameObject.Find("snsShareMent").GetComponent<UILabel>().text = Localization.Get("text18");
 			}
 			else {
 				goShareTW.SetActive(true);
-				UIManager.snsShareInfo.idx = (SNSShareList) (36 + lastBtnIdx);
+				UIManager.snsShareInfo.idx = SNSShareList.bDress_0 + lastBtnIdx;
 				UIManager.snsShareInfo.ment = string.Format(StringTable.GetMent(StringTableType.snsBDress, 0),
 					((ChrList) lastBtnIdx).ToString(), PData.boy[lastBtnIdx].tbl.dressName);
 			}
@@ -375,16 +375,16 @@ public partial class Scene_lobby : MonoBehaviour {
 		}
 		
 		switch (idx) {
-		case 90:
+		case (int)SKU.rental_package_witch:
 			UpdateSDress(true);
 			UpdateSlider();
 			OpenSnsShare(true);
 			UIManager.snsShareInfo.idx = SNSShareList.pDress_special;
 			UIManager.snsShareInfo.ment = StringTable.GetMent(StringTableType.snsSDress, 0);
 			break;
-		case 91:
+		case (int)SKU.rental_package_bigcat:
 			break;
-		case 92:
+		case (int)SKU.rental_package_minicat:
 			break;
 		}
 		DeactPkgWing();
@@ -434,7 +434,7 @@ public partial class Scene_lobby : MonoBehaviour {
 				OpenSnsShare(true);
 				// Dress share entries are 20 + style * 4 + (level - 1). For example, style 1 level
 				// 2 gives 25. tbl still holds the level that was just bought.
-				UIManager.snsShareInfo.idx = (SNSShareList) (lastBtnIdx * 4 + 20 + (tbl.lv - 1));
+				UIManager.snsShareInfo.idx = SNSShareList.pDress_0_0 + lastBtnIdx * 4 + (tbl.lv - 1);
 				UIManager.snsShareInfo.ment = string.Format(StringTable.GetMent(StringTableType.snsPDress, 0),
 					((StyleTypeKor) lastBtnIdx).ToString(), tbl.lv, tbl.SP);
 				
@@ -462,7 +462,7 @@ public partial class Scene_lobby : MonoBehaviour {
 				OpenSnsShare(true);
 				// The share names the top level that is worn.
 				tbl = XMLTableManager.dressTable[PData.CurDress];
-				UIManager.snsShareInfo.idx = (SNSShareList) (lastBtnIdx * 4 + 20 + (tbl.lv - 1));
+				UIManager.snsShareInfo.idx = SNSShareList.pDress_0_0 + lastBtnIdx * 4 + (tbl.lv - 1);
 				UIManager.snsShareInfo.ment = string.Format(StringTable.GetMent(StringTableType.snsPDress, 0),
 						((StyleTypeKor) lastBtnIdx).ToString(), tbl.lv, tbl.SP);
 				
@@ -522,7 +522,7 @@ public partial class Scene_lobby : MonoBehaviour {
 			if (gui.GetComponentInParent<UI_puBuyDress>().BuyDress()) {
 				InitTab1();
 				OpenSnsShare(false);
-				PDataBase.ShareSNS((SNSShareList) (36 + lastBtnIdx), SNSType.twitter, SNSShareState.show);
+				PDataBase.ShareSNS(SNSShareList.bDress_0 + lastBtnIdx, SNSType.twitter, SNSShareState.show);
 			}
 			else {
 				UIFramework.Instance.OpenPopup(Localization.Get("text34"), null, UIFramework.ButtonType.two, UIManager.OpenChargePu);
@@ -591,7 +591,7 @@ public partial class Scene_lobby : MonoBehaviour {
 			int idx = gui.name.StringRemove0UptoWord("tab");
 			SetString tip = GameObject.Find("lblTip").GetComponent<SetString>();
 			// Tab tip string types begin at 13 in StringTableType, so tab n uses type 13 + n.
-			tip.type = (StringTableType) (idx + 13);
+			tip.type = StringTableType.lobby0 + idx;
 			tip.UpdateString();
 		}
 		else if (gui.name.Contains("sDress")) {

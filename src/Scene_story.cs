@@ -75,7 +75,7 @@ public class Scene_story : DialogManager
         }
         
         // Cover 변경
-        if( typeIdx == 3 || typeIdx == 11 )
+        if( typeIdx == (int)Enums.StoryPage.nDate1 || typeIdx == (int)Enums.StoryPage.nDate2 )
         {
             GameObject.Find("sp2dCover").GetComponent<UI2DSprite>().sprite2D = Resources.Load<Sprite>( "image/story/bg_p8_date" );
             GameObject.Find("lblTitle").GetComponent<UILabel>().text = "DATE\n" + chrIdx;
@@ -85,7 +85,7 @@ public class Scene_story : DialogManager
             GameObject.Find("lblSubtitle").GetComponent<UILabel>().text = XMLTableManager.stringTable.Where(t => t.type == 15 + (int)chrIdx).ElementAt(typeIdx).ment;
         }
 
-        else if (typeIdx == 7)   // 특수 데이트
+        else if (typeIdx == (int)Enums.StoryPage.sDate)   // 특수 데이트
         {
             GameObject.Find("sp2dCover").GetComponent<UI2DSprite>().sprite2D = Resources.Load<Sprite>("image/story/bg_p8_special");
             GameObject.Find("lblTitle").GetComponent<UILabel>().text = "S.DATE\n" + chrIdx;
@@ -310,7 +310,7 @@ public class Scene_story : DialogManager
         
         for( int i=0; i<2; i++ )
         {
-            if( curTable.ani[i] == 0 )
+            if( curTable.ani[i] == (int)Enums.StoryAniType.none )
             {
                 continue;
             }
@@ -406,7 +406,7 @@ public class Scene_story : DialogManager
 
         for (int i = 0; i<2; i++)
         {
-            if (curTable.ani[i] == 0)
+            if (curTable.ani[i] == (int)Enums.StoryAniType.none)
             {
                 continue;
             }
@@ -458,7 +458,7 @@ public class Scene_story : DialogManager
 		string file = "illust_mini_";
         // Mini illustrations are numbered from 1, two per character: chrIdx*2+1 for slot 3 and
         // chrIdx*2+2 for the other date, e.g. character 1 in slot 11 loads illust_mini_4.
-        int illustIdx = (int)chrIdx * 2 + ( typeIdx == 3 ? 0 : 1 ) + 1;
+        int illustIdx = (int)chrIdx * 2 + ( typeIdx == (int)Enums.StoryPage.nDate1 ? 0 : 1 ) + 1;
         sp.sprite2D = UIManager.LoadAsset<Sprite>(path, file + illustIdx);
         print(illustIdx);
         print(sp.sprite2D);
@@ -486,7 +486,7 @@ public class Scene_story : DialogManager
             // The SNS share slot for a normal date is chrIdx*2 plus 0 for date slot 3 or 1 for
             // slot 11, e.g. character 2 in slot 11 gives 5; the same formula is used in
             // CheckDateFavor and buyItem and must stay in step.
-            if( PDataBase.isSNSShare[( typeIdx == 3 ? 0 : 1 ) + (int)chrIdx * 2, 0, 0] ) 
+            if( PDataBase.isSNSShare[( typeIdx == (int)Enums.StoryPage.nDate1 ? 0 : 1 ) + (int)chrIdx * 2, 0, 0] ) 
             {
                 GameObject.Find("puIAB_price").SetActive( false );
             }
@@ -619,13 +619,13 @@ public class Scene_story : DialogManager
         {
             case Enums.StoryType.dateS :
                 // Special date share slots follow the normal date slots at 8+chrIdx.
-                UIManager.snsShareInfo = new SNSShareInfo( (Enums.SNSShareList)(8 + (int)chrIdx), UIManager.LoadAsset<Texture2D>( string.Empty, StoryFilePathTable.GetTable(chrIdx, typeIdx).SNSimg, true ), StoryFilePathTable.GetTable(chrIdx, typeIdx).SNSment );
+                UIManager.snsShareInfo = new SNSShareInfo( Enums.SNSShareList.sDate_0 + (int)chrIdx, UIManager.LoadAsset<Texture2D>( string.Empty, StoryFilePathTable.GetTable(chrIdx, typeIdx).SNSimg, true ), StoryFilePathTable.GetTable(chrIdx, typeIdx).SNSment );
                 break;
                 
             case Enums.StoryType.ending :
                 // Ending share slots start at 12, two per character, slot 16 first, e.g. character
                 // 1 slot 17 gives 15.
-                UIManager.snsShareInfo = new SNSShareInfo( (Enums.SNSShareList)(12 + ( (int)chrIdx * 2) + ( typeIdx == 16 ? 0 : 1 )), UIManager.LoadAsset<Texture2D>( string.Empty, StoryFilePathTable.GetTable(chrIdx, typeIdx).SNSimg, true ), StoryFilePathTable.GetTable(chrIdx, typeIdx).SNSment );
+                UIManager.snsShareInfo = new SNSShareInfo( Enums.SNSShareList.ending_0_0 + ( (int)chrIdx * 2) + ( typeIdx == 16 ? 0 : 1 ), UIManager.LoadAsset<Texture2D>( string.Empty, StoryFilePathTable.GetTable(chrIdx, typeIdx).SNSimg, true ), StoryFilePathTable.GetTable(chrIdx, typeIdx).SNSment );
                 break;
         }
     }
@@ -644,7 +644,7 @@ public class Scene_story : DialogManager
         yield return new WaitForSeconds( 2f );
         illustMini_go[1].SetActive( true );
         // Normal date share slot uses the same chrIdx*2 + date formula as the item purchase.
-        UIManager.snsShareInfo = new SNSShareInfo( (Enums.SNSShareList)(2 * (int)chrIdx + ( typeIdx == 3 ? 0 : 1 )), UIManager.LoadAsset<Texture2D>( string.Empty, StoryFilePathTable.GetTable(chrIdx, typeIdx).SNSimg, true ), StoryFilePathTable.GetTable(chrIdx, typeIdx).SNSment );
+        UIManager.snsShareInfo = new SNSShareInfo( (Enums.SNSShareList)(2 * (int)chrIdx + ( typeIdx == (int)Enums.StoryPage.nDate1 ? 0 : 1 )), UIManager.LoadAsset<Texture2D>( string.Empty, StoryFilePathTable.GetTable(chrIdx, typeIdx).SNSimg, true ), StoryFilePathTable.GetTable(chrIdx, typeIdx).SNSment );
 	}
 	
 	void OpenFavorPu()
@@ -725,10 +725,10 @@ public class Scene_story : DialogManager
             favor += XMLTableManager.constantsTable[(int)Enums.ConstantsTableType.fpDateNormal].Value;
             if( dateChoiceIdx == 0 )
             {
-                if( PDataBase.isSNSShare[( typeIdx == 3 ? 0 : 1 ) + (int)chrIdx * 2, 0, 0] && !PData.boy[(int)chrIdx].getDateItemFp[ typeIdx == 3 ? 0 : 1 ] )
+                if( PDataBase.isSNSShare[( typeIdx == (int)Enums.StoryPage.nDate1 ? 0 : 1 ) + (int)chrIdx * 2, 0, 0] && !PData.boy[(int)chrIdx].getDateItemFp[ typeIdx == (int)Enums.StoryPage.nDate1 ? 0 : 1 ] )
                 {
                     favor += XMLTableManager.constantsTable[(int)Enums.ConstantsTableType.fpDateNormalbuyItem].Value;
-                    PData.boy[(int)chrIdx].SetDateItemFp( (typeIdx == 3 ? 0 : 1), favor );
+                    PData.boy[(int)chrIdx].SetDateItemFp( (typeIdx == (int)Enums.StoryPage.nDate1 ? 0 : 1), favor );
                 }
                 else
                 {
@@ -747,10 +747,10 @@ public class Scene_story : DialogManager
             // 친밀도 전달용
             if( dateChoiceIdx == 0 )
             {
-                if( PDataBase.isSNSShare[( typeIdx == 3 ? 0 : 1 ) + (int)chrIdx * 2, 0, 0] && !PData.boy[(int)chrIdx].getDateItemFp[ typeIdx == 3 ? 0 : 1 ] )
+                if( PDataBase.isSNSShare[( typeIdx == (int)Enums.StoryPage.nDate1 ? 0 : 1 ) + (int)chrIdx * 2, 0, 0] && !PData.boy[(int)chrIdx].getDateItemFp[ typeIdx == (int)Enums.StoryPage.nDate1 ? 0 : 1 ] )
                 {
                     favor += XMLTableManager.constantsTable[(int)Enums.ConstantsTableType.fpDateNormalbuyItem].Value;
-                    PData.boy[(int)chrIdx].SetDateItemFp( (typeIdx == 3 ? 0 : 1), favor );
+                    PData.boy[(int)chrIdx].SetDateItemFp( (typeIdx == (int)Enums.StoryPage.nDate1 ? 0 : 1), favor );
                     OpenFavorPu();
                 }
                 else
@@ -849,7 +849,7 @@ public class Scene_story : DialogManager
         {
             // The cash price, share record and tracking events apply only the first time; after
             // that the cat animation just replays.
-            if( !PDataBase.isSNSShare[( typeIdx == 3 ? 0 : 1 ) + (int)chrIdx * 2, 0, 0] )
+            if( !PDataBase.isSNSShare[( typeIdx == (int)Enums.StoryPage.nDate1 ? 0 : 1 ) + (int)chrIdx * 2, 0, 0] )
             {
                 if( FenbeNia.WealthInfo.CheckWealth( new FenbeNia.WealthInfo(FenbeNia.WealthInfo.Type.cash, Enums.ConstantsTableType.priceStoryItem) ) != Enums.ErrorCode.S_OK )
                 {
@@ -857,14 +857,14 @@ public class Scene_story : DialogManager
                     return;
                 }
 
-                PDataBase.ShareSNS( (Enums.SNSShareList)((typeIdx == 3 ? 0 : 1) + (int)chrIdx * 2), Enums.SNSType.twitter, Enums.SNSShareState.show );
+                PDataBase.ShareSNS( (Enums.SNSShareList)((typeIdx == (int)Enums.StoryPage.nDate1 ? 0 : 1) + (int)chrIdx * 2), Enums.SNSType.twitter, Enums.SNSShareState.show );
                 
                 StartCoroutine(CatAni());
 				
-				string ment = chrIdx.ToString() + " 노멀데이트" + ( typeIdx != 3 ? 2 : 1 ) + " 과금";
+				string ment = chrIdx.ToString() + " 노멀데이트" + ( typeIdx != (int)Enums.StoryPage.nDate1 ? 2 : 1 ) + " 과금";
 				BecomeOfferwallAds.Instance.SendRetention( ment );
 				
-				AdjustEvent adEvent = new AdjustEvent(AdjustCodeTable.GetValue(Enums.AdjustCodeTableType.dateItem, (int)chrIdx * 2 + (typeIdx == 3 ? 0 : 1 )));
+				AdjustEvent adEvent = new AdjustEvent(AdjustCodeTable.GetValue(Enums.AdjustCodeTableType.dateItem, (int)chrIdx * 2 + (typeIdx == (int)Enums.StoryPage.nDate1 ? 0 : 1 )));
 				Adjust.trackEvent( adEvent );
             }
             else
@@ -881,7 +881,7 @@ public class Scene_story : DialogManager
                     break;
                     
                 case Enums.StoryType.dateS :
-                    PDataBase.ShareSNS( (Enums.SNSShareList)(8 + (int)chrIdx), Enums.SNSType.twitter, Enums.SNSShareState.show );
+                    PDataBase.ShareSNS( Enums.SNSShareList.sDate_0 + (int)chrIdx, Enums.SNSType.twitter, Enums.SNSShareState.show );
                 
                     // Special date favor is granted once, tracked on story slot 7.
                     if( PDataBase.storyState[(int)chrIdx, 7] != (int)Enums.StoryState.read )
@@ -952,12 +952,12 @@ public class Scene_story : DialogManager
                 // the 14 regular slots, except that slot 7 is always checked, because slot 7 is
                 // the special date.
                 if( ( typeIdx <= 13 && PDataBase.storyState[ (int)chrIdx, typeIdx+1 ] == (int)Enums.StoryState.closed )
-                    || typeIdx + 1 == 7 )
+                    || typeIdx + 1 == (int)Enums.StoryPage.sDate )
                 {
                     // Slots 3, 7 and 11 are dates and are skipped here; a regular next episode
                     // opens when the potion level passes its position within the chapter, e.g.
                     // typeIdx 4 opens slot 5 when Lv > 1.
-                    if( ( typeIdx + 1 != 3 && typeIdx + 1 != 7 && typeIdx + 1 != 11 )
+                    if( ( typeIdx + 1 != (int)Enums.StoryPage.nDate1 && typeIdx + 1 != (int)Enums.StoryPage.sDate && typeIdx + 1 != (int)Enums.StoryPage.nDate2 )
                         && ( PData.potion[idx].Lv > ((typeIdx + 1) % 4) || PData.boy[(int)chrIdx].isClearEnding ) )
                     {
                         PDataBase.UpdateStoryState( chrIdx, typeIdx+1, Enums.StoryState.opened );
@@ -965,7 +965,7 @@ public class Scene_story : DialogManager
                         // the storyState change above.
                         PData.boy[(int)chrIdx].nextEpisode++;
                     }
-                    else if( ( ( typeIdx + 1 == 3 || typeIdx + 1 == 7 || typeIdx + 1 == 11 ) && PData.potion[idx + 1].Lv > ((typeIdx + 2) % 4) )
+                    else if( ( ( typeIdx + 1 == (int)Enums.StoryPage.nDate1 || typeIdx + 1 == (int)Enums.StoryPage.sDate || typeIdx + 1 == (int)Enums.StoryPage.nDate2 ) && PData.potion[idx + 1].Lv > ((typeIdx + 2) % 4) )
                         || PData.boy[(int)chrIdx].isClearEnding )
                     {
                         PDataBase.UpdateStoryState( chrIdx, typeIdx+2, Enums.StoryState.opened );

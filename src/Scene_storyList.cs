@@ -116,12 +116,12 @@ public class Scene_storyList : MonoBehaviour
     // Each character owns four consecutive potion slots starting at boyIdx * 4.
     if (PData.potion[boyIdx * 4].Lv > 0)
     {
-      if (PDataBase.storyState[boyIdx, 3] == 0 && (PDataBase.storyState[boyIdx, 2]) != (int)StoryState.closed)
+      if (PDataBase.storyState[boyIdx, (int)StoryPage.nDate1] == (int)StoryState.closed && (PDataBase.storyState[boyIdx, 2]) != (int)StoryState.closed)
       {
         PDataBase.UpdateStoryState((ChrList)boyIdx, 3, StoryState.opened);
         SetToast("1");
       }
-      if (PDataBase.storyState[boyIdx, 11] == 0 && (PDataBase.storyState[boyIdx, 10]) != (int)StoryState.closed)
+      if (PDataBase.storyState[boyIdx, (int)StoryPage.nDate2] == (int)StoryState.closed && (PDataBase.storyState[boyIdx, 10]) != (int)StoryState.closed)
       {
         PDataBase.UpdateStoryState((ChrList)boyIdx, 11, StoryState.opened);
         SetToast("2");
@@ -132,7 +132,7 @@ public class Scene_storyList : MonoBehaviour
     if (PDataBase.storyState[boyIdx, (int)StoryPage.sDate] == (int)StoryState.closed && PDataBase.storyState[boyIdx, 6] != (int)StoryState.closed)
     {
       SetPuMask(UIManager.OpenPu("Panel_puSDate"));
-      GameObject.Find("puSDate_lbl").GetComponent<UILabel>().text = string.Format(Localization.Get("text9"), FenbeNia.XMLTableManager.constantsTable[14].Value);
+      GameObject.Find("puSDate_lbl").GetComponent<UILabel>().text = string.Format(Localization.Get("text9"), FenbeNia.XMLTableManager.constantsTable[(int)ConstantsTableType.fpDateSpecial].Value);
     }
   }
 
@@ -187,7 +187,7 @@ public class Scene_storyList : MonoBehaviour
       }
     }
 
-    if (PDataBase.storyState[boyIdx, 14] == (int)StoryState.opened)
+    if (PDataBase.storyState[boyIdx, (int)StoryPage.ending] == (int)StoryState.opened)
     {
       potion_btn[3].normalSprite = dateInfo[3, 1];
       potion_btn[3].transform.GetChild(0).gameObject.SetActive(true);
@@ -304,7 +304,7 @@ public class Scene_storyList : MonoBehaviour
     else if (gui.name == "buyPotionDate")
     {
       // Date 1 is priced from page 3's potion and date 2 from page 11's.
-      if (WealthInfo.CheckWealth(new WealthInfo(WealthInfo.Type.cash, XMLTableManager.potionTable[PData.PotionParse(boyIdx, (dateIdx == (int)DateType.nDate1 ? 3 : 11))].PriceDisposable), true, null) == ErrorCode.S_OK)
+      if (WealthInfo.CheckWealth(new WealthInfo(WealthInfo.Type.cash, XMLTableManager.potionTable[PData.PotionParse(boyIdx, (dateIdx == (int)DateType.nDate1 ? (int)StoryPage.nDate1 : (int)StoryPage.nDate2))].PriceDisposable), true, null) == ErrorCode.S_OK)
       {
         PDataBase.UpdateStoryState((ChrList)boyIdx, (dateIdx == (int)DateType.nDate1 ? (int)StoryPage.nDate1 : (int)StoryPage.nDate2), StoryState.opened);
         SetOnetimePotion4Date();

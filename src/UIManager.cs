@@ -281,7 +281,7 @@ public class UIManager : UIManagerBase<UIManager>
 		}
 		else
 		{
-			PData.BuyInappPackage(sku == Enums.SKU.hero_catfoot3 ? 3 : idx >= 90 ? idx - 90 : idx);
+			PData.BuyInappPackage(sku == Enums.SKU.hero_catfoot3 ? 3 : idx >= (int)Enums.SKU.rental_package_witch ? idx - (int)Enums.SKU.rental_package_witch : idx);
 		}
 		Scene_ingame ingame = BCSceneManager.Instance.CurrentScene.GetComponent<Scene_ingame>();
 		Scene_lobby lobby = BCSceneManager.Instance.CurrentScene.GetComponent<Scene_lobby>();

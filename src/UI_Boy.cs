@@ -80,9 +80,9 @@ public partial class UI_Boy : MonoBehaviour {
 	public void SetLook()
 	{
 		// Outfit and hair sprites use index 1 when dressState is 2, otherwise index 0.
-		sp2d[0].sprite2D = UIManager.LoadAsset<Sprite>("image/char/boy/",XMLTableManager.boyTable[chIdx].DressNameImg[PData.boy[chIdx].dressState != 2 ? 0 : 1], true,"boy"+chIdx);
+		sp2d[0].sprite2D = UIManager.LoadAsset<Sprite>("image/char/boy/",XMLTableManager.boyTable[chIdx].DressNameImg[PData.boy[chIdx].dressState != (int)Enums.ItemState.wearing ? 0 : 1], true,"boy"+chIdx);
 		sp2d[2].sprite2D = UIManager.LoadAsset<Sprite>("image/char/boy/","eye_off", true,"boy"+chIdx);
-		sp2d[3].sprite2D = UIManager.LoadAsset<Sprite>("image/char/boy/",XMLTableManager.boyTable[chIdx].HairNameImg[PData.boy[chIdx].dressState != 2 ? 0 : 1], true,"boy"+chIdx);
+		sp2d[3].sprite2D = UIManager.LoadAsset<Sprite>("image/char/boy/",XMLTableManager.boyTable[chIdx].HairNameImg[PData.boy[chIdx].dressState != (int)Enums.ItemState.wearing ? 0 : 1], true,"boy"+chIdx);
 		sp2d[0].MakePixelPerfect();
 		sp2d[0].transform.localPosition = new Vector2(Constants.boyPartsPosTable[chIdx,0,0],Constants.boyPartsPosTable[chIdx,0,1]);
 	}
@@ -97,12 +97,12 @@ public partial class UI_Boy : MonoBehaviour {
 		// hair restored, since another face may have replaced it.
 		if (idx == 6)
 		{
-			sp2d[3].sprite2D = UIManager.LoadAsset<Sprite>("image/char/boy/","hat_"+(PData.boy[chIdx].dressState != 2 ? 1 : 2), true,"boy0");
+			sp2d[3].sprite2D = UIManager.LoadAsset<Sprite>("image/char/boy/","hat_"+(PData.boy[chIdx].dressState != (int)Enums.ItemState.wearing ? 1 : 2), true,"boy0");
 			sp2d[3].MakePixelPerfect();
 		}
 		else if (chIdx == 0)
 		{
-			sp2d[3].sprite2D = UIManager.LoadAsset<Sprite>("image/char/boy/",XMLTableManager.boyTable[chIdx].HairNameImg[PData.boy[chIdx].dressState != 2 ? 0 : 1], true,"boy0");
+			sp2d[3].sprite2D = UIManager.LoadAsset<Sprite>("image/char/boy/",XMLTableManager.boyTable[chIdx].HairNameImg[PData.boy[chIdx].dressState != (int)Enums.ItemState.wearing ? 0 : 1], true,"boy0");
 			sp2d[3].MakePixelPerfect();
 		}
 
@@ -122,7 +122,7 @@ public partial class UI_Boy : MonoBehaviour {
 			}
 			else if (chIdx == 3)
 			{
-				sp2d[6].sprite2D = UIManager.LoadAsset<Sprite>("image/char/boy/","rabbit_"+(PData.boy[chIdx].dressState != 2 ? 1 : 2), true,"boy"+chIdx);
+				sp2d[6].sprite2D = UIManager.LoadAsset<Sprite>("image/char/boy/","rabbit_"+(PData.boy[chIdx].dressState != (int)Enums.ItemState.wearing ? 1 : 2), true,"boy"+chIdx);
 			}
 			sp2d[6].MakePixelPerfect();
 		}

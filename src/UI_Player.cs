@@ -227,7 +227,7 @@ public class UI_Player : MonoBehaviour
     public void SetMent() {
         // Picks one of the five booster types at random.
         int type = Random.Range(0, 5); // 체력, 에너지, 마나, 인생, 운
-        var tbl = XMLTableManager.stringTable.Where(t => t.type == 0 + type);
+        var tbl = XMLTableManager.stringTable.Where(t => t.type == (int)Enums.StringTableType.player0 + type);
         // Level 10 uses entry 9, so the lines for one type run from index 0 to 9; for example,
         // level 3 shows entry 3.
         Instance.ment.GetComponentInChildren<UILabel>().text = tbl.ElementAt(PData.BoosterLv[type] != 10 ? PData.BoosterLv[type] : 9).ment;

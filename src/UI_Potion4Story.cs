@@ -64,7 +64,7 @@ public class UI_Potion4Story : MonoBehaviour
         int potIdx = PData.PotionParse(PData.curBoyIdx, idx);
 
         // A state of 0 is locked, 2 is finished; the card greys out and shows the lock overlays.
-        if (PDataBase.storyState[PData.curBoyIdx, idx] == 0)
+        if (PDataBase.storyState[PData.curBoyIdx, idx] == (int)Enums.StoryState.closed)
         {
             sp[0].GetComponent<UIButton>().normalSprite = "btn_p7_5_lock";
             sp[2].applyGradient = true;
@@ -75,7 +75,7 @@ public class UI_Potion4Story : MonoBehaviour
             
             // Locked cards stay clickable only when the story they depend on is finished: usually
             // the one before, 6 for index 8, and two back for indexes 4 and 12.
-            if ( (idx > 0 && idx-1 != 7 && idx-1 != 3 && idx-1 != 11 && PDataBase.storyState[PData.curBoyIdx, idx - 1] != 2) || ( idx-1 == 3 || idx-1 == 11 ) && PDataBase.storyState[PData.curBoyIdx, idx - 2] != 2 || (idx-1 == 7 && PDataBase.storyState[PData.curBoyIdx, 6] != 2))
+            if ( (idx > 0 && idx-1 != (int)Enums.StoryPage.sDate && idx-1 != (int)Enums.StoryPage.nDate1 && idx-1 != (int)Enums.StoryPage.nDate2 && PDataBase.storyState[PData.curBoyIdx, idx - 1] != (int)Enums.StoryState.read) || ( idx-1 == (int)Enums.StoryPage.nDate1 || idx-1 == (int)Enums.StoryPage.nDate2 ) && PDataBase.storyState[PData.curBoyIdx, idx - 2] != (int)Enums.StoryState.read || (idx-1 == (int)Enums.StoryPage.sDate && PDataBase.storyState[PData.curBoyIdx, 6] != (int)Enums.StoryState.read))
                 GetComponent<BoxCollider>().enabled = false;
         }
         else
@@ -92,10 +92,10 @@ public class UI_Potion4Story : MonoBehaviour
 
         // Finished stories replace the potion name with the story text for this boy from string
         // type 15+boy.
-        if (PDataBase.storyState[PData.curBoyIdx, idx] == 2)
+        if (PDataBase.storyState[PData.curBoyIdx, idx] == (int)Enums.StoryState.read)
         {
             sp[5].gameObject.SetActive(true);
-            lbl.text = XMLTable.StringTable.GetMent((Enums.StringTableType)(15 + PData.curBoyIdx), idx);
+            lbl.text = XMLTable.StringTable.GetMent(Enums.StringTableType.storyTitle0 + PData.curBoyIdx, idx);
         }
 
     }

@@ -117,7 +117,7 @@ public class UI_ShopPotionItem : MonoBehaviour {
         {
             // Price is compared with gold plus BallBP as unsigned numbers, and the arrow shows
             // only when it is affordable.
-            if (sprite[1].GetComponent<UIButton>().normalSprite != "btn_p4_7" && (ulong)tbl.PriceValue[lv-1] <= (ulong)((long)PDataBase.wealth[0].Value + PData.BallBP))
+            if (sprite[1].GetComponent<UIButton>().normalSprite != "btn_p4_7" && (ulong)tbl.PriceValue[lv-1] <= (ulong)((long)PDataBase.wealth[(int)WealthInfo.Type.BP].Value + PData.BallBP))
                 sprite[1].transform.FindChild("btnAni").gameObject.SetActive(true);
             else
                 sprite[1].transform.FindChild("btnAni").gameObject.SetActive(false);

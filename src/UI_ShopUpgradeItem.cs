@@ -74,7 +74,7 @@ public class UI_ShopUpgradeItem : MonoBehaviour
         Transform btnAni = sprite[1].transform.FindChild("btnAni");
         // Accessories are paid from wealth slot 1; the other kinds use slot 0 plus BallBP. The
         // price string must parse as a ulong.
-        if (btnAni) btnAni.gameObject.SetActive((ulong.Parse(tbl.priceValue) <= (ulong)((mainType == Enums.UpgradeMainType.accessory)? (long)PDataBase.wealth[1].Value : (long)PDataBase.wealth[0].Value + PData.BallBP)));
+        if (btnAni) btnAni.gameObject.SetActive((ulong.Parse(tbl.priceValue) <= (ulong)((mainType == Enums.UpgradeMainType.accessory)? (long)PDataBase.wealth[(int)FenbeNia.WealthInfo.Type.cash].Value : (long)PDataBase.wealth[(int)FenbeNia.WealthInfo.Type.BP].Value + PData.BallBP)));
     }
 
 

@@ -53,9 +53,9 @@ namespace GameData
 				// Shifts one line further once story slot 14 is opened, and never goes below the
 				// first line; e.g. nextEpisode 2 with slot 14 opened reads line 3.
 				int lineIdx = System.Math.Max(0,nextEpisode+(PDataBase.storyState[this.idx,14] != (int)Enums.StoryState.opened ? 0 : 1));
-				// Lines for this boy have string-table type 9+idx, so each boy's lines must be
+				// Lines for this boy have string-table type boyChoice0+idx, so each boy's lines must be
 				// kept in episode order.
-				return XMLTableManager.stringTable.Where(t => t.type == (9+this.idx)).ElementAt(lineIdx).ment;
+				return XMLTableManager.stringTable.Where(t => t.type == ((int)Enums.StringTableType.boyChoice0+this.idx)).ElementAt(lineIdx).ment;
 			}
 		}
 		public virtual XMLTable.BoyTable tbl {
@@ -88,7 +88,7 @@ namespace GameData
 		public void BuyDress()
 		{
 			// dressState 2 means the bought outfit is worn; SetDress toggles between 1 and 2.
-			this.dressState = 2;
+			this.dressState = (int)Enums.ItemState.wearing;
 			PData.SaveBoy();
 			// Buying the outfit opens story slot 7 for this boy.
 			PDataBase.UpdateStoryState((Enums.ChrList)idx,7,Enums.StoryState.opened);
@@ -99,7 +99,7 @@ namespace GameData
 		
 		public void SetDress(bool dress)
 		{
-			this.dressState = dress ? 2 : 1;
+			this.dressState = dress ? (int)Enums.ItemState.wearing : (int)Enums.ItemState.wearable;
 			PData.SaveBoy();
 		}
 		

@@ -23,33 +23,33 @@ namespace GameData
 		/// Upgrade rows have mainType 1; the level at position n reads the nth row of each subType,
 		/// so rows must stay in level order.
 		/// </summary>
-		public System.Collections.Generic.IEnumerable<XMLTable.ShopUpgradeTable> catPawTable = XMLTableManager.shopUpgradeTable.Where(t => t.mainType == 1);
+		public System.Collections.Generic.IEnumerable<XMLTable.ShopUpgradeTable> catPawTable = XMLTableManager.shopUpgradeTable.Where(t => t.mainType == (int)Enums.UpgradeMainType.catPaw);
 		public virtual float PawCnt{
 			get{
-				return float.Parse(catPawTable.Where(t => t.subType == 0).ElementAt(catPawLv[0]).value, CultureInfo.InvariantCulture);
+				return float.Parse(catPawTable.Where(t => t.subType == (int)Enums.CatPawSubType.pawCnt).ElementAt(catPawLv[(int)Enums.CatPawSubType.pawCnt]).value, CultureInfo.InvariantCulture);
 			}
 		}
 		public virtual float TimeSecAuto{
 			get{
-				return float.Parse(catPawTable.Where(t => t.subType == 1).ElementAt(catPawLv[1]).value, CultureInfo.InvariantCulture);
+				return float.Parse(catPawTable.Where(t => t.subType == (int)Enums.CatPawSubType.timeSecAuto).ElementAt(catPawLv[(int)Enums.CatPawSubType.timeSecAuto]).value, CultureInfo.InvariantCulture);
 			}
 		}
 		public virtual int CriProb{
 			get{
 				// The table value is scaled by 10, e.g. 2.5 becomes 25.
-				return (int)(float.Parse(catPawTable.Where(t => t.subType == 2).ElementAt(catPawLv[2]).value, CultureInfo.InvariantCulture) * 10);
+				return (int)(float.Parse(catPawTable.Where(t => t.subType == (int)Enums.CatPawSubType.criProb).ElementAt(catPawLv[(int)Enums.CatPawSubType.criProb]).value, CultureInfo.InvariantCulture) * 10);
 			}
 		}
 		public virtual int PawBP{
 			get{
-				return int.Parse(catPawTable.Where(t => t.subType == 3).ElementAt(catPawLv[3]).value);
+				return int.Parse(catPawTable.Where(t => t.subType == (int)Enums.CatPawSubType.pawBP).ElementAt(catPawLv[(int)Enums.CatPawSubType.pawBP]).value);
 			}
 		}
 		public virtual int MaxBP{
 			get{
-				int baseValue = int.Parse(catPawTable.Where(t => t.subType == 4).ElementAt(catPawLv[4]).value);
+				int baseValue = int.Parse(catPawTable.Where(t => t.subType == (int)Enums.CatPawSubType.maxBP).ElementAt(catPawLv[(int)Enums.CatPawSubType.maxBP]).value);
 				// Accessory slot 2 adds a percentage bonus, e.g. base 200 with 15 gives 230.
-				return baseValue + (int)(baseValue * (int.Parse(PData.accTable.Where(t => t.subType == 2).ElementAt(PData.AccLv[2]).value) / 100f));
+				return baseValue + (int)(baseValue * (int.Parse(PData.accTable.Where(t => t.subType == (int)Enums.AccessorySubType.maxBP).ElementAt(PData.AccLv[(int)Enums.AccessorySubType.maxBP]).value) / 100f));
 			}
 		}
 		public virtual int GetBP{
@@ -65,7 +65,7 @@ namespace GameData
 					}
 				}
 				int baseValue = (int)(PawBP * PawCnt) + specialVal;
-				return baseValue + (int)(baseValue * (int.Parse(PData.accTable.Where(t => t.subType == 1).ElementAt(PData.AccLv[1]).value) / 100f));
+				return baseValue + (int)(baseValue * (int.Parse(PData.accTable.Where(t => t.subType == (int)Enums.AccessorySubType.pawBP).ElementAt(PData.AccLv[(int)Enums.AccessorySubType.pawBP]).value) / 100f));
 			}
 		}
 		public virtual int[] catPawLv

@@ -71,7 +71,7 @@ namespace GameData
 		
 		public void Share()
 		{
-			PDataBase.AddWealth((ulong)XMLTableManager.constantsTable[3].Value,WealthInfo.Type.cash);
+			PDataBase.AddWealth((ulong)XMLTableManager.constantsTable[(int)Enums.ConstantsTableType.rewardSnsImgShare].Value,WealthInfo.Type.cash);
 			this.share = true;
 			PData.SavePotion();
 		}

@@ -22,7 +22,7 @@ namespace XMLTable
     /// <summary>
     /// Throws if dressPrice is not an integer. A new WealthInfo is built on every read.
     /// </summary>
-    public virtual WealthInfo DressPriceInfo { get { return new WealthInfo(1, int.Parse(dressPrice)); } }
+    public virtual WealthInfo DressPriceInfo { get { return new WealthInfo(WealthInfo.Type.cash, int.Parse(dressPrice)); } }
     public virtual string dressNameImg0 { get; set; }
     public virtual string dressNameImg1 { get; set; }
     /// <summary>

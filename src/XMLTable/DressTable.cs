@@ -22,11 +22,11 @@ namespace XMLTable
     /// </summary>
     public virtual int SP { get { return int.Parse(sp); } }
     public virtual string price { get; set; }
-    public virtual WealthInfo PriceInfo { get { return new WealthInfo(1, int.Parse(price)); } }
+    public virtual WealthInfo PriceInfo { get { return new WealthInfo(WealthInfo.Type.cash, int.Parse(price)); } }
     public virtual string bundlePrice { get; set; }
-    public virtual WealthInfo BundlePriceInfo { get { return new WealthInfo(1, int.Parse(bundlePrice)); } }
+    public virtual WealthInfo BundlePriceInfo { get { return new WealthInfo(WealthInfo.Type.cash, int.Parse(bundlePrice)); } }
     public virtual string salePrice { get; set; }
-    public virtual WealthInfo SalePriceInfo { get { return new WealthInfo(1, int.Parse(salePrice)); } }
+    public virtual WealthInfo SalePriceInfo { get { return new WealthInfo(WealthInfo.Type.cash, int.Parse(salePrice)); } }
     public virtual string desc { get; set; }
     public virtual string puMent       { get; set; }
   }   
