@@ -548,7 +548,7 @@ public partial class Scene_ingame : MonoBehaviour
 				}
 			}
 		}
-		else if( lastTabMain == 2 ) {
+		else if( lastTabMain == (int)Enums.IngameTab.변신약 ) {
 			foreach( var potionItem in FindObjectsOfType<UI_ShopPotionItem>() ) {
 				potionItem.CheckPriceBtnAni();
 			}
@@ -1016,7 +1016,7 @@ public partial class Scene_ingame : MonoBehaviour
 	private void ToastNoBP( System.Object o )
 	{
 		// On tab 3 a lack of BP offers a cash top-up; other tabs only show a toast.
-		if( curTabMain == 3 ) {
+		if( curTabMain == (int)Enums.IngameTab.장신구 ) {
 			PrinoToSingletonGameObject<UIFramework>.Instance.OpenPopup( Localization.Get( "text34" ), null, UIFramework.ButtonType.two, UIManager.OpenChargePu , null, false );
 		}
 		else {
@@ -1031,10 +1031,10 @@ public partial class Scene_ingame : MonoBehaviour
 				StartCoroutine( GetCatpawBP() );
 				break;
 			case 66:
-				tgTabMain[3].value = true;
+				tgTabMain[(int)Enums.IngameTab.장신구].value = true;
 				break;
 			case 67:
-				tgTabMain[4].value = true;
+				tgTabMain[(int)Enums.IngameTab.특별상점].value = true;
 				UIManager.SetActiveOfferwallBtn();
 				break;
 			case 68:
@@ -1129,7 +1129,7 @@ public partial class Scene_ingame : MonoBehaviour
 		}
 
 		if( gui.name == "back" ) {
-			if( curTabMain == 4 ) {
+			if( curTabMain == (int)Enums.IngameTab.특별상점 ) {
 				CloseSpecial();
 				return;
 			}
@@ -1247,10 +1247,10 @@ public partial class Scene_ingame : MonoBehaviour
 		// Upgrade item
 		else if( gui.name == "upgrade" ) {
 			// Tabs 0, 1 and 3 hold shop upgrades and tab 2 holds potions.
-			if( curTabMain <= 1 || curTabMain == 3 ) {
+			if( curTabMain <= 1 || curTabMain == (int)Enums.IngameTab.장신구 ) {
 				UpgradeShopItem( gui.GetComponentInParent<UI_ShopUpgradeItem>() );
 			}
-			else if( curTabMain == 2 ) {
+			else if( curTabMain == (int)Enums.IngameTab.변신약 ) {
 				UpgradePotion( gui.GetComponentInParent<UI_ShopPotionItem>() );
 				UIManager.NextTutorial();
 			}
@@ -1412,7 +1412,7 @@ public partial class Scene_ingame : MonoBehaviour
 
 		// Pkg
 		else if( gui.name == "puPkgAll" ) {
-			tgTabMain[4].value = true;
+			tgTabMain[(int)Enums.IngameTab.특별상점].value = true;
 			foreach( var tgl in UIToggle.list ) {
 				if( tgl.group == 3 && tgl.name == "tab0" ) {
 					tgl.value = true;
@@ -1424,7 +1424,7 @@ public partial class Scene_ingame : MonoBehaviour
 
 		// Go BuffPu
 		else if( gui.name == "goBuffTab" ) {
-			tgTabMain[4].value = true;
+			tgTabMain[(int)Enums.IngameTab.특별상점].value = true;
 			foreach( var tgl in UIToggle.list ) {
 				if( tgl.group == 3 && tgl.name == "tab1" ) {
 					tgl.value = true;
@@ -1453,7 +1453,7 @@ public partial class Scene_ingame : MonoBehaviour
 					lastTabMain = idx;
 				}
 				curTabMain = idx;
-				if( curTabMain == 2 ) {
+				if( curTabMain == (int)Enums.IngameTab.변신약 ) {
 					AddShopPotionGridItem( 0 );
 				}
 			}
