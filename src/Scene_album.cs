@@ -96,38 +96,37 @@ public class Scene_album : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Fills one album page for a character; the parameter boyIdx shadows the field, so the page
-	/// shown can differ from the current one.
+	/// Fills one album page for the character pageBoyIdx, which can differ from the current one.
 	/// </summary>
-	void UpdateAlbum(int boyIdx, UIButton[] ui2dAlbum, int spIdx) {
+	void UpdateAlbum(int pageBoyIdx, UIButton[] ui2dAlbum, int spIdx) {
 		ui2dAlbum[0].normalSprite2D = UIManager.LoadAsset<Sprite>("image/album/",
-			"ending1_" + (boyIdx + 1) + (PDataBase.isOpenEnding[boyIdx, (int)Enums.EndingType.happy] ? string.Empty : "_lock"));
-		ui2dAlbum[0].GetComponent<BoxCollider>().enabled = PDataBase.isOpenEnding[boyIdx, (int)Enums.EndingType.happy] ? true : false;
+			"ending1_" + (pageBoyIdx + 1) + (PDataBase.isOpenEnding[pageBoyIdx, (int)Enums.EndingType.happy] ? string.Empty : "_lock"));
+		ui2dAlbum[0].GetComponent<BoxCollider>().enabled = PDataBase.isOpenEnding[pageBoyIdx, (int)Enums.EndingType.happy] ? true : false;
 
-		// Each character has two date shares at rows 2*boyIdx and 2*boyIdx+1; for example
+		// Each character has two date shares at rows 2*pageBoyIdx and 2*pageBoyIdx+1; for example
 		// character 1 reads rows 2 and 3.
 		ui2dAlbum[1].normalSprite2D = UIManager.LoadAsset<Sprite>("image/album/",
-			"date1_" + (boyIdx + 1) + (PDataBase.isSNSShare[0 + boyIdx * 2, 0, 0] ? string.Empty : "_lock"));
-		ui2dAlbum[1].GetComponent<BoxCollider>().enabled = PDataBase.isSNSShare[0 + boyIdx * 2, 0, 0] ? true : false;
+			"date1_" + (pageBoyIdx + 1) + (PDataBase.isSNSShare[0 + pageBoyIdx * 2, 0, 0] ? string.Empty : "_lock"));
+		ui2dAlbum[1].GetComponent<BoxCollider>().enabled = PDataBase.isSNSShare[0 + pageBoyIdx * 2, 0, 0] ? true : false;
 
 		ui2dAlbum[2].normalSprite2D = UIManager.LoadAsset<Sprite>("image/album/",
-			"date2_" + (boyIdx + 1) + (PDataBase.isSNSShare[1 + boyIdx * 2, 0, 0] ? string.Empty : "_lock"));
-		ui2dAlbum[2].GetComponent<BoxCollider>().enabled = PDataBase.isSNSShare[1 + boyIdx * 2, 0, 0] ? true : false;
+			"date2_" + (pageBoyIdx + 1) + (PDataBase.isSNSShare[1 + pageBoyIdx * 2, 0, 0] ? string.Empty : "_lock"));
+		ui2dAlbum[2].GetComponent<BoxCollider>().enabled = PDataBase.isSNSShare[1 + pageBoyIdx * 2, 0, 0] ? true : false;
 
-		// Special shares sit after the date rows, at row 8 + boyIdx.
+		// Special shares sit after the date rows, at row 8 + pageBoyIdx.
 		ui2dAlbum[3].normalSprite2D = UIManager.LoadAsset<Sprite>("image/album/",
-			"special_" + (boyIdx + 1) + (PDataBase.isSNSShare[(int)Enums.SNSShareList.sDate_0 + boyIdx, 0, 0] ? string.Empty : "_lock"));
-		ui2dAlbum[3].GetComponent<BoxCollider>().enabled = PDataBase.isSNSShare[(int)Enums.SNSShareList.sDate_0 + boyIdx, 0, 0] ? true : false;
+			"special_" + (pageBoyIdx + 1) + (PDataBase.isSNSShare[(int)Enums.SNSShareList.sDate_0 + pageBoyIdx, 0, 0] ? string.Empty : "_lock"));
+		ui2dAlbum[3].GetComponent<BoxCollider>().enabled = PDataBase.isSNSShare[(int)Enums.SNSShareList.sDate_0 + pageBoyIdx, 0, 0] ? true : false;
 
 		ui2dAlbum[4].normalSprite2D = UIManager.LoadAsset<Sprite>("image/album/",
-			"ending2_" + (boyIdx + 1) + (PDataBase.isOpenEnding[boyIdx, (int)Enums.EndingType.sad] ? string.Empty : "_lock"));
-		ui2dAlbum[4].GetComponent<BoxCollider>().enabled = PDataBase.isOpenEnding[boyIdx, (int)Enums.EndingType.sad] ? true : false;
+			"ending2_" + (pageBoyIdx + 1) + (PDataBase.isOpenEnding[pageBoyIdx, (int)Enums.EndingType.sad] ? string.Empty : "_lock"));
+		ui2dAlbum[4].GetComponent<BoxCollider>().enabled = PDataBase.isOpenEnding[pageBoyIdx, (int)Enums.EndingType.sad] ? true : false;
 
 		// The normal ending (column 0) gates the character's main album button; endings 1 and 2
 		// gate the images above.
-		spAlbum[spIdx].GetComponent<BoxCollider>().enabled = PDataBase.isOpenEnding[boyIdx, (int)Enums.EndingType.normal] ? true : false;
-		spAlbum[spIdx].normalSprite = "btn_p12_normal_" + (boyIdx + 1);
-		spAlbum[spIdx].SetState(PDataBase.isOpenEnding[boyIdx, (int)Enums.EndingType.normal] ? UIButtonColor.State.Normal : UIButtonColor.State.Disabled, true);
+		spAlbum[spIdx].GetComponent<BoxCollider>().enabled = PDataBase.isOpenEnding[pageBoyIdx, (int)Enums.EndingType.normal] ? true : false;
+		spAlbum[spIdx].normalSprite = "btn_p12_normal_" + (pageBoyIdx + 1);
+		spAlbum[spIdx].SetState(PDataBase.isOpenEnding[pageBoyIdx, (int)Enums.EndingType.normal] ? UIButtonColor.State.Normal : UIButtonColor.State.Disabled, true);
 	}
 	#endregion
 

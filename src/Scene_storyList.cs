@@ -136,10 +136,10 @@ public class Scene_storyList : MonoBehaviour
     }
   }
 
-  void SetToast(string idx)
+  void SetToast(string dateNo)
   {
     UIManager.OpenPu("Panel_puToast");
-    GameObject.Find("puToast_lbl").GetComponent<UILabel>().text = string.Format(XMLTable.StringTable.GetMent(StringTableType.openDate, 0), idx);
+    GameObject.Find("puToast_lbl").GetComponent<UILabel>().text = string.Format(XMLTable.StringTable.GetMent(StringTableType.openDate, 0), dateNo);
   }
 
   void SetProfile()
