@@ -1,10 +1,8 @@
 using UnityEngine;
-using System;
 using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
 using System.Collections;
-using System.Collections.Generic;
 
 namespace  FenbeNia{
 
